@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace TeachersApp
+{
+    public partial class CommunicationHWStudentsPage : ContentPage
+    {
+    }
+}

@@ -1,0 +1,72 @@
+using SQLite;
+using System;
+
+namespace TeachersApp
+{
+    /// <summary>
+    /// There are twelve slots. Each number has a matching LabelN, LabelN_Type and LabelN_Upload, so
+    /// a new slot needs all three.
+    /// </summary>
+    public class Contacts
+    {
+        public int Emp_ID { get; set; }
+        public string delImages { get; set; }
+        /// <summary>
+        /// Id is the key but is not auto-incremented, so the caller sets it. Emp_ID can repeat
+        /// across rows.
+        /// </summary>
+        [PrimaryKey]
+        public int Id { get; set; }
+        public int Category_Id { get; set; }
+        public string Label1 { get; set; }
+        public string Label2 { get; set; }
+        public string Label3 { get; set; }
+        public string Label4 { get; set; }
+        public string Label5 { get; set; }
+        public string Label6 { get; set; }
+        public string Label7 { get; set; }
+        public string Label8 { get; set; }
+        public string Label9 { get; set; }
+        public string Label10 { get; set; }
+        public string Label11 { get; set; }
+        public string Label12 { get; set; }
+        /// <summary>
+        /// Each type belongs to the label with the same number.
+        /// </summary>
+        public string Label1_Type { get; set; }
+        public string Label2_Type { get; set; }
+        public string Label3_Type { get; set; }
+        public string Label4_Type { get; set; }
+        public string Label5_Type { get; set; }
+        public string Label6_Type { get; set; }
+        public string Label7_Type { get; set; }
+        public string Label8_Type { get; set; }
+        public string Label9_Type { get; set; }
+        public string Label10_Type { get; set; }
+        public string Label11_Type { get; set; }
+        public string Label12_Type { get; set; }
+        /// <summary>
+        /// These are upload flags per label, kept apart from the record-level IsUpload below.
+        /// </summary>
+        public bool Label1_Upload { get; set; }
+        public bool Label2_Upload { get; set; }
+        public bool Label3_Upload { get; set; }
+        public bool Label4_Upload { get; set; }
+        public bool Label5_Upload { get; set; }
+        public bool Label6_Upload { get; set; }
+        public bool Label7_Upload { get; set; }
+        public bool Label8_Upload { get; set; }
+        public bool Label9_Upload { get; set; }
+        public bool Label10_Upload { get; set; }
+        public bool Label11_Upload { get; set; }
+        public bool Label12_Upload { get; set; }
+        public string reslt { get; set; }
+        /// <summary>
+        /// These dates cannot be null; an unset one reads as DateTime.MinValue.
+        /// </summary>
+        public DateTime EntryDate { get; set; }
+        public DateTime ModifyDate { get; set; }
+        public bool IsCompleted { get; set; }
+        public bool IsUpload { get; set; }
+    }
+}

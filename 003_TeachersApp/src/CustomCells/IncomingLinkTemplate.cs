@@ -1,0 +1,26 @@
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace TeachersApp.CustomCells
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class IncomingLinkTemplate : ViewCell
+    {
+        public IncomingLinkTemplate()
+        {
+            InitializeComponent();
+        }
+
+        async void DownloadButton_Clicked(object sender, EventArgs e)
+        {
+            // The button inherits the cell's bound message.
+            var Message = (sender as Syncfusion.XForms.Buttons.SfButton).BindingContext as MessageViewModel;
+            if (Message != null)
+            {
+                // Subject must be an absolute URI, or the Uri constructor throws.
+                Device.OpenUri(new Uri(Message.Subject));
+            }
+        }
+    }
+}
