@@ -1,0 +1,7 @@
+namespace TeachersApp
+{
+    public class Contact
+    {
+        public string result { get; set; }
+    }
+}

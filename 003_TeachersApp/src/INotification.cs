@@ -1,0 +1,7 @@
+namespace TeachersApp
+{
+    public interface INotification
+    {
+        string GetToken();
+    }
+}

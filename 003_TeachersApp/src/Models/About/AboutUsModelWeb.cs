@@ -1,0 +1,6 @@
+namespace TeachersApp.Models.About
+{
+    public class AboutUsModelWeb
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+namespace TeachersApp.Models
+{
+    public class GPS_Devices
+    {
+        public int SchoolId { get; set; }
+        public string DeviceId { get; set; }
+        public string Device { get; set; }
+        public bool StartStop { get; set; }
+        public string Status { get; set; }
+        public string tDate { get; set; }
+        public string Contact { get; set; }
+        public string result { get; set; }
+        public List<GPS_Devices2> DeviceList { get; set; }
+    }
+}

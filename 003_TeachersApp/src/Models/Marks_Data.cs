@@ -1,0 +1,7 @@
+namespace TeachersApp.Models
+{
+    public class Marks_Data
+    {
+        public string result { get; set; }
+    }
+}

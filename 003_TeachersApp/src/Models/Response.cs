@@ -1,0 +1,7 @@
+namespace TeachersApp.Models
+{
+    public class Response
+    {
+        public string result { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace TeachersApp.Models
+{
+    public class e_Term_Master
+    {
+    }
+}

@@ -1,0 +1,141 @@
+// Stand-in for the Syncfusion list view: a layout that creates one view per item from ItemTemplate and selects the item tapped.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Windows.Input;
+using Xamarin.Forms;
+
+namespace Syncfusion.ListView.XForms
+{
+    public enum SelectionMode
+    {
+        None,
+        Single,
+        Multiple
+    }
+
+    public enum AutoFitMode
+    {
+        None,
+        Height,
+        DynamicHeight
+    }
+
+    public class ItemSelectionChangedEventArgs : EventArgs
+    {
+        public IList<object> AddedItems { get; } = new List<object>();
+        public IList<object> RemovedItems { get; } = new List<object>();
+    }
+
+    public class ItemTappedEventArgs : EventArgs
+    {
+        public object ItemData { get; set; }
+    }
+
+    public class SfListView : StackLayout
+    {
+        public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(SfListView), null,
+            propertyChanged: (b, o, n) => ((SfListView)b).OnItemsSourceChanged(o as INotifyCollectionChanged, n as INotifyCollectionChanged));
+        public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(SfListView), null,
+            propertyChanged: (b, o, n) => ((SfListView)b).CreateItems());
+        public static readonly BindableProperty SelectionModeProperty = BindableProperty.Create(nameof(SelectionMode), typeof(SelectionMode), typeof(SfListView), SelectionMode.Single);
+        public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(SfListView), null, BindingMode.TwoWay);
+        public static readonly BindableProperty AutoFitModeProperty = BindableProperty.Create(nameof(AutoFitMode), typeof(AutoFitMode), typeof(SfListView), AutoFitMode.None);
+        public static readonly BindableProperty ItemSizeProperty = BindableProperty.Create(nameof(ItemSize), typeof(double), typeof(SfListView), 40d);
+        public static readonly BindableProperty ItemSpacingProperty = BindableProperty.Create(nameof(ItemSpacing), typeof(Thickness), typeof(SfListView), default(Thickness));
+        public static readonly BindableProperty IsScrollBarVisibleProperty = BindableProperty.Create(nameof(IsScrollBarVisible), typeof(bool), typeof(SfListView), true);
+        public static readonly BindableProperty TapCommandProperty = BindableProperty.Create(nameof(TapCommand), typeof(ICommand), typeof(SfListView), null);
+
+        public IEnumerable ItemsSource { get => (IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
+        public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }
+        public SelectionMode SelectionMode { get => (SelectionMode)GetValue(SelectionModeProperty); set => SetValue(SelectionModeProperty, value); }
+        public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
+        public AutoFitMode AutoFitMode { get => (AutoFitMode)GetValue(AutoFitModeProperty); set => SetValue(AutoFitModeProperty, value); }
+        public double ItemSize { get => (double)GetValue(ItemSizeProperty); set => SetValue(ItemSizeProperty, value); }
+        public Thickness ItemSpacing { get => (Thickness)GetValue(ItemSpacingProperty); set => SetValue(ItemSpacingProperty, value); }
+        public bool IsScrollBarVisible { get => (bool)GetValue(IsScrollBarVisibleProperty); set => SetValue(IsScrollBarVisibleProperty, value); }
+        public ICommand TapCommand { get => (ICommand)GetValue(TapCommandProperty); set => SetValue(TapCommandProperty, value); }
+        public bool AllowSwiping { get; set; }
+        public DataTemplate RightSwipeTemplate { get; set; }
+        public DataTemplate LeftSwipeTemplate { get; set; }
+        public Thickness FocusBorderThickness { get; set; }
+
+        public event EventHandler<ItemSelectionChangedEventArgs> SelectionChanged;
+        public event EventHandler<ItemTappedEventArgs> ItemTapped;
+
+        void OnItemsSourceChanged(INotifyCollectionChanged oldItems, INotifyCollectionChanged newItems)
+        {
+            if (oldItems != null)
+            {
+                oldItems.CollectionChanged -= OnCollectionChanged;
+            }
+            if (newItems != null)
+            {
+                newItems.CollectionChanged += OnCollectionChanged;
+            }
+            CreateItems();
+        }
+
+        void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => CreateItems();
+
+        void CreateItems()
+        {
+            Children.Clear();
+            if (ItemsSource == null || ItemTemplate == null)
+            {
+                return;
+            }
+            foreach (var item in ItemsSource.Cast<object>().ToList())
+            {
+                var itemView = new StackLayout { BindingContext = item };
+                itemView.Children.Add(CreateView(ItemTemplate, item));
+                foreach (var swipeTemplate in new[] { LeftSwipeTemplate, RightSwipeTemplate })
+                {
+                    if (AllowSwiping && swipeTemplate != null)
+                    {
+                        var swipeView = CreateView(swipeTemplate, item);
+                        swipeView.IsVisible = false;
+                        itemView.Children.Add(swipeView);
+                    }
+                }
+                var tap = new TapGestureRecognizer();
+                tap.Tapped += (s, e) => OnItemTapped(item);
+                itemView.GestureRecognizers.Add(tap);
+                Children.Add(itemView);
+            }
+        }
+
+        View CreateView(DataTemplate template, object item)
+        {
+            if (template is DataTemplateSelector selector)
+            {
+                template = selector.SelectTemplate(item, this);
+            }
+            var content = template.CreateContent();
+            return content is ViewCell cell ? cell.View : (View)content;
+        }
+
+        void OnItemTapped(object item)
+        {
+            ItemTapped?.Invoke(this, new ItemTappedEventArgs { ItemData = item });
+            if (TapCommand?.CanExecute(item) == true)
+            {
+                TapCommand.Execute(item);
+            }
+            if (SelectionMode == SelectionMode.None)
+            {
+                return;
+            }
+            var args = new ItemSelectionChangedEventArgs();
+            if (SelectedItem != null)
+            {
+                args.RemovedItems.Add(SelectedItem);
+            }
+            args.AddedItems.Add(item);
+            SelectedItem = item;
+            SelectionChanged?.Invoke(this, args);
+        }
+    }
+}
