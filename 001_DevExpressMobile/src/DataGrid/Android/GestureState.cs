@@ -1,0 +1,7 @@
+namespace DevExpress.Mobile.DataGrid.Android {
+	public enum GestureState {
+		Began,
+		Changed,
+		Ended
+	}
+}

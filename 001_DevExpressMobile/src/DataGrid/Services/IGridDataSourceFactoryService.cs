@@ -1,0 +1,5 @@
+namespace DevExpress.Mobile.DataGrid.Services {
+	public interface IGridDataSourceFactoryService {
+		IGridDataSource TryCreateDataSource(object obj);
+	}
+}
