@@ -22,8 +22,9 @@ namespace DevExpress.Mobile {
 				container.AddService<IThreadFactoryService>(new DroidThreadFactoryService());
 				container.AddService<IConsoleService>(new DroidConsoleService());
 				container.AddService<IEnvironmentService>(new DroidEnvironmentService());
-				container.AddService<IGestureRecognizerService>(new DroidGestureRecognizerService());
-				container.AddService<IVisualTreeService>(new DroidVisualTreeService());
+				var visualTreeService = new DroidVisualTreeService();
+				container.AddService<IGestureRecognizerService>(new DroidGestureRecognizerService(visualTreeService));
+				container.AddService<IVisualTreeService>(visualTreeService);
 				container.AddService<IGridDataSourceFactoryService>(new DroidGridDataSourceFactoryService());
 				container.AddService<IGlobalizationService>(new DroidGlobalizationService());
 				container.AddService<IDisplayService>(new DroidDisplayService());

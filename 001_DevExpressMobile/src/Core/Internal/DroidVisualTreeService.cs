@@ -14,6 +14,7 @@ namespace DevExpress.Mobile.Core.Internal {
 			// NativeHierarchyChanged.
 			this.visualTreeHelper = new VisualTreeHelper(OnHierarchyChanged);
 		}
+		internal VisualTreeHelper VisualTreeHelper { get { return visualTreeHelper; } }
 		/// <summary>
 		/// Both lookups behave the same. They return null when no native view is found or it is not
 		/// a T.

@@ -109,7 +109,7 @@ namespace DevExpress.Mobile.DataGrid.Android {
 
 		View lastTouch;
 
-		public DroidGestureRecognizerService() {
+		public DroidGestureRecognizerService(DevExpress.Mobile.Core.Internal.DroidVisualTreeService visualTreeService) {
 			links = new List<DelegateLink>();
 			attaches = new List<AttachedLink>();
 			
@@ -120,7 +120,8 @@ namespace DevExpress.Mobile.DataGrid.Android {
 			scaleGestureListener = new CustomSimpleOnScaleGestureListener(this);
 			scaleGestureDetector = new ScaleGestureDetector(global::Android.App.Application.Context, scaleGestureListener);
 
-			visualTreeHelper = new VisualTreeHelper(ViewHierarchyChanged);
+			visualTreeHelper = visualTreeService.VisualTreeHelper;
+			visualTreeService.NativeHierarchyChanged += (sender, e) => ViewHierarchyChanged();
 
 			horizontalDragGestureCreator = new HorizontelDragGestureCreator(this); 
 		}

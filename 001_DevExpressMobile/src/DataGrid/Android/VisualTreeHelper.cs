@@ -132,6 +132,7 @@ namespace DevExpress.Mobile.DataGrid.Android {
 			// A null view is still stored, but no listener is attached for it.
 			if(droidView != null)
 				AttachHierarchyListener(droidView);
+			RaiseHierarchyChange();
 		}
 		public void UnregisterGridControl(GridControl grid) {
 			if(gridControls.ContainsKey(grid)) {
