@@ -58,7 +58,7 @@ namespace DevExpress.Mobile.DataGrid.Android {
 				HideKeyboard();
 				// The edited text is pushed only on focus loss, so each edit reports once rather
 				// than on every keystroke.
-				if(TextElement.TextChangedCommand != null && TextElement.TextChangedCommand.CanExecute(true))
+				if(TextElement.TextChangedCommand != null && TextElement.TextChangedCommand.CanExecute(TextElement.Text))
 					TextElement.TextChangedCommand.Execute(TextElement.Text);
 			}
 		}
