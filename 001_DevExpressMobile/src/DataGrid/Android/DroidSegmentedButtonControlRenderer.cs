@@ -40,6 +40,7 @@ namespace DevExpress.Mobile.DataGrid.Android {
 			}
 		}
 		void SubscribeCheckedChange() {
+			UnsubscribeCheckedChange();
 			if (Control != null)
 				Control.CheckedChange += OnCheckedChange;
 		}
