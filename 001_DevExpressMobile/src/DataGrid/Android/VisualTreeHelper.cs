@@ -137,7 +137,8 @@ namespace DevExpress.Mobile.DataGrid.Android {
 		public void UnregisterGridControl(GridControl grid) {
 			if(gridControls.ContainsKey(grid)) {
 				ViewGroup v = gridControls[grid];
-				DetachHierarchyListener(v);
+				if(v != null)
+					DetachHierarchyListener(v);
 				gridControls.Remove(grid);
 			}
 		}
