@@ -166,12 +166,12 @@ namespace DevExpress.Mobile.DataGrid.Android {
 		}
 
 		public bool OnTouch(View v, MotionEvent e) {
-			// The drag tracker must see Down, Up and Cancel before the detectors run, because it
-			// resets or ends its state on those actions.
-			horizontalDragGestureCreator.OnTouch(e);
 			// Every later callback in this event uses lastTouch to find the affected links and the
 			// density.
 			lastTouch = v;
+			// The drag tracker must see Down, Up and Cancel before the detectors run, because it
+			// resets or ends its state on those actions.
+			horizontalDragGestureCreator.OnTouch(e);
 			bool scaled = scaleGestureDetector.OnTouchEvent(e);
 			// While a pinch is in progress the simple detector is skipped, so taps and flings are
 			// not raised during a scale.
