@@ -19,9 +19,8 @@ namespace DevExpress.Mobile.Core.Internal {
 		public CultureInfo CurrentOSCulture {
 			get {
 				var androidLocale = Java.Util.Locale.Default;
-				// Java locale strings use an underscore, as in en_US, while .NET culture names
-				// need en-US.
-				var cultureName = androidLocale.ToString().Replace("_", "-");
+				// The BCP 47 tag, as in en-US or zh-Hans-CN, is what .NET culture names use.
+				var cultureName = androidLocale.ToLanguageTag();
 				return new CultureInfo(cultureName);
 			}
 		}
