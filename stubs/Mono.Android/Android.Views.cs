@@ -51,6 +51,7 @@ namespace Android.Views {
 	public class View : Java.Lang.Object {
 		static int lastId;
 		IOnTouchListener touchListener;
+		bool focused;
 		public View(Context context) {
 			Context = context;
 			Id = ++lastId;
@@ -65,7 +66,6 @@ namespace Android.Views {
 		public int Top { get; set; }
 		public Color BackgroundColor { get; private set; }
 		public int BackgroundResource { get; private set; }
-		public bool IsFocused { get; private set; }
 		public event EventHandler<FocusChangeEventArgs> FocusChange;
 		public void SetBackgroundColor(Color color) {
 			BackgroundColor = color;
@@ -83,9 +83,9 @@ namespace Android.Views {
 			SetFocused(false);
 		}
 		void SetFocused(bool focused) {
-			if(IsFocused == focused)
+			if(this.focused == focused)
 				return;
-			IsFocused = focused;
+			this.focused = focused;
 			if(FocusChange != null)
 				FocusChange(this, new FocusChangeEventArgs(focused));
 		}

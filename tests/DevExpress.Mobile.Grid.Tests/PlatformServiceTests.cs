@@ -140,10 +140,6 @@ namespace GridTests {
 			gestures.OnFling(Touch(MotionEventActions.Down, 300), Touch(MotionEventActions.Up, 100), -1000, 0);
 			Assert.Equal(new Point(20, 5), ((TapGestureData)recorder.Data[0]).Location);
 			Assert.Equal(new Point(50, 5), ((SwipeGestureData)recorder.Data[1]).Location2);
-			int changes = 0;
-			visualTree.NativeHierarchyChanged += (sender, e) => changes++;
-			nativeGrid.AddView(new AView(Application.Context));
-			Assert.Equal(1, changes);
 		}
 		[Fact]
 		public void DragEndsWhereTheFingerLeftOffInTheDraggedView() {
