@@ -109,7 +109,7 @@ namespace DevExpress.Mobile.DataGrid.Android {
 
 		View lastTouch;
 
-		public DroidGestureRecognizerService() {
+		public DroidGestureRecognizerService(DevExpress.Mobile.Core.Internal.DroidVisualTreeService visualTreeService) {
 			links = new List<DelegateLink>();
 			attaches = new List<AttachedLink>();
 			
@@ -120,7 +120,8 @@ namespace DevExpress.Mobile.DataGrid.Android {
 			scaleGestureListener = new CustomSimpleOnScaleGestureListener(this);
 			scaleGestureDetector = new ScaleGestureDetector(global::Android.App.Application.Context, scaleGestureListener);
 
-			visualTreeHelper = new VisualTreeHelper(ViewHierarchyChanged);
+			visualTreeHelper = visualTreeService.VisualTreeHelper;
+			visualTreeService.NativeHierarchyChanged += (sender, e) => ViewHierarchyChanged();
 
 			horizontalDragGestureCreator = new HorizontelDragGestureCreator(this); 
 		}
@@ -165,12 +166,12 @@ namespace DevExpress.Mobile.DataGrid.Android {
 		}
 
 		public bool OnTouch(View v, MotionEvent e) {
-			// The drag tracker must see Down, Up and Cancel before the detectors run, because it
-			// resets or ends its state on those actions.
-			horizontalDragGestureCreator.OnTouch(e);
 			// Every later callback in this event uses lastTouch to find the affected links and the
 			// density.
 			lastTouch = v;
+			// The drag tracker must see Down, Up and Cancel before the detectors run, because it
+			// resets or ends its state on those actions.
+			horizontalDragGestureCreator.OnTouch(e);
 			bool scaled = scaleGestureDetector.OnTouchEvent(e);
 			// While a pinch is in progress the simple detector is skipped, so taps and flings are
 			// not raised during a scale.

@@ -132,11 +132,13 @@ namespace DevExpress.Mobile.DataGrid.Android {
 			// A null view is still stored, but no listener is attached for it.
 			if(droidView != null)
 				AttachHierarchyListener(droidView);
+			RaiseHierarchyChange();
 		}
 		public void UnregisterGridControl(GridControl grid) {
 			if(gridControls.ContainsKey(grid)) {
 				ViewGroup v = gridControls[grid];
-				DetachHierarchyListener(v);
+				if(v != null)
+					DetachHierarchyListener(v);
 				gridControls.Remove(grid);
 			}
 		}
