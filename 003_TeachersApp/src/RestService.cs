@@ -22,9 +22,15 @@ namespace TeachersApp
         private HttpClient client;
         public List<TodoItem> Items { get; private set; }
 
-        private string url = "https://api.schoolhub.example/api/";
-        private string url_direct = "https://apidirect.schoolhub.example/api/";
-        private string url_sms = "http://www.smsgateway.example/api/";
+        private string url = ServerUrl("api/") ?? "https://api.schoolhub.example/api/";
+        private string url_direct = ServerUrl("direct/api/") ?? "https://apidirect.schoolhub.example/api/";
+        private string url_sms = ServerUrl("sms/api/") ?? "http://www.smsgateway.example/api/";
+
+        static string ServerUrl(string path)
+        {
+            var server = Environment.GetEnvironmentVariable("SCHOOL_SERVER_URL");
+            return string.IsNullOrEmpty(server) ? null : server.TrimEnd('/') + "/" + path;
+        }
         public RestService()
         {
             var auth = string.Format("{0}:{1}", Constants.Username, Constants.Password);
