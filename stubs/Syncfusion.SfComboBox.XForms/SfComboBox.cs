@@ -41,17 +41,35 @@ namespace Syncfusion.XForms.ComboBox
         public static readonly BindableProperty SelectedValueProperty = BindableProperty.Create(nameof(SelectedValue), typeof(object), typeof(SfComboBox), null, BindingMode.TwoWay,
             propertyChanged: (b, o, n) => ((SfComboBox)b).OnSelectedValueChanged(n));
         public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(SfComboBox), null);
+        public static readonly BindableProperty ComboBoxSourceProperty = BindableProperty.Create(nameof(ComboBoxSource), typeof(IList<string>), typeof(SfComboBox), null,
+            propertyChanged: (b, o, n) => ((SfComboBox)b).DataSource = (IList<string>)n);
+        public static readonly BindableProperty IsDropDownOpenProperty = BindableProperty.Create(nameof(IsDropDownOpen), typeof(bool), typeof(SfComboBox), false, BindingMode.TwoWay,
+            propertyChanged: (b, o, n) => { if ((bool)n) ((SfComboBox)b).DropDownOpen?.Invoke(b, EventArgs.Empty); });
 
         public IEnumerable DataSource { get => (IEnumerable)GetValue(DataSourceProperty); set => SetValue(DataSourceProperty, value); }
         public int SelectedIndex { get => (int)GetValue(SelectedIndexProperty); set => SetValue(SelectedIndexProperty, value); }
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
         public object SelectedValue { get => GetValue(SelectedValueProperty); set => SetValue(SelectedValueProperty, value); }
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
+        public IList<string> ComboBoxSource { get => (IList<string>)GetValue(ComboBoxSourceProperty); set => SetValue(ComboBoxSourceProperty, value); }
+        public bool IsDropDownOpen { get => (bool)GetValue(IsDropDownOpenProperty); set => SetValue(IsDropDownOpenProperty, value); }
         public string DisplayMemberPath { get; set; }
         public string SelectedValuePath { get; set; }
         public string Watermark { get; set; }
+        public DataTemplate ItemTemplate { get; set; }
+        public Color TextColor { get; set; }
+        public double TextSize { get; set; }
+        public string FontFamily { get; set; }
+        public Color DropDownBackgroundColor { get; set; }
+        public Color DropDownTextColor { get; set; }
+        public Color SelectedDropDownItemColor { get; set; }
+        public double DropDownCornerRadius { get; set; }
+        public double DropDownWidth { get; set; }
+        public bool IsSelectedItemsVisibleInDropDown { get; set; }
+        public bool ShowBorder { get; set; } = true;
 
         public event EventHandler<SelectionChangedEventArgs> SelectionChanged;
+        public event EventHandler DropDownOpen;
 
         List<object> Items => DataSource?.Cast<object>().ToList() ?? new List<object>();
 
