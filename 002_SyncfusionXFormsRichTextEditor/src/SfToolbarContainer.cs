@@ -84,7 +84,7 @@ namespace Syncfusion.XForms.RichTextEditor
             Grid.SetRow(this.ToolbarGridBorder, 0);
             this.ToolbarGridBottomBorder = new Label();
             this.ToolbarGridBottomBorder.BackgroundColor = Color.FromRgba(0, 0, 0, 0.12);
-            Grid.SetRow(this.ToolbarGridBorder, 2);
+            Grid.SetRow(this.ToolbarGridBottomBorder, 2);
             this.ToolbarGrid.Children.Add(this.ToolbarGridBorder);
             this.ToolbarGrid.Children.Add(this.ToolbarScroll);
             this.ToolbarGridValue.Children.Add(this.ToolbarGridBottomBorder);
