@@ -83,12 +83,12 @@ namespace Syncfusion.XForms.RichTextEditor
         /// <summary>
         /// Gets the sfrte_increaseindentbutton from resource
         /// </summary>
-        internal static string Sfrte_increaseindentbutton { get { return !string.IsNullOrEmpty(GetString(Culture, "sfrte_increaseindenttbutton")) ? GetString(Culture, "sfrte_increaseindenttbutton") : "IncreaseIndent"; } }
+        internal static string Sfrte_increaseindentbutton { get { return !string.IsNullOrEmpty(GetString(Culture, "sfrte_increaseindentbutton")) ? GetString(Culture, "sfrte_increaseindentbutton") : "IncreaseIndent"; } }
 
         /// <summary>
         /// Gets the sfrte_decreaseindentbutton from resource
         /// </summary>
-        internal static string Sfrte_decreaseindentbutton { get { return !string.IsNullOrEmpty(GetString(Culture, "sfrte_decreaseindenttbutton")) ? GetString(Culture, "sfrte_decreaseindenttbutton") : "DecreaseIndent"; } }
+        internal static string Sfrte_decreaseindentbutton { get { return !string.IsNullOrEmpty(GetString(Culture, "sfrte_decreaseindentbutton")) ? GetString(Culture, "sfrte_decreaseindentbutton") : "DecreaseIndent"; } }
 
         /// <summary>
         /// Gets the sfrte_clearformattbutton from resource
