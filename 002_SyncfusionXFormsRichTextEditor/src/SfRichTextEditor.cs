@@ -244,6 +244,7 @@ namespace Syncfusion.XForms.RichTextEditor
             ThemeElement.InitializeThemeResources(this, "SfPickerTheme");
             ThemeElement.InitializeThemeResources(this, "SfPopupLayoutTheme");
             ThemeElement.InitializeThemeResources(this, "SfComboBoxTheme");
+            this.ToolbarHelper.InitializeParentToolbar(this.ToolbarOptions);
             // Assigned last, so the change handler sees the grid and both children already in
             // place.
             if (Device.RuntimePlatform == "UWP")
@@ -1722,9 +1723,8 @@ namespace Syncfusion.XForms.RichTextEditor
         {
             var editor = bindable as SfRichTextEditor;
 
-            // The toolbar is rebuilt when options change, or when it is still empty, which covers
-            // the first assignment. Existing items, including sub toolbar items, are cleared
-            // before the rebuild.
+            // The toolbar is rebuilt when options change, or when it is still empty. Existing items,
+            // including sub toolbar items, are cleared before the rebuild.
             bool isToolbarNullOrZero = editor.Toolbar.ToolbarItems != null && editor.Toolbar.ToolbarItems.Count == 0;
             SfToolbar subToolar = editor.toolbarContainer.SubToolbar;
             if (!newValue.Equals(oldValue) || isToolbarNullOrZero)
