@@ -1098,14 +1098,14 @@ namespace Syncfusion.XForms.RichTextEditor
 
             this.SetDynamicResource(DefaultFontColorProperty, "SfRichTextEditorFontColor");
 
-            this.SetDynamicResource(ToolbarSettings.ToolbarBackgroundColorProperty, "SfRichTextEditorToolbarBackgroundColor");
-            this.SetDynamicResource(ToolbarSettings.BackgroundColorProperty, "SfRichTextEditorToolbarButtonColor");
-            this.SetDynamicResource(ToolbarSettings.TextColorProperty, "SfRichTextEditorToolbarTextColor");
-            this.SetDynamicResource(ToolbarSettings.ButtonToggleColorProperty, "SfRichTextEditorToolbarPressedColor");
-            this.SetDynamicResource(ToolbarSettings.ColorButtonSelectionColorProperty, "SyncPrimaryLightColor");
-            this.SetDynamicResource(ToolbarSettings.ToolbarBorderColorProperty, "SfImageEditorToolbarBorderColor");
-            this.SetDynamicResource(ToolbarSettings.ToolbarLineSeparatorColorProperty, "SfImageEditorToolbarLineSeparatorColor");
-            this.SetDynamicResource(ToolbarSettings.PopupBorderColorProperty, "SfPopupLayoutHeaderBackgroundColor");
+            this.ToolbarSettings.SetDynamicResource(ToolbarSettings.ToolbarBackgroundColorProperty, "SfRichTextEditorToolbarBackgroundColor");
+            this.ToolbarSettings.SetDynamicResource(ToolbarSettings.BackgroundColorProperty, "SfRichTextEditorToolbarButtonColor");
+            this.ToolbarSettings.SetDynamicResource(ToolbarSettings.TextColorProperty, "SfRichTextEditorToolbarTextColor");
+            this.ToolbarSettings.SetDynamicResource(ToolbarSettings.ButtonToggleColorProperty, "SfRichTextEditorToolbarPressedColor");
+            this.ToolbarSettings.SetDynamicResource(ToolbarSettings.ColorButtonSelectionColorProperty, "SyncPrimaryLightColor");
+            this.ToolbarSettings.SetDynamicResource(ToolbarSettings.ToolbarBorderColorProperty, "SfImageEditorToolbarBorderColor");
+            this.ToolbarSettings.SetDynamicResource(ToolbarSettings.ToolbarLineSeparatorColorProperty, "SfImageEditorToolbarLineSeparatorColor");
+            this.ToolbarSettings.SetDynamicResource(ToolbarSettings.PopupBorderColorProperty, "SfPopupLayoutHeaderBackgroundColor");
         }
 
         internal void SetBackgroundColorForRTE(string color)
