@@ -1709,9 +1709,9 @@ namespace Syncfusion.XForms.RichTextEditor
             var richText = bindable as SfRichTextEditor;
             if (richText != null)
             {
-                // Skips the reload when the new value equals the text the native side last
+                // Skips the reload when the new value equals the text or HTML the native side last
                 // reported, so an update from the editor's own typing does not echo back into it.
-                if (richText.RawString != (string)newValue)
+                if (richText.RawString != (string)newValue && richText.HtmlString != (string)newValue)
                 {
                     richText.CurrentString = newValue as string;
                     richText.LoadData(newValue as string);
