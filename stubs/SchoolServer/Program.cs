@@ -1,6 +1,7 @@
 // Stand-in for the school's backend: serves the paths the app's RestService calls from an in-memory store seeded from a JSON file.
 using System;
 using System.IO;
+using System.Linq;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.Logging;
 
@@ -20,7 +21,7 @@ namespace SchoolServer
 
         public static WebApplication Build(string seedFile, string[] args, TextWriter log)
         {
-            var builder = WebApplication.CreateBuilder(args);
+            var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args.Where(a => a != seedFile).ToArray(), ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.ClearProviders();
             var app = builder.Build();
             Routes.Map(app, new Store(File.ReadAllText(seedFile)), log);
