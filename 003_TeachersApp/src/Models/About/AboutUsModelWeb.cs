@@ -1,6 +1,6 @@
 namespace TeachersApp.Models.About
 {
-    public class AboutUsModelWeb
+    public class AboutUsModelWeb : AboutUsModel
     {
     }
 }

@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace TeachersApp.Controls
+{
+    public class BorderlessEditor : Editor
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace TeachersApp.Controls
+{
+    public class SideMenuHeaderView : TeachersApp.SideMenuHeaderView
+    {
+    }
+}

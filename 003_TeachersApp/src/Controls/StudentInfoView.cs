@@ -1,0 +1,6 @@
+namespace TeachersApp.Controls
+{
+    public class StudentInfoView : TeachersApp.StudentInfoView
+    {
+    }
+}

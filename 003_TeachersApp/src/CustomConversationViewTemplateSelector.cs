@@ -1,0 +1,6 @@
+namespace TeachersApp
+{
+    class CustomConversationViewTemplateSelector : HWSentDataTemplateSelector
+    {
+    }
+}

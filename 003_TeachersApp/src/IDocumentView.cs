@@ -1,0 +1,7 @@
+namespace TeachersApp
+{
+    public interface IDocumentView
+    {
+        void DocumentView(string filePath, string title, string mimeType);
+    }
+}

@@ -1,0 +1,7 @@
+namespace TeachersApp
+{
+    public interface INativePages
+    {
+        void StartPhotoViewerAndroid(params string[] imagePaths);
+    }
+}

@@ -1,0 +1,11 @@
+namespace TeachersApp
+{
+    public class MessageNotifications
+    {
+        public enum EventName
+        {
+            AllowLandscape,
+            PreventLandscape
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace TeachersApp.Models
+{
+    public class Attendance
+    {
+        public StudentAttendance Student { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace TeachersApp.Models
+{
+    public class FeeDue : FeeDuesBO
+    {
+        public string FeeParticulars
+        {
+            get { return FeeParticular; }
+            set { FeeParticular = value; }
+        }
+    }
+}

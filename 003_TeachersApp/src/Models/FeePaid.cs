@@ -1,0 +1,6 @@
+namespace TeachersApp.Models
+{
+    public class FeePaid : FeePaidBO
+    {
+    }
+}

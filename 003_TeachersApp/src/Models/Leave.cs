@@ -1,0 +1,7 @@
+namespace TeachersApp.Models
+{
+    public class Leave
+    {
+        public LeaveDetails LeaveReq { get; set; }
+    }
+}

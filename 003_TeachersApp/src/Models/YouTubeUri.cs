@@ -1,0 +1,9 @@
+using System;
+
+namespace TeachersApp.Models
+{
+    public class YouTubeUri
+    {
+        public Uri Uri { get; set; }
+    }
+}

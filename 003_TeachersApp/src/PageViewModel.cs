@@ -1,0 +1,10 @@
+namespace TeachersApp
+{
+    public class PageViewModel : BaseViewModel
+    {
+        protected void OnPropertyChanged(string propertyName)
+        {
+            RaisePropertyChanged(propertyName);
+        }
+    }
+}

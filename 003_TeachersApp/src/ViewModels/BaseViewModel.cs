@@ -1,0 +1,6 @@
+namespace TeachersApp.ViewModels
+{
+    public class BaseViewModel : TeachersApp.BaseViewModel
+    {
+    }
+}
