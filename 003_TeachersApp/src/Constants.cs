@@ -72,6 +72,8 @@ namespace TeachersApp
         public static List<FeeDuesBO> PaidDetailsList { get; set; }
         public static ObservableCollection<FeeDuesBO_New> StudentDuesList { get; set; }
         public static List<AboutUsModelWeb> AboutUsList { get; set; }
+        public static AboutUsModel aboutUs { get; set; }
+        public static LeaveDetails LeaveRequest { get; set; }
 
         public static string TextMessage { get; set; }
         public static string PreviewImage { get; set; }
@@ -95,7 +97,7 @@ namespace TeachersApp
         public static string PhonePeUPI_Id { get; set; }
         public static string PhonePeUPI_Name { get; set; }
 
-        public static IEnumerable<Contact_Mob> UploadContacts { get; set; }
+        public static List<Contact_Mob> UploadContacts { get; set; }
         public static string SaveContactCategory { get; set; }
         public static string ExcelFileName { get; set; }
         public static string ExcelMobiles { get; set; }
@@ -117,5 +119,7 @@ namespace TeachersApp
         public static int GetCategoryNo_By_Id(int categoryId) => CategoryById(categoryId)?.type_Id ?? 0;
 
         public static string GetCategoryTitle_By_Id(int categoryId) => CategoryById(categoryId)?.category ?? "";
+
+        public static bool GetCategoryTwoWayComm(int categoryId) => GetCategoryNo_By_Id(categoryId) == (int)UserRights.CategoryType.Messages;
     }
 }

@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace TeachersApp
+{
+    public class HomeWorkStudentsPage : ContentPage
+    {
+    }
+}
