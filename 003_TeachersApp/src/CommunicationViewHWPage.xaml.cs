@@ -8,6 +8,8 @@ using Acr.UserDialogs;
 using System.Net.Http;
 using Plugin.Connectivity;
 using Syncfusion.XForms.Buttons;
+using Syncfusion.XForms.Graphics;
+using Button = Syncfusion.XForms.Buttons.SfButton;
 
 namespace TeachersApp
 {
@@ -712,6 +714,117 @@ namespace TeachersApp
                 // on every size change so a new inset takes effect.
                 iOSSafeArea.Height = AppSettings.Instance.SafeAreaHeight;
             }
+        }
+
+        // Group header showing the date of the grouped homework entries.
+        private DataTemplate CreateDateGroupHeaderTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var headerLabel = new Label
+                {
+                    Margin = new Thickness(0, 16, 0, 0),
+                    FontFamily = GetResource("Montserrat-Medium") as string,
+                    FontSize = 12,
+                    HorizontalTextAlignment = TextAlignment.Center,
+                    LineHeight = 1.5
+                };
+                // If the converter resource is missing, the binding shows the group key through
+                // default string conversion.
+                headerLabel.SetBinding(Label.TextProperty, new Binding("Key", converter: GetResource("DateTimeToStringConverter") as IValueConverter));
+                // A dynamic resource lets the header colour follow later changes to "Gray-700",
+                // such as a theme switch.
+                headerLabel.SetDynamicResource(Label.TextColorProperty, "Gray-700");
+                return headerLabel;
+            });
+        }
+
+        private object GetResource(string key)
+        {
+            // Page resources are checked before application resources, so a page-level key
+            // overrides an application-wide one. A key found in neither returns null, and the
+            // callers' "as" casts then yield null.
+            if (Resources != null && Resources.TryGetValue(key, out var value))
+                return value;
+            if (Application.Current != null && Application.Current.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
+                return value;
+            return null;
+        }
+
+        /// <summary>
+        /// Builds the view for one attachment with no data of its own. Every binding resolves
+        /// against the item set as its BindingContext.
+        /// </summary>
+        private View CreateContentTypeItemView ()
+        {
+            var grid = new Grid
+            {
+                WidthRequest = 80d,
+                BackgroundColor = Color.FromHex ("#F0F0F0")
+            };
+
+            var chapterButton = new Button
+            {
+                CornerRadius = new Thickness (4d)
+            };
+            chapterButton.SetBinding (Button.TextProperty, "content_type");
+            chapterButton.Clicked += ChapterButton_OnClicked;
+
+            var contentLayout = new StackLayout
+            {
+                Spacing = 8d,
+                Padding = new Thickness (0d, 12d)
+            };
+
+            var contentImage = new Image
+            {
+                HorizontalOptions = LayoutOptions.Center,
+                VerticalOptions = LayoutOptions.Center,
+                WidthRequest = 32d,
+                HeightRequest = 32d
+            };
+            contentImage.SetBinding (Image.SourceProperty, "content_ext");
+            contentLayout.Children.Add (contentImage);
+
+            var contentLabel = new Label
+            {
+                HorizontalOptions = LayoutOptions.Center
+            };
+            contentLabel.SetDynamicResource (Label.TextColorProperty, "Gray-White");
+            // -1 is the Label's unset LineHeight, so only Android gets the 1.25 line-height
+            // multiple.
+            contentLabel.LineHeight = Device.RuntimePlatform == Device.Android ? 1.25d : -1d;
+
+            object fontFamily;
+            // Look up the font in the page's resources first, then in the application's. If
+            // neither has it, fontFamily stays null and the label uses the platform's default
+            // font.
+            if (!Resources.TryGetValue ("Montserrat-SemiBold", out fontFamily) && Application.Current != null)
+                Application.Current.Resources.TryGetValue ("Montserrat-SemiBold", out fontFamily);
+            contentLabel.FontFamily = fontFamily as string;
+
+            contentLabel.FontSize = 12d;
+            contentLabel.SetBinding (Label.TextProperty, "content_type");
+            contentLayout.Children.Add (contentLabel);
+
+            chapterButton.Content = contentLayout;
+
+            var gradientBrush = new SfLinearGradientBrush ();
+
+            var startStop = new SfGradientStop { Offset = 0d };
+            // The gradient's start and end colours come from the bound item's remarks2 and
+            // remarks3, so each attachment button can have its own colours.
+            startStop.SetBinding (SfGradientStop.ColorProperty, "remarks2");
+            gradientBrush.GradientStops.Add (startStop);
+
+            var endStop = new SfGradientStop { Offset = 1d };
+            endStop.SetBinding (SfGradientStop.ColorProperty, "remarks3");
+            gradientBrush.GradientStops.Add (endStop);
+
+            chapterButton.BackgroundGradient = gradientBrush;
+
+            grid.Children.Add (chapterButton);
+            return grid;
         }
     }
 }

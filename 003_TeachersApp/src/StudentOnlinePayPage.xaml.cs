@@ -13,6 +13,7 @@ using TeachersApp.Models.Transaction;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using DeviceInfo = Xamarin.Essentials.DeviceInfo;
 
 namespace TeachersApp
 {

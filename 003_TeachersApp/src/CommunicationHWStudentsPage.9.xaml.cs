@@ -1,8 +1,0 @@
-using Xamarin.Forms;
-
-namespace TeachersApp
-{
-    public partial class CommunicationHWStudentsPage : ContentPage
-    {
-    }
-}
