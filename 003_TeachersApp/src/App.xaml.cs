@@ -33,6 +33,8 @@ namespace TeachersApp
 
         public static bool IsReLogin { get; set; }
 
+        public static string BaseDSImageUrl => "http://demo.school-portal.example/Images/" + Constants.SchoolOrgId + "/";
+
         public static void GoToLogin()
         {
             Current.MainPage = new NavigationPage(new LoginPageNew());

@@ -32,6 +32,7 @@ namespace Host
             Device.PlatformServices = new PlatformServices(loop, output);
             Device.Info = new PhoneDisplay();
             Device.SetIdiom(TargetIdiom.Phone);
+            DependencyService.Get<ISystemResourcesProvider>();
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             DependencyService.RegisterSingleton<ISQLite>(new SQLiteFile(dataFolder));
             DependencyService.RegisterSingleton<IDisplaySettings>(new PhoneDisplaySettings());
