@@ -22,6 +22,7 @@ namespace Host
         readonly MainLoop loop;
         readonly TextWriter output;
         readonly Queue<string> answers = new Queue<string>();
+        static Phone started;
         Page shown;
 
         public Phone(string dataFolder, TextWriter output)
@@ -38,6 +39,12 @@ namespace Host
             DependencyService.RegisterSingleton<IDisplaySettings>(new PhoneDisplaySettings());
             DependencyService.RegisterSingleton<INotification>(new PushToken(dataFolder));
             UserDialogs.Instance = new ConsoleDialogs(output);
+            if (started != null)
+            {
+                MessagingCenter.Unsubscribe<Page, AlertArguments>(started, "Xamarin.SendAlert");
+                MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(started, "Xamarin.SendActionSheet");
+            }
+            started = this;
             MessagingCenter.Subscribe<Page, AlertArguments>(this, "Xamarin.SendAlert", OnAlert);
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, "Xamarin.SendActionSheet", OnActionSheet);
             Run(() => new App());
