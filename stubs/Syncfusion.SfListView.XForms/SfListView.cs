@@ -34,22 +34,41 @@ namespace Syncfusion.ListView.XForms
         public object ItemData { get; set; }
     }
 
-    public class SfListView : StackLayout
+    public class SfListView : StackLayout, IDisposable
     {
         public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(SfListView), null,
             propertyChanged: (b, o, n) => ((SfListView)b).OnItemsSourceChanged(o as INotifyCollectionChanged, n as INotifyCollectionChanged));
         public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(SfListView), null,
             propertyChanged: (b, o, n) => ((SfListView)b).CreateItems());
+        public static readonly BindableProperty HeaderTemplateProperty = BindableProperty.Create(nameof(HeaderTemplate), typeof(DataTemplate), typeof(SfListView), null,
+            propertyChanged: (b, o, n) => ((SfListView)b).CreateItems());
+        public static readonly BindableProperty GroupHeaderTemplateProperty = BindableProperty.Create(nameof(GroupHeaderTemplate), typeof(DataTemplate), typeof(SfListView), null,
+            propertyChanged: (b, o, n) => ((SfListView)b).CreateItems());
         public static readonly BindableProperty SelectionModeProperty = BindableProperty.Create(nameof(SelectionMode), typeof(SelectionMode), typeof(SfListView), SelectionMode.Single);
-        public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(SfListView), null, BindingMode.TwoWay);
+        public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(SfListView), null, BindingMode.TwoWay,
+            propertyChanged: (b, o, n) => ((SfListView)b).OnSelectedItemChanged(o, n));
         public static readonly BindableProperty AutoFitModeProperty = BindableProperty.Create(nameof(AutoFitMode), typeof(AutoFitMode), typeof(SfListView), AutoFitMode.None);
         public static readonly BindableProperty ItemSizeProperty = BindableProperty.Create(nameof(ItemSize), typeof(double), typeof(SfListView), 40d);
         public static readonly BindableProperty ItemSpacingProperty = BindableProperty.Create(nameof(ItemSpacing), typeof(Thickness), typeof(SfListView), default(Thickness));
         public static readonly BindableProperty IsScrollBarVisibleProperty = BindableProperty.Create(nameof(IsScrollBarVisible), typeof(bool), typeof(SfListView), true);
         public static readonly BindableProperty TapCommandProperty = BindableProperty.Create(nameof(TapCommand), typeof(ICommand), typeof(SfListView), null);
+        public static readonly BindableProperty LayoutManagerProperty = BindableProperty.Create(nameof(LayoutManager), typeof(GridLayout), typeof(SfListView), null);
+
+        readonly ExtendedScrollView scrollView = new ExtendedScrollView();
+        readonly VisualContainer container = new VisualContainer();
+        bool tapping;
+
+        public SfListView()
+        {
+            scrollView.Content = container;
+            Children.Add(scrollView);
+            DataSource.GroupDescriptors.CollectionChanged += (s, e) => CreateItems();
+        }
 
         public IEnumerable ItemsSource { get => (IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
         public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }
+        public DataTemplate HeaderTemplate { get => (DataTemplate)GetValue(HeaderTemplateProperty); set => SetValue(HeaderTemplateProperty, value); }
+        public DataTemplate GroupHeaderTemplate { get => (DataTemplate)GetValue(GroupHeaderTemplateProperty); set => SetValue(GroupHeaderTemplateProperty, value); }
         public SelectionMode SelectionMode { get => (SelectionMode)GetValue(SelectionModeProperty); set => SetValue(SelectionModeProperty, value); }
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
         public AutoFitMode AutoFitMode { get => (AutoFitMode)GetValue(AutoFitModeProperty); set => SetValue(AutoFitModeProperty, value); }
@@ -57,13 +76,24 @@ namespace Syncfusion.ListView.XForms
         public Thickness ItemSpacing { get => (Thickness)GetValue(ItemSpacingProperty); set => SetValue(ItemSpacingProperty, value); }
         public bool IsScrollBarVisible { get => (bool)GetValue(IsScrollBarVisibleProperty); set => SetValue(IsScrollBarVisibleProperty, value); }
         public ICommand TapCommand { get => (ICommand)GetValue(TapCommandProperty); set => SetValue(TapCommandProperty, value); }
+        public GridLayout LayoutManager { get => (GridLayout)GetValue(LayoutManagerProperty); set => SetValue(LayoutManagerProperty, value); }
         public bool AllowSwiping { get; set; }
         public DataTemplate RightSwipeTemplate { get; set; }
         public DataTemplate LeftSwipeTemplate { get; set; }
         public Thickness FocusBorderThickness { get; set; }
+        public bool IsStickyHeader { get; set; }
+        public bool IsStickyFooter { get; set; }
+        public Syncfusion.DataSource.DataSource DataSource { get; } = new Syncfusion.DataSource.DataSource();
+        public IList<object> SelectedItems { get; } = new List<object>();
 
         public event EventHandler<ItemSelectionChangedEventArgs> SelectionChanged;
         public event EventHandler<ItemTappedEventArgs> ItemTapped;
+
+        public void Dispose()
+        {
+            OnItemsSourceChanged(ItemsSource as INotifyCollectionChanged, null);
+            container.Children.Clear();
+        }
 
         void OnItemsSourceChanged(INotifyCollectionChanged oldItems, INotifyCollectionChanged newItems)
         {
@@ -82,29 +112,52 @@ namespace Syncfusion.ListView.XForms
 
         void CreateItems()
         {
-            Children.Clear();
+            container.Children.Clear();
+            if (HeaderTemplate != null)
+            {
+                container.Children.Add(CreateView(HeaderTemplate, null));
+            }
             if (ItemsSource == null || ItemTemplate == null)
             {
                 return;
             }
-            foreach (var item in ItemsSource.Cast<object>().ToList())
+            var items = ItemsSource.Cast<object>().ToList();
+            var descriptor = DataSource.GroupDescriptors.FirstOrDefault();
+            if (descriptor == null)
             {
-                var itemView = new StackLayout { BindingContext = item };
-                itemView.Children.Add(CreateView(ItemTemplate, item));
-                foreach (var swipeTemplate in new[] { LeftSwipeTemplate, RightSwipeTemplate })
-                {
-                    if (AllowSwiping && swipeTemplate != null)
-                    {
-                        var swipeView = CreateView(swipeTemplate, item);
-                        swipeView.IsVisible = false;
-                        itemView.Children.Add(swipeView);
-                    }
-                }
-                var tap = new TapGestureRecognizer();
-                tap.Tapped += (s, e) => OnItemTapped(item);
-                itemView.GestureRecognizers.Add(tap);
-                Children.Add(itemView);
+                items.ForEach(AddItem);
+                return;
             }
+            foreach (var group in items.GroupBy(descriptor.GetKey))
+            {
+                if (GroupHeaderTemplate != null)
+                {
+                    container.Children.Add(CreateView(GroupHeaderTemplate, new Syncfusion.DataSource.GroupResult(group.Key, group.ToList())));
+                }
+                foreach (var item in group)
+                {
+                    AddItem(item);
+                }
+            }
+        }
+
+        void AddItem(object item)
+        {
+            var itemView = new ListViewItem { BindingContext = item };
+            itemView.Children.Add(CreateView(ItemTemplate, item));
+            foreach (var swipeTemplate in new[] { LeftSwipeTemplate, RightSwipeTemplate })
+            {
+                if (AllowSwiping && swipeTemplate != null)
+                {
+                    var swipeView = CreateView(swipeTemplate, item);
+                    swipeView.IsVisible = false;
+                    itemView.Children.Add(swipeView);
+                }
+            }
+            var tap = new TapGestureRecognizer();
+            tap.Tapped += (s, e) => OnItemTapped(item);
+            itemView.GestureRecognizers.Add(tap);
+            container.Children.Add(itemView);
         }
 
         View CreateView(DataTemplate template, object item)
@@ -114,7 +167,16 @@ namespace Syncfusion.ListView.XForms
                 template = selector.SelectTemplate(item, this);
             }
             var content = template.CreateContent();
-            return content is ViewCell cell ? cell.View : (View)content;
+            var view = content is ViewCell cell ? cell.View : (View)content;
+            if (item != null)
+            {
+                view.BindingContext = item;
+                if (content is ViewCell itemCell)
+                {
+                    itemCell.BindingContext = item;
+                }
+            }
+            return view;
         }
 
         void OnItemTapped(object item)
@@ -129,12 +191,51 @@ namespace Syncfusion.ListView.XForms
                 return;
             }
             var args = new ItemSelectionChangedEventArgs();
-            if (SelectedItem != null)
+            if (SelectionMode == SelectionMode.Multiple)
             {
-                args.RemovedItems.Add(SelectedItem);
+                if (SelectedItems.Remove(item))
+                {
+                    args.RemovedItems.Add(item);
+                }
+                else
+                {
+                    SelectedItems.Add(item);
+                    args.AddedItems.Add(item);
+                }
             }
-            args.AddedItems.Add(item);
-            SelectedItem = item;
+            else
+            {
+                if (SelectedItem != null)
+                {
+                    args.RemovedItems.Add(SelectedItem);
+                }
+                args.AddedItems.Add(item);
+                SelectedItems.Clear();
+                SelectedItems.Add(item);
+            }
+            tapping = true;
+            SelectedItem = SelectedItems.LastOrDefault();
+            tapping = false;
+            SelectionChanged?.Invoke(this, args);
+        }
+
+        void OnSelectedItemChanged(object oldItem, object newItem)
+        {
+            if (tapping)
+            {
+                return;
+            }
+            var args = new ItemSelectionChangedEventArgs();
+            if (oldItem != null)
+            {
+                SelectedItems.Remove(oldItem);
+                args.RemovedItems.Add(oldItem);
+            }
+            if (newItem != null)
+            {
+                SelectedItems.Add(newItem);
+                args.AddedItems.Add(newItem);
+            }
             SelectionChanged?.Invoke(this, args);
         }
     }
