@@ -13,6 +13,7 @@ namespace Syncfusion.XForms.Graphics
         public double Offset { get => (double)GetValue(OffsetProperty); set => SetValue(OffsetProperty, value); }
     }
 
+    [ContentProperty(nameof(GradientStops))]
     public class SfGradientBrush : BindableObject
     {
         public ObservableCollection<SfGradientStop> GradientStops { get; set; } = new ObservableCollection<SfGradientStop>();

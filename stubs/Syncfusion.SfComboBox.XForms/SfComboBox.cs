@@ -30,7 +30,7 @@ namespace Syncfusion.XForms.ComboBox
         public override string ToString() => Text;
     }
 
-    public class SfComboBox : View
+    public partial class SfComboBox : View
     {
         public static readonly BindableProperty DataSourceProperty = BindableProperty.Create(nameof(DataSource), typeof(IEnumerable), typeof(SfComboBox), null,
             propertyChanged: (b, o, n) => ((SfComboBox)b).SelectedIndex = -1);
