@@ -244,6 +244,7 @@ namespace Syncfusion.XForms.RichTextEditor
             ThemeElement.InitializeThemeResources(this, "SfPickerTheme");
             ThemeElement.InitializeThemeResources(this, "SfPopupLayoutTheme");
             ThemeElement.InitializeThemeResources(this, "SfComboBoxTheme");
+            this.ToolbarHelper.InitializeParentToolbar(this.ToolbarOptions);
             // Assigned last, so the change handler sees the grid and both children already in
             // place.
             if (Device.RuntimePlatform == "UWP")
@@ -1097,14 +1098,14 @@ namespace Syncfusion.XForms.RichTextEditor
 
             this.SetDynamicResource(DefaultFontColorProperty, "SfRichTextEditorFontColor");
 
-            this.SetDynamicResource(ToolbarSettings.ToolbarBackgroundColorProperty, "SfRichTextEditorToolbarBackgroundColor");
-            this.SetDynamicResource(ToolbarSettings.BackgroundColorProperty, "SfRichTextEditorToolbarButtonColor");
-            this.SetDynamicResource(ToolbarSettings.TextColorProperty, "SfRichTextEditorToolbarTextColor");
-            this.SetDynamicResource(ToolbarSettings.ButtonToggleColorProperty, "SfRichTextEditorToolbarPressedColor");
-            this.SetDynamicResource(ToolbarSettings.ColorButtonSelectionColorProperty, "SyncPrimaryLightColor");
-            this.SetDynamicResource(ToolbarSettings.ToolbarBorderColorProperty, "SfImageEditorToolbarBorderColor");
-            this.SetDynamicResource(ToolbarSettings.ToolbarLineSeparatorColorProperty, "SfImageEditorToolbarLineSeparatorColor");
-            this.SetDynamicResource(ToolbarSettings.PopupBorderColorProperty, "SfPopupLayoutHeaderBackgroundColor");
+            this.ToolbarSettings.SetDynamicResource(ToolbarSettings.ToolbarBackgroundColorProperty, "SfRichTextEditorToolbarBackgroundColor");
+            this.ToolbarSettings.SetDynamicResource(ToolbarSettings.BackgroundColorProperty, "SfRichTextEditorToolbarButtonColor");
+            this.ToolbarSettings.SetDynamicResource(ToolbarSettings.TextColorProperty, "SfRichTextEditorToolbarTextColor");
+            this.ToolbarSettings.SetDynamicResource(ToolbarSettings.ButtonToggleColorProperty, "SfRichTextEditorToolbarPressedColor");
+            this.ToolbarSettings.SetDynamicResource(ToolbarSettings.ColorButtonSelectionColorProperty, "SyncPrimaryLightColor");
+            this.ToolbarSettings.SetDynamicResource(ToolbarSettings.ToolbarBorderColorProperty, "SfImageEditorToolbarBorderColor");
+            this.ToolbarSettings.SetDynamicResource(ToolbarSettings.ToolbarLineSeparatorColorProperty, "SfImageEditorToolbarLineSeparatorColor");
+            this.ToolbarSettings.SetDynamicResource(ToolbarSettings.PopupBorderColorProperty, "SfPopupLayoutHeaderBackgroundColor");
         }
 
         internal void SetBackgroundColorForRTE(string color)
@@ -1708,9 +1709,9 @@ namespace Syncfusion.XForms.RichTextEditor
             var richText = bindable as SfRichTextEditor;
             if (richText != null)
             {
-                // Skips the reload when the new value equals the text the native side last
+                // Skips the reload when the new value equals the text or HTML the native side last
                 // reported, so an update from the editor's own typing does not echo back into it.
-                if (richText.RawString != (string)newValue)
+                if (richText.RawString != (string)newValue && richText.HtmlString != (string)newValue)
                 {
                     richText.CurrentString = newValue as string;
                     richText.LoadData(newValue as string);
@@ -1722,9 +1723,8 @@ namespace Syncfusion.XForms.RichTextEditor
         {
             var editor = bindable as SfRichTextEditor;
 
-            // The toolbar is rebuilt when options change, or when it is still empty, which covers
-            // the first assignment. Existing items, including sub toolbar items, are cleared
-            // before the rebuild.
+            // The toolbar is rebuilt when options change, or when it is still empty. Existing items,
+            // including sub toolbar items, are cleared before the rebuild.
             bool isToolbarNullOrZero = editor.Toolbar.ToolbarItems != null && editor.Toolbar.ToolbarItems.Count == 0;
             SfToolbar subToolar = editor.toolbarContainer.SubToolbar;
             if (!newValue.Equals(oldValue) || isToolbarNullOrZero)
