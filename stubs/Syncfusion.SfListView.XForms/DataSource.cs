@@ -1,4 +1,4 @@
-// Stand-in for the Syncfusion data source behind the list view: the group descriptors that sort its items into groups.
+// Stand-in for the Syncfusion data source behind the list view: the filter that picks its items and the group descriptors that sort them into groups.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -42,6 +42,16 @@ namespace Syncfusion.DataSource
 
     public class DataSource
     {
+        public DataSource()
+        {
+            GroupDescriptors.CollectionChanged += (s, e) => Changed?.Invoke(this, EventArgs.Empty);
+        }
+
         public ObservableCollection<GroupDescriptor> GroupDescriptors { get; } = new ObservableCollection<GroupDescriptor>();
+        public Predicate<object> Filter { get; set; }
+
+        internal event EventHandler Changed;
+
+        public void RefreshFilter() => Changed?.Invoke(this, EventArgs.Empty);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the parts of the Syncfusion list view: its grid layout, its scroll view, the container of its rows and each row.
+// Stand-in for the parts of the Syncfusion list view: its grid layout, the row container it creates per item, and the scroll view and visual container types the app's cells look for among their parents.
 using System;
 using Xamarin.Forms;
 

@@ -54,15 +54,11 @@ namespace Syncfusion.ListView.XForms
         public static readonly BindableProperty TapCommandProperty = BindableProperty.Create(nameof(TapCommand), typeof(ICommand), typeof(SfListView), null);
         public static readonly BindableProperty LayoutManagerProperty = BindableProperty.Create(nameof(LayoutManager), typeof(GridLayout), typeof(SfListView), null);
 
-        readonly ExtendedScrollView scrollView = new ExtendedScrollView();
-        readonly VisualContainer container = new VisualContainer();
         bool tapping;
 
         public SfListView()
         {
-            scrollView.Content = container;
-            Children.Add(scrollView);
-            DataSource.GroupDescriptors.CollectionChanged += (s, e) => CreateItems();
+            DataSource.Changed += (s, e) => CreateItems();
         }
 
         public IEnumerable ItemsSource { get => (IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
@@ -88,11 +84,12 @@ namespace Syncfusion.ListView.XForms
 
         public event EventHandler<ItemSelectionChangedEventArgs> SelectionChanged;
         public event EventHandler<ItemTappedEventArgs> ItemTapped;
+        public event EventHandler<QueryItemSizeEventArgs> QueryItemSize;
 
         public void Dispose()
         {
             OnItemsSourceChanged(ItemsSource as INotifyCollectionChanged, null);
-            container.Children.Clear();
+            Children.Clear();
         }
 
         void OnItemsSourceChanged(INotifyCollectionChanged oldItems, INotifyCollectionChanged newItems)
@@ -112,38 +109,38 @@ namespace Syncfusion.ListView.XForms
 
         void CreateItems()
         {
-            container.Children.Clear();
-            if (HeaderTemplate != null)
-            {
-                container.Children.Add(CreateView(HeaderTemplate, null));
-            }
+            Children.Clear();
             if (ItemsSource == null || ItemTemplate == null)
             {
                 return;
             }
-            var items = ItemsSource.Cast<object>().ToList();
+            var items = ItemsSource.Cast<object>().Where(item => DataSource.Filter?.Invoke(item) != false).ToList();
             var descriptor = DataSource.GroupDescriptors.FirstOrDefault();
-            if (descriptor == null)
+            var groups = descriptor == null
+                ? new[] { new Syncfusion.DataSource.GroupResult(null, items) }
+                : items.GroupBy(descriptor.GetKey).Select(g => new Syncfusion.DataSource.GroupResult(g.Key, g.ToList())).ToArray();
+            foreach (var group in groups)
             {
-                items.ForEach(AddItem);
-                return;
-            }
-            foreach (var group in items.GroupBy(descriptor.GetKey))
-            {
-                if (GroupHeaderTemplate != null)
+                for (var i = 0; i < group.Count; i++)
                 {
-                    container.Children.Add(CreateView(GroupHeaderTemplate, new Syncfusion.DataSource.GroupResult(group.Key, group.ToList())));
-                }
-                foreach (var item in group)
-                {
-                    AddItem(item);
+                    var itemView = new ListViewItem { BindingContext = group.Items[i] };
+                    if (Children.Count == 0 && HeaderTemplate != null)
+                    {
+                        var header = CreateView(HeaderTemplate, null);
+                        header.SetBinding(BindingContextProperty, new Binding(nameof(BindingContext), source: this));
+                        itemView.Children.Add(header);
+                    }
+                    if (i == 0 && descriptor != null && GroupHeaderTemplate != null)
+                    {
+                        itemView.Children.Add(CreateView(GroupHeaderTemplate, group));
+                    }
+                    AddItem(itemView, group.Items[i]);
                 }
             }
         }
 
-        void AddItem(object item)
+        void AddItem(ListViewItem itemView, object item)
         {
-            var itemView = new ListViewItem { BindingContext = item };
             itemView.Children.Add(CreateView(ItemTemplate, item));
             foreach (var swipeTemplate in new[] { LeftSwipeTemplate, RightSwipeTemplate })
             {
@@ -157,7 +154,13 @@ namespace Syncfusion.ListView.XForms
             var tap = new TapGestureRecognizer();
             tap.Tapped += (s, e) => OnItemTapped(item);
             itemView.GestureRecognizers.Add(tap);
-            container.Children.Add(itemView);
+            var size = new QueryItemSizeEventArgs { ItemSize = ItemSize };
+            QueryItemSize?.Invoke(this, size);
+            if (size.Handled)
+            {
+                itemView.HeightRequest = size.ItemSize;
+            }
+            Children.Add(itemView);
         }
 
         View CreateView(DataTemplate template, object item)
