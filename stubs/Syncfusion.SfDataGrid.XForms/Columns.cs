@@ -95,8 +95,6 @@ namespace Syncfusion.SfDataGrid.XForms
         public string MappingName { get; set; }
         public string Format { get; set; }
         public SummaryType SummaryType { get; set; }
-
-        internal string Describe(IList<object> items) => (Format ?? "{Count}").Replace("{Count}", items.Count.ToString());
     }
 
     public class GridTableSummaryRow
@@ -105,15 +103,5 @@ namespace Syncfusion.SfDataGrid.XForms
         public GridTableSummaryRowPosition Position { get; set; }
         public bool ShowSummaryInRow { get; set; }
         public ObservableCollection<GridSummaryColumn> SummaryColumns { get; } = new ObservableCollection<GridSummaryColumn>();
-
-        internal string Describe(IList<object> items)
-        {
-            var text = Title ?? string.Empty;
-            foreach (var column in SummaryColumns)
-            {
-                text = text.Replace("{" + column.Name + "}", column.Describe(items));
-            }
-            return text;
-        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Syncfusion data grid: a layout with a header row and one row view per ItemsSource item holding a cell per column; tapping a row raises GridTapped and selects it.
+// Stand-in for the Syncfusion data grid: a layout with one row view per ItemsSource item, holding a cell per visible column; tapping a row raises GridTapped and selects it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,6 +26,15 @@ namespace Syncfusion.SfDataGrid.XForms
         LastColumnFill
     }
 
+    public class DataGridStyle
+    {
+        public virtual Color GetHeaderBackgroundColor() => Color.Default;
+
+        public virtual Color GetHeaderForegroundColor() => Color.Default;
+
+        public virtual Color GetSelectionBackgroundColor() => Color.Default;
+    }
+
     public class GridSelectionChangedEventArgs : EventArgs
     {
     }
@@ -51,12 +60,13 @@ namespace Syncfusion.SfDataGrid.XForms
         public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(SfDataGrid), null,
             propertyChanged: (b, o, n) => ((SfDataGrid)b).OnItemsSourceChanged(o as INotifyCollectionChanged, n as INotifyCollectionChanged));
         public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(SfDataGrid), null, BindingMode.TwoWay,
-            propertyChanged: (b, o, n) => ((SfDataGrid)b).SelectionChanged?.Invoke(b, new GridSelectionChangedEventArgs()));
+            propertyChanged: (b, o, n) => ((SfDataGrid)b).OnSelectedItemChanged());
         public static readonly BindableProperty SelectionModeProperty = BindableProperty.Create(nameof(SelectionMode), typeof(SelectionMode), typeof(SfDataGrid), SelectionMode.Single);
         public static readonly BindableProperty ColumnSizerProperty = BindableProperty.Create(nameof(ColumnSizer), typeof(ColumnSizer), typeof(SfDataGrid), ColumnSizer.None);
         public static readonly BindableProperty AllowEditingProperty = BindableProperty.Create(nameof(AllowEditing), typeof(bool), typeof(SfDataGrid), false);
         public static readonly BindableProperty AutoGenerateColumnsProperty = BindableProperty.Create(nameof(AutoGenerateColumns), typeof(bool), typeof(SfDataGrid), true);
-        public static readonly BindableProperty GridStyleProperty = BindableProperty.Create(nameof(GridStyle), typeof(object), typeof(SfDataGrid), null);
+        public static readonly BindableProperty GridStyleProperty = BindableProperty.Create(nameof(GridStyle), typeof(DataGridStyle), typeof(SfDataGrid), new DataGridStyle(),
+            propertyChanged: (b, o, n) => ((SfDataGrid)b).Refresh());
         public static readonly BindableProperty AllowGroupExpandCollapseProperty = BindableProperty.Create(nameof(AllowGroupExpandCollapse), typeof(bool), typeof(SfDataGrid), false);
         public static readonly BindableProperty AutoExpandGroupsProperty = BindableProperty.Create(nameof(AutoExpandGroups), typeof(bool), typeof(SfDataGrid), true);
         public static readonly BindableProperty RowHeightProperty = BindableProperty.Create(nameof(RowHeight), typeof(double), typeof(SfDataGrid), -1d);
@@ -73,7 +83,6 @@ namespace Syncfusion.SfDataGrid.XForms
                 Refresh();
             };
             GroupColumnDescriptions.CollectionChanged += (s, e) => Refresh();
-            TableSummaryRows.CollectionChanged += (s, e) => Refresh();
         }
 
         public IEnumerable ItemsSource { get => (IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
@@ -82,7 +91,7 @@ namespace Syncfusion.SfDataGrid.XForms
         public ColumnSizer ColumnSizer { get => (ColumnSizer)GetValue(ColumnSizerProperty); set => SetValue(ColumnSizerProperty, value); }
         public bool AllowEditing { get => (bool)GetValue(AllowEditingProperty); set => SetValue(AllowEditingProperty, value); }
         public bool AutoGenerateColumns { get => (bool)GetValue(AutoGenerateColumnsProperty); set => SetValue(AutoGenerateColumnsProperty, value); }
-        public object GridStyle { get => GetValue(GridStyleProperty); set => SetValue(GridStyleProperty, value); }
+        public DataGridStyle GridStyle { get => (DataGridStyle)GetValue(GridStyleProperty); set => SetValue(GridStyleProperty, value); }
         public bool AllowGroupExpandCollapse { get => (bool)GetValue(AllowGroupExpandCollapseProperty); set => SetValue(AllowGroupExpandCollapseProperty, value); }
         public bool AutoExpandGroups { get => (bool)GetValue(AutoExpandGroupsProperty); set => SetValue(AutoExpandGroupsProperty, value); }
         public double RowHeight { get => (double)GetValue(RowHeightProperty); set => SetValue(RowHeightProperty, value); }
@@ -98,36 +107,19 @@ namespace Syncfusion.SfDataGrid.XForms
         {
             Children.Clear();
             var columns = Columns.Where(c => !c.IsHidden).ToList();
-            var header = new StackLayout { Orientation = StackOrientation.Horizontal };
-            foreach (var column in columns)
-            {
-                header.Children.Add(column.ApplyWidth(new Label { Text = column.HeaderText }));
-            }
-            Children.Add(header);
             var items = ItemsSource?.Cast<object>().ToList() ?? new List<object>();
-            AddSummaries(items, GridTableSummaryRowPosition.Top);
             var group = GroupColumnDescriptions.FirstOrDefault();
-            if (group == null)
-            {
-                items.ForEach(item => AddRow(item, columns));
-            }
-            else
-            {
-                foreach (var rows in items.GroupBy(item => Binder.Value(item, group.ColumnName)))
-                {
-                    Children.Add(new Label { Text = rows.Key?.ToString() });
-                    foreach (var item in rows)
-                    {
-                        AddRow(item, columns);
-                    }
-                }
-            }
-            AddSummaries(items, GridTableSummaryRowPosition.Bottom);
+            var rows = group == null ? items : items.GroupBy(item => Binder.Value(item, group.ColumnName)).SelectMany(g => g).ToList();
+            rows.ForEach(item => AddRow(item, columns));
         }
 
         void AddRow(object item, List<GridColumn> columns)
         {
             var row = new StackLayout { Orientation = StackOrientation.Horizontal, BindingContext = item };
+            if (SelectedItem != null && Equals(item, SelectedItem))
+            {
+                row.BackgroundColor = (GridStyle ?? new DataGridStyle()).GetSelectionBackgroundColor();
+            }
             if (RowHeight >= 0)
             {
                 row.HeightRequest = RowHeight;
@@ -142,14 +134,6 @@ namespace Syncfusion.SfDataGrid.XForms
             Children.Add(row);
         }
 
-        void AddSummaries(List<object> items, GridTableSummaryRowPosition position)
-        {
-            foreach (var summaryRow in TableSummaryRows.Where(r => r.Position == position))
-            {
-                Children.Add(new Label { Text = summaryRow.Describe(items) });
-            }
-        }
-
         void OnRowTapped(object item)
         {
             GridTapped?.Invoke(this, new GridTappedEventArgs());
@@ -161,6 +145,16 @@ namespace Syncfusion.SfDataGrid.XForms
             {
                 SelectedItem = item;
             }
+        }
+
+        void OnSelectedItemChanged()
+        {
+            var selection = (GridStyle ?? new DataGridStyle()).GetSelectionBackgroundColor();
+            foreach (var row in Children)
+            {
+                row.BackgroundColor = Equals(row.BindingContext, SelectedItem) ? selection : Color.Default;
+            }
+            SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs());
         }
 
         void OnItemsSourceChanged(INotifyCollectionChanged oldItems, INotifyCollectionChanged newItems)
