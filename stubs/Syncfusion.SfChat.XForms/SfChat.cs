@@ -1,4 +1,4 @@
-// Stand-in for the Syncfusion chat control: a layout listing the bound messages, with an entry and a send button that raise SendMessage.
+// Stand-in for the Syncfusion chat control: a layout listing the bound messages with their authors, with an entry and a send button that raise SendMessage.
 using System;
 using System.Collections;
 using System.Collections.Specialized;
@@ -11,9 +11,20 @@ namespace Syncfusion.XForms.Chat
         Rectangle
     }
 
+    public class Author
+    {
+        public string Name { get; set; }
+    }
+
+    public class ChatTypingIndicator
+    {
+    }
+
     public class TextMessage
     {
+        public Author Author { get; set; }
         public string Text { get; set; }
+        public DateTime DateTime { get; set; }
     }
 
     public class SendMessageEventArgs : EventArgs
@@ -96,9 +107,11 @@ namespace Syncfusion.XForms.Chat
             }
             foreach (var message in Messages)
             {
-                var label = new Label { BindingContext = message };
-                label.SetBinding(Label.TextProperty, nameof(TextMessage.Text));
-                messagesView.Children.Add(label);
+                var author = new Label();
+                author.SetBinding(Label.TextProperty, "Author.Name");
+                var text = new Label();
+                text.SetBinding(Label.TextProperty, nameof(TextMessage.Text));
+                messagesView.Children.Add(new StackLayout { Orientation = StackOrientation.Horizontal, BindingContext = message, Children = { author, text } });
             }
         }
     }

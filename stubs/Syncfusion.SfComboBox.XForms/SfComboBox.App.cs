@@ -1,4 +1,5 @@
-// Stand-in for the Syncfusion combo box's drop-down button and custom view, as the app's pages set them.
+// Stand-in for the Syncfusion combo box's drop-down button, custom view and items source, as the app's pages set them.
+using System.Collections;
 using Xamarin.Forms;
 
 namespace Syncfusion.XForms.ComboBox
@@ -21,5 +22,6 @@ namespace Syncfusion.XForms.ComboBox
 
         public DropDownButtonSettings DropDownButtonSettings { get => (DropDownButtonSettings)GetValue(DropDownButtonSettingsProperty); set => SetValue(DropDownButtonSettingsProperty, value); }
         public View CustomView { get => (View)GetValue(CustomViewProperty); set => SetValue(CustomViewProperty, value); }
+        public IEnumerable ItemsSource { get => DataSource; set => DataSource = value; }
     }
 }
