@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using TeachersApp.CustomControls;
 using TeachersApp.Models;
 using Plugin.Media.Abstractions;
 using Plugin.Media;

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using TeachersApp.Helpers;
 using System;
-using TeachersApp.Controls.SfRotator.TabbedHomePage;
 using System.Collections.Generic;
 using Acr.UserDialogs;
 using TeachersApp.Models;

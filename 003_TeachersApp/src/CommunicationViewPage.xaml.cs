@@ -6,7 +6,6 @@ using System.Linq;
 using System.Timers;
 using Acr.UserDialogs;
 using Rg.Plugins.Popup.Extensions;
-using Syncfusion.XForms.DataGrid;
 using TeachersApp.Models;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Syncfusion.ListView.XForms.Control;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Essentials;
 

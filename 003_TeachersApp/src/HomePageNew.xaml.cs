@@ -899,7 +899,7 @@ namespace TeachersApp
         {
             // Both the stored property and the in-memory flag are cleared before leaving, so
             // neither one still reads as logged in.
-            Application.Current.Properties["IsLoggedIn"] = false;
+            Xamarin.Forms.Application.Current.Properties["IsLoggedIn"] = false;
             App.IsUserLoggedIn = false;
             App.GoToLogin();
         }

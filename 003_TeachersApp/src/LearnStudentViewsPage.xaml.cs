@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Microsoft.AspNetCore.SignalR.Client;
 using Acr.UserDialogs;
-using Syncfusion.SfListView.XForms;
 using TeachersApp.Models;
 namespace TeachersApp
 {

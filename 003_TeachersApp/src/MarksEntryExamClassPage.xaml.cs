@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using TeachersApp.Models;
-using TeachersApp.Services;
 using Acr.UserDialogs;
 using Rg.Plugins.Popup.Extensions;
 using Syncfusion.XForms.Buttons;

@@ -18,5 +18,6 @@ namespace TeachersApp
         public string Trans_Id { get; set; }
         public string ResponseCode { get; set; }
         public string ApprovalRefNo { get; set; }
+        public string PaymentMode { get; set; }
     }
 }

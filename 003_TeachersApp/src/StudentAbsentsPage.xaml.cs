@@ -9,7 +9,6 @@ using FFImageLoading.Forms;
 using Acr.UserDialogs;
 
 using Newtonsoft.Json;
-using TeachersApp.Interfaces;
 
 namespace TeachersApp
 {

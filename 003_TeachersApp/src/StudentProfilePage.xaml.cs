@@ -313,6 +313,7 @@ namespace TeachersApp
                 // iOSSafeArea keeps its height from the markup.
                 this.iOSSafeArea.Height = AppSettings.Instance.SafeAreaHeight;
             }
+        }
 
         /// <summary>
         /// Builds the card used for each list entry; binds to Text, Name and ImagePath on the

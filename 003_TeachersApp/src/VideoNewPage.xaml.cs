@@ -9,7 +9,6 @@ using Xamarin.Essentials;
 using Plugin.Media.Abstractions;
 using Plugin.Media;
 using Syncfusion.SfBusyIndicator.XForms;
-using FFImageLoading.Extensions;
 
 namespace TeachersApp
 {

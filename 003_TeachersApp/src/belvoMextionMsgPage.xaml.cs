@@ -1,9 +1,7 @@
-using TeachersApp.Constant;
 using TeachersApp.Controls;
 using TeachersApp.Converters;
 using TeachersApp.Helpers;
 using TeachersApp.Models;
-using TeachersApp.Popup;
 using TeachersApp.ViewModels;
 using TeachersApp.Views;
 using Syncfusion.XForms.ComboBox;
@@ -12,7 +10,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using TeachersApp.Services;
 using Button = Xamarin.Forms.Button;
 
 using System.Linq;

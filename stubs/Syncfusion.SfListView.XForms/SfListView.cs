@@ -16,6 +16,13 @@ namespace Syncfusion.ListView.XForms
         Multiple
     }
 
+    public enum TouchGesture
+    {
+        Tap,
+        DoubleTap,
+        Hold
+    }
+
     public enum AutoFitMode
     {
         None,
@@ -73,7 +80,9 @@ namespace Syncfusion.ListView.XForms
         public bool IsScrollBarVisible { get => (bool)GetValue(IsScrollBarVisibleProperty); set => SetValue(IsScrollBarVisibleProperty, value); }
         public ICommand TapCommand { get => (ICommand)GetValue(TapCommandProperty); set => SetValue(TapCommandProperty, value); }
         public GridLayout LayoutManager { get => (GridLayout)GetValue(LayoutManagerProperty); set => SetValue(LayoutManagerProperty, value); }
+        public TouchGesture SelectionGesture { get; set; }
         public bool AllowSwiping { get; set; }
+        public double SwipeOffset { get; set; }
         public DataTemplate RightSwipeTemplate { get; set; }
         public DataTemplate LeftSwipeTemplate { get; set; }
         public Thickness FocusBorderThickness { get; set; }

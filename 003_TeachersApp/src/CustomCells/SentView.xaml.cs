@@ -1,4 +1,3 @@
-using Syncfusion.DataSource.Extensions;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

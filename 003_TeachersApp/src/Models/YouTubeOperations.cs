@@ -29,6 +29,8 @@ namespace TeachersApp.Models
         QualityMedium,
         QualityHigh,
         NotAvailable,
-        Unknown
+        Unknown,
+        Minimum240,
+        Maximum
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using TeachersApp.AppLayout.Models;
-using TeachersApp.AppLayout.Services;
 using TeachersApp.AppLayout.Views;
 using TeachersApp.Models.About;
 using Syncfusion.ListView.XForms;

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 using TeachersApp.ViewModels.Catalog;
 using Syncfusion.XForms.Buttons;
 using TeachersApp.AppLayout.Models;
-using TeachersApp.Constants;
 using TeachersApp.AppLayout.Views;
 using TeachersApp.Models;
 using TeachersApp.DataService;
