@@ -13,6 +13,7 @@ namespace TeachersApp
         public App()
         {
             InitializeComponent();
+            Resources.MergedDictionaries.Add(new LoginStyles());
 
             CurrentApp = this;
             TodoManager = new TodoItemManager(new RestService());

@@ -29,7 +29,7 @@ namespace Host
         {
             this.output = output;
             Directory.CreateDirectory(dataFolder);
-            loop = new MainLoop();
+            loop = new MainLoop(output);
             Device.PlatformServices = new PlatformServices(loop, output);
             Device.Info = new PhoneDisplay();
             Device.SetIdiom(TargetIdiom.Phone);
@@ -50,7 +50,7 @@ namespace Host
             Run(() => new App());
         }
 
-        public Page CurrentPage => Current(Application.Current.MainPage);
+        public Page CurrentPage => Application.Current?.MainPage == null ? null : Current(Application.Current.MainPage);
 
         public void Run(Action action)
         {
@@ -72,7 +72,7 @@ namespace Host
                 loop.RunUntilIdle(Quiet, Limit);
                 EnablePages(Application.Current.MainPage);
                 var page = CurrentPage;
-                if (page == shown)
+                if (page == null || page == shown)
                 {
                     return;
                 }
@@ -137,7 +137,7 @@ namespace Host
             args.SetResult(chosen);
         }
 
-        public void Show() => output.Write(Screen.Describe(CurrentPage, Menu()));
+        public void Show() => output.Write(CurrentPage == null ? "== (no page)\n" : Screen.Describe(CurrentPage, Menu()));
 
         public bool Execute(string line)
         {
@@ -320,14 +320,15 @@ namespace Host
         View MenuList()
         {
             var page = CurrentPage;
-            for (Element e = page; e != null; e = e.Parent)
+            var drawer = Screen.Descendants(page).FirstOrDefault(d => d.GetType().GetProperty("DrawerContentView") != null);
+            var drawerOpen = drawer != null && drawer.GetType().GetProperty("IsOpen")?.GetValue(drawer) is true;
+            for (Element e = page; e != null && !drawerOpen; e = e.Parent)
             {
                 if (e is MasterDetailPage flyout)
                 {
                     return Screen.Lists(flyout.Master).FirstOrDefault();
                 }
             }
-            var drawer = Screen.Descendants(page).FirstOrDefault(d => d.GetType().GetProperty("DrawerContentView") != null);
             var content = drawer?.GetType().GetProperty("DrawerContentView").GetValue(drawer) as Element;
             return content == null ? null : Screen.Lists(content).FirstOrDefault();
         }

@@ -19,10 +19,12 @@ namespace Host
     {
         readonly BlockingCollection<(SendOrPostCallback Callback, object State)> queue = new BlockingCollection<(SendOrPostCallback, object)>();
         readonly Thread thread = Thread.CurrentThread;
+        readonly TextWriter output;
         int requestsInFlight;
 
-        public MainLoop()
+        public MainLoop(TextWriter output)
         {
+            this.output = output;
             SetSynchronizationContext(this);
             DiagnosticListener.AllListeners.Subscribe(this);
         }
@@ -53,7 +55,14 @@ namespace Host
             {
                 if (queue.TryTake(out var item, 20))
                 {
-                    item.Callback(item.State);
+                    try
+                    {
+                        item.Callback(item.State);
+                    }
+                    catch (Exception e)
+                    {
+                        output.WriteLine("[crash] " + e.GetBaseException().Message);
+                    }
                     idleSince.Restart();
                 }
                 else if (Volatile.Read(ref requestsInFlight) > 0)

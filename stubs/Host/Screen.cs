@@ -60,7 +60,7 @@ namespace Host
                     }
                     else
                     {
-                        var value = Value(child);
+                        var value = child is Layout && child is View tappable && tappable.GestureRecognizers.OfType<TapGestureRecognizer>().Any() ? Texts(child) : Value(child);
                         text.AppendLine(string.IsNullOrEmpty(value) ? $"  {name} ({kind})" : $"  {name} ({kind}): {value}");
                     }
                 }
@@ -78,7 +78,7 @@ namespace Host
                 case Entry entry:
                     return entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text;
                 case Button button:
-                    return string.IsNullOrWhiteSpace(button.Text) ? Texts(button) : button.Text;
+                    return string.IsNullOrWhiteSpace(button.Text) ? string.Join(" | ", Descendants(button).Select(Value).Where(t => !string.IsNullOrWhiteSpace(t))) : button.Text;
                 case Switch toggle:
                     return toggle.IsToggled ? "on" : "off";
                 case CheckBox check:
