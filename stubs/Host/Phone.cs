@@ -30,7 +30,7 @@ namespace Host
             this.output = output;
             Directory.CreateDirectory(dataFolder);
             loop = new MainLoop(output);
-            Device.PlatformServices = new PlatformServices(loop, output);
+            Device.PlatformServices = new PlatformServices(loop, output, dataFolder);
             Device.Info = new PhoneDisplay();
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Get<ISystemResourcesProvider>();
@@ -60,7 +60,7 @@ namespace Host
             }
             catch (Exception e)
             {
-                output.WriteLine("[error] " + e.GetBaseException().Message);
+                output.WriteLine("[error] " + e);
             }
             Settle();
         }

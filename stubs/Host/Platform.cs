@@ -106,11 +106,13 @@ namespace Host
     {
         readonly MainLoop loop;
         readonly TextWriter output;
+        readonly string folder;
 
-        public PlatformServices(MainLoop loop, TextWriter output)
+        public PlatformServices(MainLoop loop, TextWriter output, string folder)
         {
             this.loop = loop;
             this.output = output;
+            this.folder = folder;
         }
 
         public bool IsInvokeRequired => !loop.IsMainThread;
@@ -158,7 +160,7 @@ namespace Host
             }
         }
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => null;
+        public IIsolatedStorageFile GetUserStoreForApplication() => new AppStorage(Path.Combine(folder, "storage"));
 
         public void OpenUriAction(Uri uri) => output.WriteLine("[browser] " + uri);
 
@@ -181,6 +183,31 @@ namespace Host
         public void QuitApplication() => output.WriteLine("[app] quit");
 
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(0, 0));
+    }
+
+    class AppStorage : IIsolatedStorageFile
+    {
+        readonly string root;
+
+        public AppStorage(string root)
+        {
+            this.root = root;
+            Directory.CreateDirectory(root);
+        }
+
+        string Full(string path) => Path.Combine(root, path);
+
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
     }
 
     class LoopTicker : Ticker

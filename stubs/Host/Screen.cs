@@ -121,19 +121,28 @@ namespace Host
         public static string Texts(Element element)
         {
             var parts = new List<string>();
-            foreach (var e in new[] { element }.Concat(Descendants(element)))
+            CollectTexts(element, parts);
+            return string.Join(" | ", parts.Distinct());
+        }
+
+        static void CollectTexts(Element element, List<string> parts)
+        {
+            if (element is VisualElement visual && !visual.IsVisible)
             {
-                if (e is VisualElement visual && !visual.IsVisible)
+                return;
+            }
+            var value = element is Label || element is Entry || element is Editor || element is Button ? Value(element) : null;
+            if (!string.IsNullOrWhiteSpace(value))
+            {
+                parts.Add(value.Trim());
+            }
+            if (!(element is Button))
+            {
+                foreach (var child in Children(element))
                 {
-                    continue;
-                }
-                var value = e is Label || e is Entry || e is Editor || e is Button ? Value(e) : null;
-                if (!string.IsNullOrWhiteSpace(value))
-                {
-                    parts.Add(value.Trim());
+                    CollectTexts(child, parts);
                 }
             }
-            return string.Join(" | ", parts.Distinct());
         }
 
         static Dictionary<Element, string> Names(Element root)
@@ -162,7 +171,7 @@ namespace Host
 
         public static Element Find(Page page, string name)
         {
-            var found = Names(page).FirstOrDefault(n => n.Value == name).Key;
+            var found = Names(page).Where(n => n.Value == name).Select(n => n.Key).OrderBy(e => e is VisualElement v && IsShown(v) ? 0 : 1).FirstOrDefault();
             return found ?? page.ToolbarItems.FirstOrDefault(t => t.Text == name);
         }
 
