@@ -8,14 +8,13 @@ namespace TeachersApp
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class App : Application
     {
-        static TodoItemDatabase database;
-
         public App()
         {
             InitializeComponent();
             Resources.MergedDictionaries.Add(new LoginStyles());
 
             CurrentApp = this;
+            Database = new TodoItemDatabase();
             TodoManager = new TodoItemManager(new RestService());
             DisplaySettings = DependencyService.Get<IDisplaySettings>();
 
@@ -26,7 +25,7 @@ namespace TeachersApp
 
         public static TodoItemManager TodoManager { get; set; }
 
-        public static TodoItemDatabase Database => database ?? (database = new TodoItemDatabase());
+        public static TodoItemDatabase Database { get; private set; }
 
         public static IDisplaySettings DisplaySettings { get; private set; }
 

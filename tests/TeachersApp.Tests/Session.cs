@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
+using System.Threading.Tasks;
 using Host;
 using Microsoft.AspNetCore.Builder;
 using Xunit;
@@ -24,7 +25,7 @@ namespace TeachersApp.Tests
             var seedFile = Path.Combine(folder, "seed.json");
             File.WriteAllText(seedFile, data.ToJsonString());
             server = SchoolServer.Program.Build(seedFile, new[] { "--urls", "http://127.0.0.1:0" }, ServerLog);
-            server.StartAsync().Wait();
+            Task.Run(() => server.StartAsync()).Wait();
             Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", server.Urls.First());
             Console.SetOut(output);
             Phone = new Phone(Path.Combine(folder, "phone"), output);
@@ -54,6 +55,9 @@ namespace TeachersApp.Tests
             return output.ToString();
         }
 
+        public string Login(string user, string password, int branch = 0) =>
+            Do($"pick BranchPicker {branch}", $"type usernameEntry {user}", $"type passwordEntry {password}", "tap LoginButton");
+
         public void Restart()
         {
             Phone = new Phone(Path.Combine(folder, "phone"), output);
@@ -61,7 +65,7 @@ namespace TeachersApp.Tests
 
         public void Dispose()
         {
-            server.StopAsync().Wait();
+            Task.Run(() => server.StopAsync()).Wait();
             Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", null);
             try { Directory.Delete(folder, true); } catch (IOException) { }
         }
