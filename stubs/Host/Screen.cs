@@ -46,6 +46,10 @@ namespace Host
                     continue;
                 }
                 var isList = IsList(child);
+                if (!names.ContainsKey(child) && child is Button unnamed && !string.IsNullOrWhiteSpace(Value(unnamed)))
+                {
+                    text.AppendLine($"  - ({child.GetType().Name}): {Value(unnamed)}");
+                }
                 if (names.TryGetValue(child, out var name))
                 {
                     var kind = child.GetType().Name;
@@ -172,7 +176,8 @@ namespace Host
         public static Element Find(Page page, string name)
         {
             var found = Names(page).Where(n => n.Value == name).Select(n => n.Key).OrderBy(e => e is VisualElement v && IsShown(v) ? 0 : 1).FirstOrDefault();
-            return found ?? page.ToolbarItems.FirstOrDefault(t => t.Text == name);
+            return found ?? page.ToolbarItems.FirstOrDefault(t => t.Text == name)
+                ?? (Element)Descendants(page).OfType<Button>().FirstOrDefault(b => IsShown(b) && Value(b) == name);
         }
 
         public static bool IsShown(VisualElement element)
