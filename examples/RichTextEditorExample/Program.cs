@@ -17,7 +17,7 @@ namespace RichTextEditorExample
 
         static void Main()
         {
-            HeadlessPlatform.Init();
+            Host.HeadlessDevice.Start(Path.Combine(Path.GetTempPath(), "rte-example"), Console.Out);
             var app = new Application();
             RichTextEditorPlatform.Init();
 

@@ -28,13 +28,7 @@ namespace Host
         public Phone(string dataFolder, TextWriter output)
         {
             this.output = output;
-            Directory.CreateDirectory(dataFolder);
-            loop = new MainLoop(output);
-            Device.PlatformServices = new PlatformServices(loop, output, dataFolder);
-            Device.Info = new PhoneDisplay();
-            Device.SetIdiom(TargetIdiom.Phone);
-            DependencyService.Get<ISystemResourcesProvider>();
-            DependencyService.Register<ISystemResourcesProvider, SystemResources>();
+            loop = HeadlessDevice.Start(dataFolder, output);
             DependencyService.RegisterSingleton<ISQLite>(new SQLiteFile(dataFolder));
             DependencyService.RegisterSingleton<IDisplaySettings>(new PhoneDisplaySettings());
             DependencyService.RegisterSingleton<INotification>(new PushToken(dataFolder));
@@ -47,7 +41,9 @@ namespace Host
             started = this;
             MessagingCenter.Subscribe<Page, AlertArguments>(this, "Xamarin.SendAlert", OnAlert);
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, "Xamarin.SendActionSheet", OnActionSheet);
+            DevExpress.Mobile.Forms.Init();
             Run(() => new App());
+            RichTextEditor.Platform.RichTextEditorPlatform.Init();
         }
 
         public Page CurrentPage => Application.Current?.MainPage == null ? null : Current(Application.Current.MainPage);

@@ -15,6 +15,21 @@ using Xamarin.Forms.Internals;
 
 namespace Host
 {
+    public static class HeadlessDevice
+    {
+        public static MainLoop Start(string dataFolder, TextWriter output)
+        {
+            Directory.CreateDirectory(dataFolder);
+            var loop = new MainLoop(output);
+            Device.PlatformServices = new PlatformServices(loop, output, dataFolder);
+            Device.Info = new PhoneDisplay();
+            Device.SetIdiom(TargetIdiom.Phone);
+            DependencyService.Get<ISystemResourcesProvider>();
+            DependencyService.Register<ISystemResourcesProvider, SystemResources>();
+            return loop;
+        }
+    }
+
     public class MainLoop : SynchronizationContext, IObserver<DiagnosticListener>, IObserver<System.Collections.Generic.KeyValuePair<string, object>>
     {
         readonly BlockingCollection<(SendOrPostCallback Callback, object State)> queue = new BlockingCollection<(SendOrPostCallback, object)>();

@@ -46,7 +46,7 @@ namespace Host
                     continue;
                 }
                 var isList = IsList(child);
-                if (!names.ContainsKey(child) && child is Button unnamed && !string.IsNullOrWhiteSpace(Value(unnamed)))
+                if (!names.ContainsKey(child) && child is Button unnamed && !string.IsNullOrWhiteSpace(Value(unnamed)?.Trim()))
                 {
                     text.AppendLine($"  - ({child.GetType().Name}): {Value(unnamed)}");
                 }
@@ -222,7 +222,7 @@ namespace Host
         }
 
         static bool IsList(Element element) =>
-            element is ListView || element is ItemsView || (element is Layout && element.GetType().GetProperty("ItemsSource") != null);
+            element is ListView || element is ItemsView || (element is Layout && element.GetType().GetProperty("ItemsSource") != null && element.GetType().GetProperty("DisplayMemberPath") == null);
 
         public static IEnumerable<View> Lists(Element root) => Descendants(root).Where(IsList).Cast<View>();
 
@@ -248,7 +248,8 @@ namespace Host
                         return new Row { Item = item, View = view, Text = view == null ? item?.ToString() : Texts(view) };
                     }).ToList();
                 default:
-                    return ((Layout)list).Children.OfType<View>().Select(v => new Row { Item = v.BindingContext, View = v, Text = Texts(v) }).ToList();
+                    var rows = list is ContentView grid && grid.Content is Layout panel ? panel : (Layout)list;
+                    return rows.Children.OfType<View>().Select(v => new Row { Item = v.BindingContext, View = v, Text = Texts(v) }).ToList();
             }
         }
 
@@ -280,7 +281,7 @@ namespace Host
                     return found;
                 }
             }
-            return null;
+            return Descendants(root).OfType<Button>().FirstOrDefault(b => Value(b) == name);
         }
 
         public static void SelectRow(Element element, int index)

@@ -248,6 +248,12 @@ namespace SchoolServer
                 return Json(photo);
             });
 
+            Get(Api + "VideoGallery/GetVideosList", request => AsUser(request, user =>
+                Json(new JsonArray(store.Rows("videos", ("OrgId", Q(request, "OrgId")), ("CampusId", Q(request, "CampusId"))).Select(v => (JsonNode)v.DeepClone()).ToArray()))));
+
+            Get(Api + "PhotoTypes/GetPhotoTypesList", request => AsUser(request, user =>
+                Json(new JsonArray(store.Rows("photoTypes", ("OrgId", Q(request, "OrgId")), ("CampusId", Q(request, "CampusId"))).Select(t => (JsonNode)t.DeepClone()).ToArray()))));
+
             Get("/photos/{name}", request =>
             {
                 var photo = store.Rows("photos", ("Name", request.RouteValues["name"])).LastOrDefault();

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using RichTextEditor.Platform;
-using RichTextEditorExample;
 using Syncfusion.XForms.RichTextEditor;
 using Xamarin.Forms;
 using Xunit;
@@ -10,9 +9,11 @@ namespace Syncfusion.SfRichTextEditor.Tests
 {
     public class RichTextEditorTests
     {
-        static XForms.RichTextEditor.SfRichTextEditor NewEditor()
+        Host.MainLoop loop;
+
+        XForms.RichTextEditor.SfRichTextEditor NewEditor()
         {
-            HeadlessPlatform.Init();
+            loop = Host.HeadlessDevice.Start(Path.Combine(Path.GetTempPath(), "rte-tests"), TextWriter.Null);
             var app = new Application();
             RichTextEditorPlatform.Init();
             var editor = new XForms.RichTextEditor.SfRichTextEditor();
@@ -105,6 +106,7 @@ namespace Syncfusion.SfRichTextEditor.Tests
             editor.ToggleBold();
             editor.SetFontSize("18pt");
             editor.SetParagraphFormat("h2");
+            loop.RunUntilIdle(System.TimeSpan.FromMilliseconds(20), System.TimeSpan.FromSeconds(5));
             Assert.True(Item(editor, "bold").Button.IsChecked);
             Assert.Equal("18", Item(editor, "fontsize").Text);
             Assert.Equal("Heading 2", Item(editor, "fontstyle").Text);
