@@ -365,7 +365,7 @@ namespace TeachersApp
             NextButton.Clicked += SfButton_Clicked;
 
             var sendIcon = new Label { Margin = new Thickness(0, 2, 2, 0) };
-            sendIcon.FontFamily = (string)FindStaticResource("FontIcons");
+            sendIcon.FontFamily = (OnPlatform<string>)FindStaticResource("FontIcons");
             sendIcon.FontSize = 18;
             sendIcon.HorizontalOptions = LayoutOptions.Center;
             sendIcon.Text = (string)FindStaticResource("Send");

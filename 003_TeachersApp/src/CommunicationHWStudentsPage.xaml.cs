@@ -499,7 +499,7 @@ namespace TeachersApp
             // Sender name
             var senderLabel = new Label
             {
-                FontFamily = (string)FindResource(null, "Montserrat-SemiBold"),
+                FontFamily = (OnPlatform<string>)FindResource(null, "Montserrat-SemiBold"),
                 FontSize = 14,
                 HorizontalOptions = LayoutOptions.Start,
                 LineBreakMode = LineBreakMode.WordWrap,
@@ -621,7 +621,7 @@ namespace TeachersApp
 
             var nameLabel = new Label
             {
-                FontFamily = (string)LookupStaticResource("Montserrat-SemiBold"),
+                FontFamily = (OnPlatform<string>)LookupStaticResource("Montserrat-SemiBold"),
                 FontSize = 14,
                 HorizontalOptions = LayoutOptions.Start,
                 LineBreakMode = LineBreakMode.WordWrap,
@@ -832,7 +832,7 @@ namespace TeachersApp
 
             var senderLabel = new Label();
             Grid.SetColumn (senderLabel, 1);
-            senderLabel.FontFamily = (string) FindResource (null, "Montserrat-SemiBold");
+            senderLabel.FontFamily = (OnPlatform<string>) FindResource (null, "Montserrat-SemiBold");
             senderLabel.FontSize = 14;
             senderLabel.HorizontalOptions = LayoutOptions.Start;
             senderLabel.LineBreakMode = LineBreakMode.WordWrap;

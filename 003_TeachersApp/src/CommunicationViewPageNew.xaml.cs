@@ -202,7 +202,6 @@ using System.Collections.Generic;
                VerticalOptions = LayoutOptions.Fill
            };
            Grid.SetRow(MessagesListView, 0);
-           MessagesListView.SetValue(Grid.RowSpacingProperty, 12d);
            MessagesListView.Behaviors.Add(new ChatMessageListViewBehavior());
            MessagesListView.GroupHeaderTemplate = new DataTemplate(LoadGroupHeaderTemplate);
            messagesScrollView.Content = MessagesListView;
@@ -286,7 +285,7 @@ using System.Collections.Generic;
            var sendLabel = new Label
            {
                Margin = new Thickness(0, 2, 2, 0),
-               FontFamily = (string)StaticResource("FontIcons"),
+               FontFamily = (OnPlatform<string>)StaticResource("FontIcons"),
                FontSize = 18,
                HorizontalOptions = LayoutOptions.Center,
                Text = (string)StaticResource("Send"),

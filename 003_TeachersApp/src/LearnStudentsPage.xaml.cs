@@ -420,7 +420,7 @@ namespace TeachersApp
                 // Sender name
                 var senderNameLabel = new Label();
                 Grid.SetColumn(senderNameLabel, 1);
-                senderNameLabel.FontFamily = (string)FindTemplateResource("Montserrat-SemiBold");
+                senderNameLabel.FontFamily = (OnPlatform<string>)FindTemplateResource("Montserrat-SemiBold");
                 senderNameLabel.FontSize = 14;
                 senderNameLabel.HorizontalOptions = LayoutOptions.Start;
                 senderNameLabel.LineBreakMode = LineBreakMode.WordWrap;

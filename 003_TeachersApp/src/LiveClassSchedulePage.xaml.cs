@@ -588,7 +588,7 @@ namespace TeachersApp
                 var headerLabel = new Label
                 {
                     Margin = new Thickness(0, 16, 0, 0),
-                    FontFamily = (string)FindScheduleResource("Montserrat-Medium"),
+                    FontFamily = (OnPlatform<string>)FindScheduleResource("Montserrat-Medium"),
                     FontSize = 12,
                     HorizontalTextAlignment = TextAlignment.Center,
                     LineHeight = 1.5

@@ -561,7 +561,7 @@ namespace TeachersApp
             var icon = new Label
             {
                 Margin = new Thickness(0),
-                FontFamily = (string)FindResource("FontIcons"),
+                FontFamily = (OnPlatform<string>)FindResource("FontIcons"),
                 FontSize = 25,
                 HorizontalTextAlignment = TextAlignment.Center,
                 Text = (string)FindResource("DropDownButtonIcon"),

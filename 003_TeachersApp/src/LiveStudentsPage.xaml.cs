@@ -165,7 +165,7 @@ namespace TeachersApp
 
                 Label studentNameLabel = new Label
                 {
-                    FontFamily = (string)GetResource(null, "Montserrat-SemiBold"),
+                    FontFamily = (OnPlatform<string>)GetResource(null, "Montserrat-SemiBold"),
                     FontSize = 16,
                     HorizontalOptions = LayoutOptions.Start,
                     LineBreakMode = LineBreakMode.NoWrap,

@@ -297,7 +297,7 @@ namespace TeachersApp
             // font family is a static lookup and stays fixed.
             var tabItem = new SfTabItem { Title = title };
             ApplyDynamicResource(tabItem, SfTabItem.SelectionColorProperty, "PrimaryColor");
-            tabItem.TitleFontFamily = (string)FindStaticResource("Montserrat-SemiBold");
+            tabItem.TitleFontFamily = (OnPlatform<string>)FindStaticResource("Montserrat-SemiBold");
             tabItem.TitleFontSize = 14;
             ApplyDynamicResource(tabItem, SfTabItem.TitleFontColorProperty, "Gray-700");
 

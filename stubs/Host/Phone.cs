@@ -56,7 +56,7 @@ namespace Host
             }
             catch (Exception e)
             {
-                output.WriteLine("[error] " + e);
+                output.WriteLine("[error] " + e.GetBaseException().Message);
             }
             Settle();
         }

@@ -117,7 +117,7 @@ namespace TeachersApp.Views.Admission
             var titleLabel = new Label
             {
                 Margin = new Thickness(0, 16, 0, 16),
-                FontFamily = (string)GetStaticResource("Montserrat-SemiBold"),
+                FontFamily = (OnPlatform<string>)GetStaticResource("Montserrat-SemiBold"),
                 FontSize = 20,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 HorizontalTextAlignment = TextAlignment.Center,
@@ -243,7 +243,7 @@ namespace TeachersApp.Views.Admission
             var icon = new Label
             {
                 Margin = new Thickness(0),
-                FontFamily = (string)GetStaticResource("FontIcons"),
+                FontFamily = (OnPlatform<string>)GetStaticResource("FontIcons"),
                 FontSize = 25,
                 HorizontalTextAlignment = TextAlignment.Center,
                 Text = (string)GetStaticResource("DropDownButtonIcon"),
