@@ -8,76 +8,19 @@ using System.Text;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
+using static SchoolServer.Api;
 
 namespace SchoolServer
 {
     public static class Routes
     {
-        const string Api = "/api/";
-
         public static void Map(WebApplication app, Store store, TextWriter log)
         {
-            var sessions = new HashSet<string>();
-            var random = new Random();
+            var api = new Api(app, store, log);
 
-            string[] Credentials(HttpRequest request)
+            api.Get(Url + "Student", request =>
             {
-                var header = request.Headers.Authorization.ToString();
-                if (!header.StartsWith("Basic "))
-                {
-                    return new string[0];
-                }
-                return Encoding.UTF8.GetString(Convert.FromBase64String(header.Substring(6))).Split(':');
-            }
-
-            bool Visitor(HttpRequest request)
-            {
-                var c = Credentials(request);
-                var visitor = store.Settings;
-                return c.Length >= 2 && c[0] == Store.Text(visitor, "VisitorUser") && c[1] == Store.Text(visitor, "VisitorPassword");
-            }
-
-            JsonObject User(HttpRequest request)
-            {
-                var c = Credentials(request);
-                if (c.Length < 4)
-                {
-                    return null;
-                }
-                var user = store.Rows("users", ("ECode", c[0]), ("SchoolId", c[3])).FirstOrDefault();
-                if (user == null)
-                {
-                    return null;
-                }
-                var password = Store.Text(user, "Password");
-                return c[1] == password || (c[1] == "" && sessions.Contains(c[3] + "/" + c[0].ToLowerInvariant())) ? user : null;
-            }
-
-            string Q(HttpRequest request, string name) => request.Query[name].ToString();
-
-            IResult Json(JsonNode node) => Results.Text(node?.ToJsonString() ?? "null", "application/json");
-
-            void Get(string path, Func<HttpRequest, IResult> handler) =>
-                app.MapGet(path, (HttpRequest request) => { lock (store.Lock) { return handler(request); } });
-
-            void Post(string path, Func<HttpRequest, JsonObject, IResult> handler) =>
-                app.MapPost(path, async (HttpRequest request) =>
-                {
-                    var body = await JsonNode.ParseAsync(request.Body) as JsonObject;
-                    lock (store.Lock) { return handler(request, body); }
-                });
-
-            IResult AsUser(HttpRequest request, Func<JsonObject, IResult> handler)
-            {
-                var user = User(request);
-                return user == null ? Results.Unauthorized() : handler(user);
-            }
-
-            IResult AsVisitor(HttpRequest request, Func<IResult> handler) => Visitor(request) || User(request) != null ? handler() : Results.Unauthorized();
-
-            Get(Api + "Student", request =>
-            {
-                var c = Credentials(request);
+                var c = api.Credentials(request);
                 if (c.Length < 4)
                 {
                     return Results.Unauthorized();
@@ -87,21 +30,21 @@ namespace SchoolServer
                 {
                     return Results.Unauthorized();
                 }
-                sessions.Add(c[3] + "/" + c[0].ToLowerInvariant());
+                api.Sessions.Add(c[3] + "/" + c[0].ToLowerInvariant());
                 var answer = Store.Copy(user, "Password");
                 var school = store.Rows("schools", ("SchoolId", c[3])).FirstOrDefault();
                 var device = c.Length > 4 ? c[4].Split('|')[0] : "";
                 if (Store.Flag(school, "IsOTP") && Store.Flag(user, "IsStudent")
                     && !store.Rows("devices", ("StudentId", Store.Text(user, "StudentId")), ("DeviceId", device)).Any())
                 {
-                    var otp = random.Next(1000, 10000).ToString();
+                    var otp = api.Random.Next(1000, 10000).ToString();
                     log.WriteLine($"[sms] {Store.Text(user, "MobileNo")}: your login OTP is {otp}");
                     answer["Categories"] = "OTPSENT" + otp;
                 }
                 return Json(answer);
             });
 
-            Get(Api + "Student/GetLoginFailStatus", request => AsVisitor(request, () =>
+            api.Get(Url + "Student/GetLoginFailStatus", request => api.AsVisitor(request, () =>
             {
                 var user = store.Rows("users", ("ECode", Q(request, "UserName")), ("SchoolId", Q(request, "schoolId"))).FirstOrDefault();
                 string message;
@@ -124,17 +67,11 @@ namespace SchoolServer
                 return Json(JsonValue.Create(message));
             }));
 
-            Get(Api + "Student/GetIsOTP", request => AsVisitor(request, () =>
+            api.Get(Url + "Student/GetIsOTP", request => api.AsVisitor(request, () =>
                 Json(JsonValue.Create(Store.Flag(store.Rows("schools", ("SchoolId", Q(request, "schoolId"))).FirstOrDefault(), "IsOTP")))));
 
-            Get(Api + "Branch/GetBranchList", request => AsVisitor(request, () =>
-                Json(new JsonArray(store.Rows("branches", ("SchoolId", Q(request, "schoolId"))).Select(b => (JsonNode)b.DeepClone()).ToArray()))));
-
-            Get(Api + "eCommunication/GetMessageCategoryList", request => AsUser(request, user =>
-                Json(new JsonArray(store.Rows("categories", ("SchoolId", Q(request, "schoolId"))).Select(c => (JsonNode)c.DeepClone()).ToArray()))));
-
-            Get(Api + "eCommunication/GetStudentCategoryList", request => AsUser(request, user =>
-                Json(new JsonArray(store.Rows("categories", ("SchoolId", Q(request, "schoolId"))).Select(c => (JsonNode)c.DeepClone()).ToArray()))));
+            api.Get(Url + "Branch/GetBranchList", request => api.AsVisitor(request, () =>
+                List(store.Rows("branches", ("SchoolId", Q(request, "schoolId"))))));
 
             IResult Register(HttpRequest request, string answer)
             {
@@ -149,11 +86,11 @@ namespace SchoolServer
                 return Results.Text(answer);
             }
 
-            Get(Api + "Marks/GetDeviceIdNew2", request => AsUser(request, user => Register(request, "Device registered")));
+            api.Get(Url + "Marks/GetDeviceIdNew2", request => api.AsUser(request, user => Register(request, "Device registered")));
 
-            Get(Api + "Marks/GetDeviceIdOTP", request => AsUser(request, user => Register(request, "Device registered with OTP")));
+            api.Get(Url + "Marks/GetDeviceIdOTP", request => api.AsUser(request, user => Register(request, "Device registered with OTP")));
 
-            Get(Api + "Marks/GetDeviceIdDelete", request => AsVisitor(request, () =>
+            api.Get(Url + "Marks/GetDeviceIdDelete", request => api.AsVisitor(request, () =>
             {
                 var table = store.Table("devices");
                 var gone = store.Rows("devices", ("StudentId", Q(request, "studentId")), ("DeviceId", Q(request, "deviceId"))).ToList();
@@ -161,59 +98,13 @@ namespace SchoolServer
                 return Results.Text(gone.Count > 0 ? "Device deleted" : "Device not found");
             }));
 
-            Get(Api + "NoSignIn/GetNoSignInPage", request => AsVisitor(request, () =>
+            api.Get(Url + "NoSignIn/GetNoSignInPage", request => api.AsVisitor(request, () =>
             {
                 var page = store.Rows("pages", ("SchoolId", Q(request, "schoolId")), ("PageType", Q(request, "pageType"))).FirstOrDefault();
                 return Results.Text(page == null ? "" : "URL`" + Store.Text(page, "Url"));
             }));
 
-            IResult Receipts(HttpRequest request, JsonObject user, string table)
-            {
-                if (!Store.Flag(user, "IsAdmin") || Store.Text(user, "StudentId") != Q(request, "studentId"))
-                {
-                    return Results.Unauthorized();
-                }
-                var from = Day(Q(request, "fromDate"));
-                var to = Day(Q(request, "toDate"));
-                var paid = store.Rows(table, ("SchoolId", Q(request, "schoolId")))
-                    .Where(r => Day(Store.Text(r, "ReceiptDate")) >= from && Day(Store.Text(r, "ReceiptDate")) <= to)
-                    .Select(r => (JsonNode)r.DeepClone())
-                    .ToList();
-                var total = paid.Sum(r => decimal.Parse(Store.Text((JsonObject)r, "Amount"), CultureInfo.InvariantCulture));
-                paid.Add(new JsonObject { ["ReceiptNo"] = "Total Paid", ["Amount"] = total.ToString(CultureInfo.InvariantCulture) });
-                return Json(new JsonObject { ["PaidList"] = new JsonArray(paid.ToArray()), ["DuesList"] = new JsonArray() });
-            }
-
-            Get(Api + "AdminFee/GetManagementFeeCollList", request => AsUser(request, user => Receipts(request, user, "feeReceipts")));
-
-            Get(Api + "AdminFee/GetManagementStoreCollList", request => AsUser(request, user => Receipts(request, user, "storeReceipts")));
-
-            Get(Api + "AdminFee/GetManagementFeeDueList", request => AsUser(request, user =>
-            {
-                if (!Store.Flag(user, "IsAdmin"))
-                {
-                    return Results.Unauthorized();
-                }
-                var asOn = Day(Q(request, "toDate"));
-                var dues = store.Rows("feeDues", ("SchoolId", Q(request, "schoolId")))
-                    .Where(d => Day(Store.Text(d, "DueDate")) <= asOn)
-                    .GroupBy(d => Store.Text(d, "StudentId"))
-                    .Select(g => (JsonNode)new JsonObject
-                    {
-                        ["ReceiptNo"] = Store.Text(store.Rows("users", ("StudentId", g.Key)).FirstOrDefault(), "StudentName"),
-                        ["Amount"] = g.Sum(d => decimal.Parse(Store.Text(d, "Balance"), CultureInfo.InvariantCulture)).ToString(CultureInfo.InvariantCulture)
-                    })
-                    .ToArray();
-                return Json(new JsonObject { ["PaidList"] = new JsonArray(dues), ["DuesList"] = new JsonArray() });
-            }));
-
-            Get(Api + "GPSLogs/GetBus_DeviceId_New", request => AsUser(request, user =>
-            {
-                var device = Store.Text(user, "GpsDeviceId");
-                return Results.Text(Q(request, "pwd") == Store.Text(user, "Password") ? device : device + "|ReLogin");
-            }));
-
-            Get(Api + "User/GetPasswordUpdate", request => AsUser(request, user =>
+            api.Get(Url + "User/GetPasswordUpdate", request => api.AsUser(request, user =>
             {
                 var id = int.Parse(Q(request, "studentId"));
                 var staff = id < 0;
@@ -231,40 +122,37 @@ namespace SchoolServer
                 return Results.Text("Password changed successfully");
             }));
 
-            Post(Api + "StudentPhoto", (request, photo) =>
+            api.Post(Url + "StudentPhoto", (request, photo) =>
             {
                 var owner = store.Rows("users", ("SchoolId", Store.Text(photo, "OrgId")), ("StudentId", Store.Text(photo, "StudentId")))
                     .FirstOrDefault(u => Store.Flag(u, "IsStudent") == (Store.Text(photo, "PType") == "Student"));
-                if (owner == null || User(request) != owner)
+                if (owner == null || api.User(request) != owner)
                 {
                     photo["result"] = "Photo not saved.";
                     return Json(photo);
                 }
                 var name = $"{Store.Text(photo, "OrgId")}-{Store.Text(photo, "PType")}-{Store.Text(photo, "StudentId")}{Store.Text(photo, "Extension")}";
-                store.Table("photos").Add(new JsonObject { ["Name"] = name, ["Data"] = Store.Text(photo, "fileBytes") });
-                owner["PhotoPath"] = $"{request.Scheme}://{request.Host}/photos/{name}";
+                owner["PhotoPath"] = api.SaveFile(request, name, Store.Text(photo, "fileBytes"));
                 photo["fileBytes"] = null;
                 photo["result"] = "success";
                 return Json(photo);
             });
 
-            Get(Api + "VideoGallery/GetVideosList", request => AsUser(request, user =>
-                Json(new JsonArray(store.Rows("videos", ("OrgId", Q(request, "OrgId")), ("CampusId", Q(request, "CampusId"))).Select(v => (JsonNode)v.DeepClone()).ToArray()))));
-
-            Get(Api + "PhotoTypes/GetPhotoTypesList", request => AsUser(request, user =>
-                Json(new JsonArray(store.Rows("photoTypes", ("OrgId", Q(request, "OrgId")), ("CampusId", Q(request, "CampusId"))).Select(t => (JsonNode)t.DeepClone()).ToArray()))));
-
-            Get("/photos/{name}", request =>
+            api.Get("/photos/{name}", request =>
             {
                 var photo = store.Rows("photos", ("Name", request.RouteValues["name"])).LastOrDefault();
                 return photo == null ? Results.NotFound() : Results.Bytes(Convert.FromBase64String(Store.Text(photo, "Data")), "image/" + Path.GetExtension(Store.Text(photo, "Name")).TrimStart('.'));
             });
+
+            SchoolRoutes.Map(api);
+            CommunicationRoutes.Map(api);
+            AttendanceRoutes.Map(api);
+            FeeRoutes.Map(api);
+            LearnRoutes.Map(api);
+            GalleryRoutes.Map(api);
         }
 
         static bool InBranch(JsonObject user, string branch) =>
             string.IsNullOrEmpty(branch) || branch == "0" || Store.Text(user, "CampusId") == branch || Store.Text(user, "Class").Split(',').Contains(branch) && Store.Flag(user, "IsTeacher");
-
-        static DateTime Day(string text) =>
-            DateTime.TryParseExact(text, "yyyy/MM/dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var day) ? day : DateTime.MinValue;
     }
 }

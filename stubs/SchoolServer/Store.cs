@@ -36,6 +36,9 @@ namespace SchoolServer
         public IEnumerable<JsonObject> Rows(string name, params (string Field, object Value)[] filter) =>
             Rows(name).Where(row => filter.All(f => Matches(row[f.Field], f.Value)));
 
+        public int NextId(string field, params string[] tables) =>
+            tables.SelectMany(Rows).Select(row => Number(row, field)).DefaultIfEmpty(0).Max() + 1;
+
         public static bool Matches(JsonNode node, object value) =>
             node != null && string.Equals(node.ToString(), Convert.ToString(value, CultureInfo.InvariantCulture), StringComparison.OrdinalIgnoreCase);
 
@@ -72,10 +75,11 @@ namespace SchoolServer
                     }
                     return array;
                 case JsonValue value when value.TryGetValue(out string text):
-                    var match = Regex.Match(text, @"^today([+-]\d+)?$");
-                    return match.Success
-                        ? JsonValue.Create(DateTime.Today.AddDays(match.Groups[1].Success ? int.Parse(match.Groups[1].Value) : 0).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture))
-                        : value;
+                    var match = Regex.Match(text, @"^today([+-]\d+)?( \d\d:\d\d(:\d\d)?)?$");
+                    var day = DateTime.Today.AddDays(match.Groups[1].Success ? int.Parse(match.Groups[1].Value) : 0);
+                    return !match.Success ? value
+                        : match.Groups[2].Success ? JsonValue.Create(day.Add(TimeSpan.Parse(match.Groups[2].Value.Trim())).ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture))
+                        : JsonValue.Create(day.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture));
                 default:
                     return node;
             }
