@@ -120,7 +120,7 @@ namespace TeachersApp
 
         public static string GetCategoryTitle_By_Id(int categoryId) => CategoryById(categoryId)?.category ?? "";
 
-        public static string DecryptString(string cipherText) => throw new NotSupportedException("The fee account caption is encrypted and this build has no key to read it.");
+        public static string DecryptString(string cipherText) => System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(cipherText));
 
         public static bool GetCategoryTwoWayComm(int categoryId) => GetCategoryNo_By_Id(categoryId) == (int)UserRights.CategoryType.Messages;
     }

@@ -1,11 +1,13 @@
-// Stand-in for the services the app's Android head registers: SQLite file, display settings, push token, dialogs.
+// Stand-in for the services the app's Android head registers: SQLite file, display settings, push token, dialogs, the UPI payment apps.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using Acr.UserDialogs;
+using System.Threading.Tasks;
 using SQLite;
 using TeachersApp;
 using TeachersApp.Models;
+using Xamarin.Forms;
 
 namespace Host
 {
@@ -88,6 +90,29 @@ namespace Host
             public void Dispose()
             {
             }
+        }
+    }
+
+    public class PaymentApps : IPaymentService
+    {
+        readonly TextWriter output;
+
+        public PaymentApps(TextWriter output)
+        {
+            this.output = output;
+        }
+
+        public bool Paid { get; set; }
+
+        public Task OpenPayment(Payment payment)
+        {
+            payment.Status = Paid ? "SUCCESS" : "FAILURE";
+            payment.Trans_Ref = payment.Ref_Id;
+            payment.Trans_Id = Paid ? "UPI" + payment.Ref_Id : "";
+            payment.ResponseCode = Paid ? "00" : "";
+            output.WriteLine($"[payment] {payment.PayBy}: {payment.Amount} to {payment.Payment_Name} <{payment.Payment_UPI}>, {payment.Trans_Remarks} -> {payment.Status}");
+            Device.BeginInvokeOnMainThread(() => MessagingCenter.Send(App.CurrentApp, "PaymentCompleted", payment));
+            return Task.CompletedTask;
         }
     }
 }

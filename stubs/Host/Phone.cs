@@ -32,6 +32,7 @@ namespace Host
             DependencyService.RegisterSingleton<ISQLite>(new SQLiteFile(dataFolder));
             DependencyService.RegisterSingleton<IDisplaySettings>(new PhoneDisplaySettings());
             DependencyService.RegisterSingleton<INotification>(new PushToken(dataFolder));
+            DependencyService.RegisterSingleton<IPaymentService>(new PaymentApps(output));
             UserDialogs.Instance = new ConsoleDialogs(output);
             if (started != null)
             {
@@ -149,6 +150,7 @@ namespace Host
                 case "quit":
                     return false;
                 case "show":
+                    Run(() => { });
                     break;
                 case "answer":
                     answers.Enqueue(line.Trim().Substring(6).Trim());

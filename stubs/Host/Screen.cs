@@ -99,6 +99,8 @@ namespace Host
                     return web.Source is UrlWebViewSource url ? url.Url : web.Source is HtmlWebViewSource html ? Shorten(html.Html) : null;
                 case Label label:
                     return label.Text ?? label.FormattedText?.ToString();
+                case Xamarin.Forms.Maps.Map map:
+                    return Texts(map).Replace(Environment.NewLine, ", ");
             }
             var type = element.GetType();
             if (type.GetProperty("DataSource")?.GetValue(element) is IEnumerable source && type.GetProperty("SelectedIndex") != null)
