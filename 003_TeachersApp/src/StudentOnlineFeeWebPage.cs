@@ -10,19 +10,20 @@ namespace TeachersApp
         const string ReturnUrl = GatewayUrl + "return";
 
         readonly Payment payment;
+        readonly WebView PaymentWebView;
         bool reported;
 
         public StudentOnlineFeeWebPage(Payment payment)
         {
             this.payment = payment;
             Title = payment.PayBy;
-            var webView = new WebView
+            PaymentWebView = new WebView
             {
                 Source = GatewayUrl + payment.PayBy + "?ref=" + payment.Ref_Id + "&amount=" + payment.Amount + "&remarks=" + Uri.EscapeDataString(payment.Trans_Remarks) + "&return=" + Uri.EscapeDataString(ReturnUrl),
                 VerticalOptions = LayoutOptions.FillAndExpand
             };
-            webView.Navigating += WebView_Navigating;
-            Content = webView;
+            PaymentWebView.Navigating += WebView_Navigating;
+            Content = PaymentWebView;
         }
 
         void WebView_Navigating(object sender, WebNavigatingEventArgs e)
