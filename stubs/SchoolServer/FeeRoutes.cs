@@ -1,4 +1,4 @@
-// Stand-in for the school's backend: the fee, payment, collection and bus paths.
+// Stand-in for the school's backend: the fee, payment, collection and bus paths. Fee accounts keep their UPI ids Base64-encoded (FirmCaption); a GPS log entry counts from the server's start ("At", in seconds).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
