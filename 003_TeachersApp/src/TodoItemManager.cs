@@ -190,5 +190,15 @@ namespace TeachersApp
         public Task<List<eCommunications>> GetMessageList2Async(int SchoolId, int StudentId, int CategoryId, DateTime CommDate) => restService.GetMessageList2Async(SchoolId, StudentId, CategoryId, CommDate);
 
         public async Task<Response> SaveStudentPhotoAsync(StudentPhoto studentPhoto) => new Response { result = (await restService.SaveStudentPhotoAsync(studentPhoto)).result };
+
+        public Task<List<AttendanceBO>> GetClassAttendanceListAsync(int schoolId, int sessionId, int campusId, int courseCategoryId, DateTime attendanceDate, string attType) => restService.GetClassAttendanceListAsync(schoolId, sessionId, campusId, courseCategoryId, attendanceDate, attType);
+
+        public Task<List<exam_schedule_master>> GetExamsMasterAsync(int CourseCategoryId, int CampusId, int SchoolId) => restService.GetExamsMasterAsync(CourseCategoryId, CampusId, SchoolId);
+
+        public Task<List<e_exam_marks_entry_status>> GetMarksStatusAsync(int ExamScheduleId, int EmpId, int TermId, int CampusId, int ClassId, int Level4Id, string MarksGiven, int SchoolId) => restService.GetMarksStatusAsync(ExamScheduleId, EmpId, TermId, CampusId, ClassId, Level4Id, MarksGiven, SchoolId);
+
+        public Task<List<e_StudentMarkEntry>> GetMarksStudentsAsync(int ExamScheduleId, int ClassId, int Level4Id, int GroupId, int SubGroupId, int SubSubGroupId, int CampusId, int TermId, int SessionId, int SchoolId) => restService.GetMarksStudentsAsync(ExamScheduleId, ClassId, Level4Id, GroupId, SubGroupId, SubSubGroupId, CampusId, TermId, SessionId, SchoolId);
+
+        public Task<Marks_Data> SaveMarksAsync(Marks_Data order) => restService.SaveMarksAsync(order);
     }
 }

@@ -135,7 +135,7 @@ namespace Host
             {
                 return;
             }
-            var value = element is Label || element is Entry || element is Editor || element is Button ? Value(element) : null;
+            var value = element is Label || element is Entry || element is Editor || element is Button || element is Switch ? Value(element) : null;
             if (!string.IsNullOrWhiteSpace(value))
             {
                 parts.Add(value.Trim());
@@ -222,7 +222,8 @@ namespace Host
         }
 
         static bool IsList(Element element) =>
-            element is ListView || element is ItemsView || (element is Layout && element.GetType().GetProperty("ItemsSource") != null && element.GetType().GetProperty("DisplayMemberPath") == null);
+            element is ListView || element is ItemsView || (element is Layout && element.GetType().GetProperty("ItemsSource") != null && element.GetType().GetProperty("DisplayMemberPath") == null)
+            || element is Layout && BindableLayout.GetItemsSource(element) != null;
 
         public static IEnumerable<View> Lists(Element root) => Descendants(root).Where(IsList).Cast<View>();
 
@@ -249,7 +250,13 @@ namespace Host
                     }).ToList();
                 default:
                     var rows = list is ContentView grid && grid.Content is Layout panel ? panel : (Layout)list;
-                    return rows.Children.OfType<View>().Select(v => new Row { Item = v.BindingContext, View = v, Text = Texts(v) }).ToList();
+                    var byColumn = list.GetType().GetProperty("Columns") != null;
+                    return rows.Children.OfType<View>().Select(v => new Row
+                    {
+                        Item = v.BindingContext,
+                        View = v,
+                        Text = byColumn && v is Layout<View> cells ? string.Join(" | ", cells.Children.Where(c => c.IsVisible).Select(Texts)) : Texts(v)
+                    }).ToList();
             }
         }
 
@@ -279,6 +286,18 @@ namespace Host
                 if (NameScope.GetNameScope(element) is INameScope scope && scope.FindByName(name) is Element found)
                 {
                     return found;
+                }
+            }
+            var columns = (list.GetType().GetProperty("Columns")?.GetValue(list) as IEnumerable)?.Cast<object>()
+                .Where(c => !(c.GetType().GetProperty("IsHidden")?.GetValue(c) is true))
+                .Select(c => c.GetType().GetProperty("MappingName")?.GetValue(c) as string).ToList();
+            var cells = (root as Layout<View>)?.Children;
+            for (int i = 0; columns != null && cells != null && i < Math.Min(columns.Count, cells.Count); i++)
+            {
+                var input = columns[i] == name ? new Element[] { cells[i] }.Concat(Descendants(cells[i])).FirstOrDefault(e => e is InputView || e is Switch) : null;
+                if (input != null)
+                {
+                    return input;
                 }
             }
             return Descendants(root).OfType<Button>().FirstOrDefault(b => Value(b) == name);
