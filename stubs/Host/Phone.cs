@@ -78,7 +78,7 @@ namespace Host
             }
         }
 
-        static void EnablePages(Page page)
+        static void EnablePages(Page page, bool withModals = true)
         {
             if (page == null)
             {
@@ -87,11 +87,11 @@ namespace Host
             page.IsPlatformEnabled = true;
             foreach (var child in ((IElementController)page).LogicalChildren.OfType<Page>())
             {
-                EnablePages(child);
+                EnablePages(child, false);
             }
-            foreach (var modal in page.Navigation.ModalStack)
+            foreach (var modal in withModals ? page.Navigation.ModalStack : new Page[0])
             {
-                EnablePages(modal);
+                EnablePages(modal, false);
             }
         }
 
