@@ -5,9 +5,11 @@ using TeachersApp.Models;
 using Acr.UserDialogs;
 using Rg.Plugins.Popup.Extensions;
 using Syncfusion.XForms.Buttons;
+using Xamarin.Forms.Xaml;
 
 namespace TeachersApp
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MarksEntryExamClassPage : ContentPage
     {
         int exam_schedule_id = 0;
