@@ -21,7 +21,7 @@ namespace SchoolServer
 
         static string[] Csv(JsonObject row, string field) => Store.Text(row, field).Split(',');
 
-        public static string Mark(JsonObject entry, int studentId, string column)
+        static string Mark(JsonObject entry, int studentId, string column)
         {
             var index = Array.IndexOf(Csv(entry, "student_Ids"), studentId.ToString());
             var marks = Csv(entry, column);
@@ -47,7 +47,7 @@ namespace SchoolServer
 
         static string Half(double days) => days.ToString("0.#", Invariant);
 
-        public static byte[] Pdf(IEnumerable<string> lines)
+        static byte[] Pdf(IEnumerable<string> lines)
         {
             var text = "BT /F1 12 Tf 50 800 Td 18 TL " + string.Concat(lines.Select(l => "(" + l.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ") ' ")) + "ET";
             var objects = new[]
