@@ -79,7 +79,7 @@ namespace Host
             }
         }
 
-        static void EnablePages(Page page)
+        static void EnablePages(Page page, bool withModals = true)
         {
             if (page == null)
             {
@@ -88,11 +88,11 @@ namespace Host
             page.IsPlatformEnabled = true;
             foreach (var child in ((IElementController)page).LogicalChildren.OfType<Page>())
             {
-                EnablePages(child);
+                EnablePages(child, false);
             }
-            foreach (var modal in page.Navigation.ModalStack)
+            foreach (var modal in withModals ? page.Navigation.ModalStack : new Page[0])
             {
-                EnablePages(modal);
+                EnablePages(modal, false);
             }
         }
 
@@ -188,6 +188,12 @@ namespace Host
                 return;
             }
             var element = Screen.Find(CurrentPage, name);
+            var inRow = argument?.Split(' ', 2);
+            if (element == null && (command == "toggle" || command == "type") && int.TryParse(inRow[0], out var index))
+            {
+                element = Screen.Lists(CurrentPage).Select(l => Screen.FindInRow(l, index, name)).FirstOrDefault(v => v != null);
+                argument = inRow.ElementAtOrDefault(1);
+            }
             if (element == null)
             {
                 output.WriteLine("[?] no view named " + name);
