@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -89,7 +90,7 @@ namespace Host
             {
                 EnablePages(child);
             }
-            foreach (var modal in page.Navigation.ModalStack)
+            foreach (var modal in page == Application.Current.MainPage ? page.Navigation.ModalStack : new List<Page>())
             {
                 EnablePages(modal);
             }
@@ -157,7 +158,7 @@ namespace Host
                     Run(Back);
                     break;
                 case "open":
-                    Run(() => Open(words.ElementAtOrDefault(1)));
+                    Run(() => Open(words.ElementAtOrDefault(1), words.ElementAtOrDefault(2)));
                     break;
                 case "menu":
                     Run(() => ChooseMenu(Number(words, 1)));
@@ -293,15 +294,17 @@ namespace Host
             }
         }
 
-        void Open(string typeName)
+        void Open(string typeName, string arguments)
         {
             var type = typeof(App).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName || t.FullName == typeName);
-            if (type == null || !typeof(Page).IsAssignableFrom(type))
+            var values = (arguments ?? "").Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            var constructor = type?.GetConstructors().FirstOrDefault(c => c.GetParameters().Length == values.Length);
+            if (constructor == null || !typeof(Page).IsAssignableFrom(type))
             {
-                output.WriteLine("[?] no page " + typeName);
+                output.WriteLine("[?] no page " + typeName + " taking " + values.Length + " arguments");
                 return;
             }
-            var page = (Page)Activator.CreateInstance(type);
+            var page = (Page)constructor.Invoke(constructor.GetParameters().Select((p, i) => Convert.ChangeType(values[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
             var current = CurrentPage;
             if (current.Parent is NavigationPage)
             {

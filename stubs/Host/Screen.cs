@@ -50,6 +50,10 @@ namespace Host
                 {
                     text.AppendLine($"  - ({child.GetType().Name}): {Value(unnamed)}");
                 }
+                if (!names.ContainsKey(child) && child is Image picture && picture.Source is UriImageSource)
+                {
+                    text.AppendLine($"  - ({child.GetType().Name}): {Value(picture)}");
+                }
                 if (names.TryGetValue(child, out var name))
                 {
                     var kind = child.GetType().Name;

@@ -1,8 +1,0 @@
-using Xamarin.Forms;
-
-namespace TeachersApp
-{
-    public class belvoMextionContactBookPage : ContentPage
-    {
-    }
-}
