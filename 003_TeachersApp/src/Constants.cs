@@ -15,7 +15,7 @@ namespace TeachersApp
         public static bool IsDirectSchool { get; } = false;
         public static bool IsBranchSelect { get; } = true;
         public static int SMS_BranchId { get; } = 0;
-        public static string First_ContactsType { get; } = "Mobile";
+        public static string First_ContactsType { get; } = "ContactsBook";
         public static string First_InvitationType { get; } = "SMS";
         public static string RecordAudioFile { get; } = "record.mp3";
 

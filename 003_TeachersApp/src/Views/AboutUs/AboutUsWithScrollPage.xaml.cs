@@ -43,7 +43,7 @@ namespace TeachersApp.Views.AboutUs
                 Name = Constants.SchoolName,
                 PageName = "AppLayout.Views.HomePage"
             };
-            App.CurrentApp.MainPage.Navigation.PushAsync(new HomePage());
+            App.CurrentApp.MainPage.Navigation.PushAsync(new HomePageNoSignInPage());
         }
 
         void SkipButton_Clicked(System.Object sender, System.EventArgs e)
