@@ -1,4 +1,4 @@
-// Stand-in for the Syncfusion rotator: a layout that creates one view per item from ItemTemplate and shows the one at SelectedIndex.
+// Stand-in for the Syncfusion rotator: a layout that creates one view per item from ItemTemplate and shows the one at SelectedIndex; its items bind again once the page is put on screen.
 using System.Collections;
 using System.Collections.Specialized;
 using System.Linq;
@@ -18,6 +18,8 @@ namespace Syncfusion.SfRotator.XForms
 
     public class SfRotator : StackLayout
     {
+        Element page;
+
         public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(SfRotator), null,
             propertyChanged: (b, o, n) => ((SfRotator)b).OnItemsSourceChanged(o as INotifyCollectionChanged, n as INotifyCollectionChanged));
         public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(SfRotator), null,
@@ -68,6 +70,39 @@ namespace Syncfusion.SfRotator.XForms
                 Children.Add(view);
             }
             ShowSelected();
+            WatchPage();
+        }
+
+        void WatchPage()
+        {
+            if (page != null)
+            {
+                page.PropertyChanged -= OnPagePropertyChanged;
+            }
+            page = this.Parent;
+            while (page?.Parent != null)
+            {
+                page = page.Parent;
+            }
+            if (page != null)
+            {
+                page.PropertyChanged += OnPagePropertyChanged;
+            }
+        }
+
+        void OnPagePropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName != nameof(Parent))
+            {
+                return;
+            }
+            foreach (var view in Children)
+            {
+                var item = view.BindingContext;
+                view.BindingContext = null;
+                view.BindingContext = item;
+            }
+            WatchPage();
         }
 
         void ShowSelected()

@@ -121,7 +121,8 @@ namespace TeachersApp.Tests
             using (var session = new Session())
             {
                 Assert.Contains("== HomePageNoSignInPage", session.Do("open AboutUsWithScrollPage", "tap NextButtonText"));
-                Assert.Contains("== LoginPageNew", session.Do("back", "back", "open OnBoardingAnimationPage", "tap SkipButton"));
+                Assert.Contains("[0] Demo School | ", session.Do("back", "back", "open OnBoardingAnimationPage"));
+                Assert.Contains("== LoginPageNew", session.Do("tap SkipButton"));
                 session.Login("teacher1", "teach123");
                 Assert.Contains("[0] Sports Day", session.Do("open Gallery2018Page"));
                 Assert.Contains("image (Image): https://demo.school-portal.example/gallery/relay.jpg",
