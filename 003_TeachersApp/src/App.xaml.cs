@@ -82,30 +82,27 @@ namespace TeachersApp
                 }
                 foreach (var message in messages)
                 {
-                    foreach (var attachment in message.Attachments ?? new System.Collections.Generic.List<eCommunications_Trans>())
+                    Database.Save_eCommunication(new eCommunicationsLocal
                     {
-                        Database.Save_eCommunication(new eCommunicationsLocal
-                        {
-                            comm_trans_id = attachment.comm_trans_id,
-                            communication_id = message.communication_id,
-                            content_type = attachment.content_type,
-                            slno = attachment.slno,
-                            description = attachment.description,
-                            content_url = attachment.content_url,
-                            content_thumb_url = attachment.content_thumb_url,
-                            fileName = attachment.fileName,
-                            content_ext = attachment.content_ext,
-                            isDownload = "N",
-                            isRead = "N",
-                            isReadUpload = "N",
-                            category_Id = message.category_Id,
-                            campusId = message.campusId,
-                            emp_id = message.emp_id,
-                            tdate = message.tdate,
-                            title = message.title,
-                            students = user.StudentId.ToString()
-                        });
-                    }
+                        comm_trans_id = message.comm_trans_id,
+                        communication_id = message.communication_id,
+                        content_type = message.content_type,
+                        slno = message.slno,
+                        description = message.description,
+                        content_url = message.content_url,
+                        content_thumb_url = message.content_thumb_url,
+                        fileName = message.fileName,
+                        content_ext = message.content_ext,
+                        isDownload = "N",
+                        isRead = "N",
+                        isReadUpload = "N",
+                        category_Id = message.category_Id,
+                        campusId = message.campusId,
+                        emp_id = message.emp_id,
+                        tdate = message.tdate,
+                        title = message.title,
+                        students = user.StudentId.ToString()
+                    });
                 }
                 category.UnRead = Database.Get_eCommunications_UnReads(category.category_Id).ToString();
                 Database.Modify_eComm_Category(category);

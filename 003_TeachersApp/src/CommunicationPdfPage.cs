@@ -23,7 +23,8 @@ namespace TeachersApp
         {
             try
             {
-                // Only a non-http PdfUrl is loaded, from the local Documents folder.
+                // A non-http PdfUrl is loaded from the local Documents folder, a remote one is
+                // downloaded.
                 if (!Constants.PdfUrl.ToLower().StartsWith("http"))
                 {
                     // Takes the text after the last '/', so "docs/notice.pdf" gives "notice.pdf";
@@ -31,6 +32,10 @@ namespace TeachersApp
                     string pdfFileName = Constants.PdfUrl.Substring(Constants.PdfUrl.LastIndexOf('/')+1);
                     Stream stream = DependencyService.Get<IPicture_Details>().GetFileStream("Documents", pdfFileName);
                     pdfViewerControl.LoadDocument(stream);
+                }
+                else
+                {
+                    pdfViewerControl.LoadDocument(await DownloadPdfStream(Constants.PdfUrl));
                 }
             }
             catch (Exception)

@@ -471,6 +471,7 @@ namespace TeachersApp
                                     if (Record != null)
                                     {
                                         Record.content_url_local = path;
+                                        Record.isRead = "Y";
                                         App.Database.Modify_eCommunication_Read(Record);
                                     }
                                     ChapterRecord.content_url_local = path;
@@ -494,6 +495,7 @@ namespace TeachersApp
                                         if (Record != null)
                                         {
                                             Record.content_url_local = finalPath;
+                                            Record.isRead = "Y";
                                             App.Database.Modify_eCommunication_Read(Record);
                                             ChapterRecord.isDownload = "Y";
                                         }
@@ -579,6 +581,7 @@ namespace TeachersApp
                         if (Record != null)
                         {
                             Record.content_url_local = path;
+                            Record.isRead = "Y";
                             App.Database.Modify_eCommunication_Read(Record);
                         }
                         ChapterRecord.content_url_local = path;
@@ -600,6 +603,7 @@ namespace TeachersApp
                         if (Record != null)
                         {
                             Record.content_url_local = finalPath;
+                            Record.isRead = "Y";
                             App.Database.Modify_eCommunication_Read(Record);
                             ChapterRecord.isDownload = "Y";
                         }

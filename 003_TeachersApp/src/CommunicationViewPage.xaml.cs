@@ -31,11 +31,16 @@ namespace TeachersApp
             try
             {
               
+                // The selector reads CategoryNo when it is built.
+                Constants.CategoryNo = Constants.GetCategoryNo_By_Id(Constants.CategoryId);
+                IsTwoWayCategory = Constants.GetCategoryTwoWayComm(Constants.CategoryId);
+                Title = Constants.CategoryTitle;
+                TitleLabel.Text = Constants.CategoryTitle;
                 // Set before the binding context, so rows built from the model's items already use
-                // the selector.
-                this.MessagesListView.ItemTemplate = new CustomConversationViewTemplateSelector();
+                // the selector. Staff see their sent list in SentView cells.
+                this.MessagesListView.ItemTemplate = Constants.UserInfo.IsStudent ? new CustomConversationViewTemplateSelector() : new DataTemplate(typeof(CustomCells.SentView));
                 this.BindingContext = new CommunicationViewPageModel(this);
-                NavigationPage.SetHasBackButton((Xamarin.Forms.Page)this.BindingContext, false);
+                NavigationPage.SetHasBackButton(this, false);
 
                 // Any sender of type CommunicationViewPage posting "ScrollToBottom" triggers this,
                 // not only this instance.
@@ -75,6 +80,16 @@ namespace TeachersApp
                 };
                 var PhotosButton = this.FindByName<Image>("PhotosButton");
                 PhotosButton.GestureRecognizers.Add(photos_button_tap);
+
+                // Students read the messages they received, staff the list of what they sent.
+                if (Constants.UserInfo.IsStudent)
+                {
+                    GetStudentList();
+                }
+                else
+                {
+                    GetSentList();
+                }
 
             }
             catch (Exception e)
@@ -1890,6 +1905,33 @@ namespace TeachersApp
                 }
             }
         }
+        async void GetStudentList()
+        {
+            UserDialogs.Instance.ShowLoading("Loading", MaskType.Black);
+            await App.GeteCommunicationsWeb();
+            // A tapped notification opens its own message only, once.
+            List<eCommunicationsLocal> StudentList = (Constants.IsNotificationClicked
+                ? App.Database.Get_eCommunicationsForSingle(Constants.NotificationCommunicationId)
+                : App.Database.Get_eCommunications()).ToList();
+            Constants.IsNotificationClicked = false;
+            StudentList.ForEach(s => s.result = s.result ?? "");
+            mpvm.Messages = new ObservableCollection<MessageViewModel>();
+            foreach (eCommunicationsLocal StudentRecord in StudentList.Where(s => s.students == Constants.UserInfo.StudentId.ToString()))
+            {
+                // Home work is shown as one card a day, everything else message by message.
+                if (Constants.CategoryNo != (int)UserRights.CategoryType.HomeWork)
+                {
+                    AddRecord(StudentRecord, StudentList, false);
+                }
+                else if (!mpvm.Messages.Any(m => m.MessagDateTime == StudentRecord.tdate))
+                {
+                    AddHWRecord(StudentRecord, StudentList, false);
+                }
+            }
+            MessagesListView.ItemsSource = mpvm.Messages;
+            UserDialogs.Instance.HideLoading();
+        }
+
         /// <summary>
         /// Loads the teacher's sent communications and replaces the list contents. When
         /// Constants.NotApprove is set, the not-approved list is fetched for the selected classes

@@ -40,6 +40,34 @@ using System.Collections.Generic;
        public CommunicationViewPageNew()
        {
            InitializeComponent();
+           // The selector reads CategoryNo when it is built.
+           Constants.CategoryNo = Constants.GetCategoryNo_By_Id(Constants.CategoryId);
+           Title = Constants.CategoryTitle;
+           TitleLabel.Text = Constants.CategoryTitle;
+           MessagesListView.ItemTemplate = new DataTemplate(typeof(CustomCells.HomeWorkViewCell));
+           GetStudentList();
+       }
+
+       /// <summary>
+       /// Loads the category's messages kept on the phone, after fetching the new ones, as one card
+       /// a day.
+       /// </summary>
+       private async void GetStudentList()
+       {
+           Acr.UserDialogs.UserDialogs.Instance.ShowLoading("Loading", Acr.UserDialogs.MaskType.Black);
+           await App.GeteCommunicationsWeb();
+           List<eCommunicationsLocal> StudentList = App.Database.Get_eCommunications().ToList();
+           StudentList.ForEach(s => s.result = s.result ?? "");
+           mpvm.Messages = new System.Collections.ObjectModel.ObservableCollection<MessageViewModel>();
+           foreach (eCommunicationsLocal StudentRecord in StudentList.Where(s => s.students == Constants.UserInfo.StudentId.ToString()))
+           {
+               if (!mpvm.Messages.Any(m => m.MessagDateTime == StudentRecord.tdate))
+               {
+                   AddHWRecord(StudentRecord, StudentList, false);
+               }
+           }
+           MessagesListView.ItemsSource = mpvm.Messages;
+           Acr.UserDialogs.UserDialogs.Instance.HideLoading();
        }
 
        /// <summary>

@@ -190,5 +190,7 @@ namespace TeachersApp
         public Task<List<eCommunications>> GetMessageList2Async(int SchoolId, int StudentId, int CategoryId, DateTime CommDate) => restService.GetMessageList2Async(SchoolId, StudentId, CategoryId, CommDate);
 
         public async Task<Response> SaveStudentPhotoAsync(StudentPhoto studentPhoto) => new Response { result = (await restService.SaveStudentPhotoAsync(studentPhoto)).result };
+
+        public Task<List<ClassIds>> GetHomeWorkClassSectionApproveAsync(int SchoolId, int EmpId, int CampusId) => restService.GetHomeWorkClassSectionApproveAsync(SchoolId, EmpId, CampusId);
     }
 }

@@ -1,11 +1,14 @@
-// Stand-in for the services the app's Android head registers: SQLite file, display settings, push token, dialogs.
+// Stand-in for the services the app's Android head registers: SQLite file, display settings, push token, dialogs, files, photo and document viewers, photo gallery.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using Acr.UserDialogs;
+using Plugin.Media;
 using SQLite;
 using TeachersApp;
 using TeachersApp.Models;
+using Xamarin.Forms;
 
 namespace Host
 {
@@ -87,6 +90,64 @@ namespace Host
         {
             public void Dispose()
             {
+            }
+        }
+    }
+
+    class PhoneFiles : IPicture_Details
+    {
+        readonly string folder;
+
+        public PhoneFiles(string folder)
+        {
+            this.folder = folder;
+        }
+
+        string PathOf(string fileType, string fileName) => Path.Combine(folder, fileType, Path.GetFileName(fileName));
+
+        public string FileExistsToDisk(string fileType, string fileName) => File.Exists(PathOf(fileType, fileName)) ? PathOf(fileType, fileName) : "";
+
+        public Stream GetFileStream(string fileType, string fileName) => File.OpenRead(PathOf(fileType, fileName));
+
+        public string SaveFileToDisk(byte[] data, string extension, string fileType, string fileName)
+        {
+            Directory.CreateDirectory(Path.Combine(folder, fileType));
+            File.WriteAllBytes(PathOf(fileType, fileName), data);
+            return PathOf(fileType, fileName);
+        }
+    }
+
+    class PhoneViewers : INativePages, IDocumentView
+    {
+        readonly TextWriter output;
+
+        public PhoneViewers(TextWriter output)
+        {
+            this.output = output;
+        }
+
+        static string Describe(string path) => File.Exists(path) ? $"{path} ({new FileInfo(path).Length} bytes)" : path;
+
+        public void StartPhotoViewerAndroid(params string[] imagePaths)
+        {
+            foreach (var path in imagePaths)
+            {
+                output.WriteLine("[photo viewer] " + Describe(path));
+            }
+        }
+
+        public void DocumentView(string filePath, string title, string mimeType) => output.WriteLine("[document viewer] " + Describe(filePath));
+    }
+
+    class PhoneGallery : IMediaService
+    {
+        public async Task OpenGallery()
+        {
+            var file = await CrossMedia.Current.PickPhotoAsync();
+            if (file != null)
+            {
+                var photos = new List<PhotoFile> { new PhotoFile { Path = file.Path, Bytes = File.ReadAllBytes(file.Path) } };
+                MessagingCenter.Send((App)Application.Current, "ImagesSelected", photos);
             }
         }
     }

@@ -32,6 +32,10 @@ namespace Host
             DependencyService.RegisterSingleton<ISQLite>(new SQLiteFile(dataFolder));
             DependencyService.RegisterSingleton<IDisplaySettings>(new PhoneDisplaySettings());
             DependencyService.RegisterSingleton<INotification>(new PushToken(dataFolder));
+            DependencyService.RegisterSingleton<IPicture_Details>(new PhoneFiles(dataFolder));
+            DependencyService.RegisterSingleton<INativePages>(new PhoneViewers(output));
+            DependencyService.RegisterSingleton<IDocumentView>(new PhoneViewers(output));
+            DependencyService.RegisterSingleton<IMediaService>(new PhoneGallery());
             UserDialogs.Instance = new ConsoleDialogs(output);
             if (started != null)
             {
@@ -78,7 +82,7 @@ namespace Host
             }
         }
 
-        static void EnablePages(Page page)
+        static void EnablePages(Page page, bool withModals = true)
         {
             if (page == null)
             {
@@ -87,11 +91,11 @@ namespace Host
             page.IsPlatformEnabled = true;
             foreach (var child in ((IElementController)page).LogicalChildren.OfType<Page>())
             {
-                EnablePages(child);
+                EnablePages(child, false);
             }
-            foreach (var modal in page.Navigation.ModalStack)
+            foreach (var modal in withModals ? page.Navigation.ModalStack : new Page[0])
             {
-                EnablePages(modal);
+                EnablePages(modal, false);
             }
         }
 
@@ -161,6 +165,12 @@ namespace Host
                     break;
                 case "menu":
                     Run(() => ChooseMenu(Number(words, 1)));
+                    break;
+                case "file":
+                    Environment.SetEnvironmentVariable("TEACHERSAPP_PICK_FILE", line.Trim().Substring(4).Trim());
+                    return true;
+                case "notify":
+                    Run(() => MessagingCenter.Send((App)Application.Current, "NotificationClicked", new NotificationInfo { message_id = words.ElementAtOrDefault(1) }));
                     break;
                 default:
                     if (words.Length < 2)

@@ -64,7 +64,7 @@ namespace Host
                     }
                     else
                     {
-                        var value = child is Layout && child is View tappable && tappable.GestureRecognizers.OfType<TapGestureRecognizer>().Any() ? Texts(child) : Value(child);
+                        var value = child is ScrollView || child is Layout && child is View tappable && tappable.GestureRecognizers.OfType<TapGestureRecognizer>().Any() ? Texts(child) : Value(child);
                         text.AppendLine(string.IsNullOrEmpty(value) ? $"  {name} ({kind})" : $"  {name} ({kind}): {value}");
                     }
                 }
@@ -255,14 +255,15 @@ namespace Host
 
         static string CellText(Cell cell)
         {
+            var actions = string.Concat(cell.ContextActions.Select(m => " [" + m.Text + "]"));
             switch (cell)
             {
                 case TextCell textCell:
-                    return string.Join(" | ", new[] { textCell.Text, textCell.Detail }.Where(t => !string.IsNullOrEmpty(t)));
+                    return string.Join(" | ", new[] { textCell.Text, textCell.Detail }.Where(t => !string.IsNullOrEmpty(t))) + actions;
                 case ViewCell viewCell:
-                    return Texts(viewCell.View);
+                    return Texts(viewCell.View) + actions;
                 default:
-                    return cell.BindingContext?.ToString();
+                    return cell.BindingContext?.ToString() + actions;
             }
         }
 
@@ -272,6 +273,10 @@ namespace Host
             if (row < 0 || row >= rows.Count)
             {
                 return null;
+            }
+            if (rows[row].View is Cell withActions && withActions.ContextActions.FirstOrDefault(m => m.Text == name) is MenuItem action)
+            {
+                return action;
             }
             var root = rows[row].View is ViewCell cell ? cell.View : rows[row].View;
             foreach (var element in new[] { root }.Concat(Descendants(root)))

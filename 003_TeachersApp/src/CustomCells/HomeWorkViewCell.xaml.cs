@@ -525,11 +525,11 @@ namespace TeachersApp.CustomCells
 
             if (BindedData != null)
             {
-                // The cell must sit directly in a ListView whose parent is a
-                // CommunicationPreviewPage. The page does the removal; the cell only passes both
-                // ids.
-                CommunicationPreviewPage objPreviewPage = (this.Parent as ListView).Parent as CommunicationPreviewPage;
-                objPreviewPage.DeleteItem(BindedData.CommunicationId, BindedData.Id);
+                // The page holding the list does the removal; the cell only passes both ids.
+                Element objPreviewPage = Parent;
+                while (!(objPreviewPage is CommunicationPreviewPage))
+                    objPreviewPage = objPreviewPage.Parent;
+                ((CommunicationPreviewPage)objPreviewPage).DeleteItem(BindedData.CommunicationId, BindedData.Id);
             }
         }
     }

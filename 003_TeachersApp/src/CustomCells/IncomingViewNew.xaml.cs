@@ -289,7 +289,10 @@ namespace TeachersApp.CustomCells
             var viewModel = this.BindingContext as MessageViewModel;
             if (viewModel != null)
             {
-                ((this.Parent as ListView).Parent as CommunicationPreviewPage).DeleteItem(viewModel.CommunicationId, viewModel.Id);
+                Element page = Parent;
+                while (!(page is CommunicationPreviewPage))
+                    page = page.Parent;
+                ((CommunicationPreviewPage)page).DeleteItem(viewModel.CommunicationId, viewModel.Id);
             }
         }
     }

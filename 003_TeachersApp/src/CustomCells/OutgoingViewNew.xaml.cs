@@ -247,12 +247,10 @@ namespace TeachersApp.CustomCells
             var msg = this.BindingContext as MessageViewModel;
             if (msg != null)
             {
-                var parent = this.Parent as ListView;
-                if (parent != null)
-                {
-                    var parent1 = parent.Parent as CommunicationPreviewPage;
-                    parent1.DeleteItem(msg.CommunicationId, msg.Id);
-                }
+                Element parent1 = Parent;
+                while (!(parent1 is CommunicationPreviewPage))
+                    parent1 = parent1.Parent;
+                ((CommunicationPreviewPage)parent1).DeleteItem(msg.CommunicationId, msg.Id);
             }
         }
     }

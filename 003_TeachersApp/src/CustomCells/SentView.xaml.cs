@@ -12,6 +12,17 @@ namespace TeachersApp.CustomCells
             InitializeComponent();
         }
 
+        /// <summary>
+        /// The page that holds the list of this cell; it pushes the next pages and deletes.
+        /// </summary>
+        CommunicationViewPage Owner()
+        {
+            Element page = Parent;
+            while (!(page is CommunicationViewPage))
+                page = page.Parent;
+            return (CommunicationViewPage)page;
+        }
+
         [Obsolete]
         private void PreviewMenuItem_Clicked(object sender, EventArgs e)
         {
@@ -23,7 +34,7 @@ namespace TeachersApp.CustomCells
                 // must be set before the push.
                 Constants.CommunicationId = obj.Id;
 
-                App.Current.MainPage.Navigation.PushAsync(new CommunicationPreviewPage());
+                Owner().Navigation.PushAsync(new CommunicationPreviewPage());
             }
         }
 
@@ -34,11 +45,7 @@ namespace TeachersApp.CustomCells
 
             if (obj != null)
             {
-                // Relies on the cell sitting in a ListView inside a Grid placed directly on
-                // CommunicationViewPage. Any other nesting makes a cast yield null and throws
-                // here.
-                var communicationViewPage = ((this.Parent as ListView).Parent as Grid).Parent as CommunicationViewPage;
-                communicationViewPage.DeleteItem(obj.Id, 0);
+                Owner().DeleteItem(obj.Id, 0);
             }
         }
 
@@ -50,7 +57,7 @@ namespace TeachersApp.CustomCells
             {
                 Constants.CommunicationId = obj.Id;
 
-                App.Current.MainPage.Navigation.PushAsync(new CommunicationStudentsPage());
+                Owner().Navigation.PushAsync(new CommunicationStudentsPage());
             }
         }
     }
