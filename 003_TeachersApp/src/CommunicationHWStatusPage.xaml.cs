@@ -243,7 +243,6 @@ namespace TeachersApp
                 VerticalOptions = LayoutOptions.Fill
             };
             Grid.SetRow(MessagesListView, 0);
-            MessagesListView.SetValue(Grid.RowSpacingProperty, 12d);
             MessagesListView.Behaviors.Add(new ChatMessageListViewBehavior());
             messagesScrollView.Content = MessagesListView;
             chatGrid.Children.Add(messagesScrollView);

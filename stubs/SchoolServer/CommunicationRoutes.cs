@@ -220,7 +220,7 @@ namespace SchoolServer
                 }
                 else
                 {
-                    Push(row, student.ToString());
+                    Push(hw, student.ToString());
                 }
                 return Saved(row);
             }));
@@ -228,8 +228,10 @@ namespace SchoolServer
             api.Get(Url + "eCommunication/GetMessageList2", request => api.AsUser(request, user =>
             {
                 var since = Date(Q(request, "tdate"));
+                var staff = !Store.Flag(user, "IsStudent") && Store.Number(user, "StudentId") == N(request, "studentId");
                 return List(store.Rows("communications", ("SchoolId", Q(request, "schoolId")), ("category_Id", N(request, "categoryId")))
-                    .Where(c => Store.Text(c, "approved") != "N" && For(c, N(request, "studentId")) && Date(Store.Text(c, "tdate")) > since)
+                    .Where(c => (staff ? !TwoWay(c) && Store.Number(c, "emp_id") == N(request, "studentId") : Store.Text(c, "approved") != "N" && For(c, N(request, "studentId")))
+                        && Date(Store.Text(c, "tdate")) > since)
                     .OrderBy(c => Date(Store.Text(c, "tdate")))
                     .SelectMany(c => Flat(request, c)));
             }));
