@@ -64,7 +64,7 @@ namespace Host
                     }
                     else
                     {
-                        var value = child is ScrollView || child is Layout && child is View tappable && tappable.GestureRecognizers.OfType<TapGestureRecognizer>().Any() ? Texts(child) : Value(child);
+                        var value = child is Layout && child is View tappable && tappable.GestureRecognizers.OfType<TapGestureRecognizer>().Any() ? Texts(child) : Value(child);
                         text.AppendLine(string.IsNullOrEmpty(value) ? $"  {name} ({kind})" : $"  {name} ({kind}): {value}");
                     }
                 }
