@@ -45,6 +45,8 @@ using System.Collections.Generic;
            Title = Constants.CategoryTitle;
            TitleLabel.Text = Constants.CategoryTitle;
            MessagesListView.ItemTemplate = new DataTemplate(typeof(CustomCells.HomeWorkViewCell));
+           // The message bar has nothing to send in a category that is not two-way.
+           TwoWayLayout.IsVisible = Constants.GetCategoryTwoWayComm(Constants.CategoryId);
            GetStudentList();
        }
 
