@@ -200,5 +200,7 @@ namespace TeachersApp
         public Task<List<e_StudentMarkEntry>> GetMarksStudentsAsync(int ExamScheduleId, int ClassId, int Level4Id, int GroupId, int SubGroupId, int SubSubGroupId, int CampusId, int TermId, int SessionId, int SchoolId) => restService.GetMarksStudentsAsync(ExamScheduleId, ClassId, Level4Id, GroupId, SubGroupId, SubSubGroupId, CampusId, TermId, SessionId, SchoolId);
 
         public Task<Marks_Data> SaveMarksAsync(Marks_Data order) => restService.SaveMarksAsync(order);
+
+        public Task<List<ClassIds>> GetHomeWorkClassSectionApproveAsync(int SchoolId, int EmpId, int CampusId) => restService.GetHomeWorkClassSectionApproveAsync(SchoolId, EmpId, CampusId);
     }
 }

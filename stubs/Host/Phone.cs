@@ -34,6 +34,10 @@ namespace Host
             DependencyService.RegisterSingleton<IDisplaySettings>(new PhoneDisplaySettings());
             DependencyService.RegisterSingleton<INotification>(new PushToken(dataFolder));
             DependencyService.RegisterSingleton<IPaymentService>(new PaymentApps(output));
+            DependencyService.RegisterSingleton<IPicture_Details>(new PhoneFiles(dataFolder));
+            DependencyService.RegisterSingleton<INativePages>(new PhoneViewers(output));
+            DependencyService.RegisterSingleton<IDocumentView>(new PhoneViewers(output));
+            DependencyService.RegisterSingleton<IMediaService>(new PhoneGallery());
             UserDialogs.Instance = new ConsoleDialogs(output);
             if (started != null)
             {
@@ -164,6 +168,12 @@ namespace Host
                     break;
                 case "menu":
                     Run(() => ChooseMenu(Number(words, 1)));
+                    break;
+                case "file":
+                    Environment.SetEnvironmentVariable("TEACHERSAPP_PICK_FILE", line.Trim().Substring(4).Trim());
+                    return true;
+                case "notify":
+                    Run(() => MessagingCenter.Send((App)Application.Current, "NotificationClicked", new NotificationInfo { message_id = words.ElementAtOrDefault(1) }));
                     break;
                 default:
                     if (words.Length < 2)

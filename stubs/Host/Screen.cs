@@ -268,14 +268,15 @@ namespace Host
 
         static string CellText(Cell cell)
         {
+            var actions = string.Concat(cell.ContextActions.Select(m => " [" + m.Text + "]"));
             switch (cell)
             {
                 case TextCell textCell:
-                    return string.Join(" | ", new[] { textCell.Text, textCell.Detail }.Where(t => !string.IsNullOrEmpty(t)));
+                    return string.Join(" | ", new[] { textCell.Text, textCell.Detail }.Where(t => !string.IsNullOrEmpty(t))) + actions;
                 case ViewCell viewCell:
-                    return Texts(viewCell.View);
+                    return Texts(viewCell.View) + actions;
                 default:
-                    return cell.BindingContext?.ToString();
+                    return cell.BindingContext?.ToString() + actions;
             }
         }
 
@@ -285,6 +286,10 @@ namespace Host
             if (row < 0 || row >= rows.Count)
             {
                 return null;
+            }
+            if (rows[row].View is Cell withActions && withActions.ContextActions.FirstOrDefault(m => m.Text == name) is MenuItem action)
+            {
+                return action;
             }
             var root = rows[row].View is ViewCell cell ? cell.View : rows[row].View;
             foreach (var element in new[] { root }.Concat(Descendants(root)))
