@@ -704,25 +704,24 @@ namespace TeachersApp
             if (CommunicationRecord.result == "success")
             {
                 await DisplayAlert("", "eCommunication information successfully sent.", "OK");
-                var stack = Navigation.NavigationStack.ToList();
-                // The home page is pushed first, so none of the pages removed below is the one
-                // shown. With 4 or 5 pages on the stack, everything between the root and the new
-                // home page is removed, this page last, as its Navigation serves the removals.
-                // Other depths keep the stack as it is.
-                await Navigation.PushAsync(new HomePageNew());
+                var stack = Navigation.NavigationStack;
+                // With 4 or 5 pages on the stack, everything above the root is removed before the
+                // home page is pushed. Removal goes from the highest index down, so the lower
+                // indices still refer to the same pages. Other depths keep the stack as it is.
                 if (stack.Count == 5)
                 {
-                    Navigation.RemovePage(stack[1]);
-                    Navigation.RemovePage(stack[2]);
-                    Navigation.RemovePage(stack[3]);
                     Navigation.RemovePage(stack[4]);
+                    Navigation.RemovePage(stack[3]);
+                    Navigation.RemovePage(stack[2]);
+                    Navigation.RemovePage(stack[1]);
                 }
                 else if (stack.Count == 4)
                 {
-                    Navigation.RemovePage(stack[1]);
-                    Navigation.RemovePage(stack[2]);
                     Navigation.RemovePage(stack[3]);
+                    Navigation.RemovePage(stack[2]);
+                    Navigation.RemovePage(stack[1]);
                 }
+                Navigation.PushAsync(new HomePageNew());
             }
             else
             {

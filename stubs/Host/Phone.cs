@@ -7,6 +7,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using Acr.UserDialogs;
 using TeachersApp;
 using TeachersApp.Models;
@@ -91,6 +93,11 @@ namespace Host
                 return;
             }
             page.IsPlatformEnabled = true;
+            if (page is NavigationPage navigation)
+            {
+                ((INavigationPageController)navigation).PopRequested -= PopAfterThisTurn;
+                ((INavigationPageController)navigation).PopRequested += PopAfterThisTurn;
+            }
             foreach (var child in ((IElementController)page).LogicalChildren.OfType<Page>())
             {
                 EnablePages(child, false);
@@ -99,6 +106,13 @@ namespace Host
             {
                 EnablePages(modal, false);
             }
+        }
+
+        static void PopAfterThisTurn(object sender, NavigationRequestedEventArgs e)
+        {
+            var done = new TaskCompletionSource<bool>();
+            SynchronizationContext.Current.Post(_ => done.SetResult(true), null);
+            e.Task = done.Task;
         }
 
         static Page Current(Page page)

@@ -35,9 +35,8 @@ namespace TeachersApp.Tests
             {
                 session.Login("teacher1", "teach123");
                 session.Do("tap AttendanceButton", $"pick AttDatePicker {Day(-1)}", "tap Choose 0", "toggle IsProfile 0");
-                var saved = session.Do("tap Save");
-                Assert.Contains("Attendance information successfully sent.", saved);
-                Assert.Contains("[0] VII - A | 2 | 1 | 1 | Choose", saved);
+                Assert.Contains("Attendance information successfully sent.", session.Do("tap Save"));
+                Assert.Contains("[0] VII - A | 2 | 1 | 1 | Choose", session.Do($"pick AttDatePicker {Day(-1)}"));
                 SignOutAndLogin(session, 7, "student1", "stud123");
                 var summary = session.Do("tap AttendanceButton");
                 Assert.Contains("TWDVLabel (Label): 3", summary);
@@ -147,7 +146,7 @@ namespace TeachersApp.Tests
                 var absentPm = session.Do("toggle IsAttendance 1", "pick TypePicker 2", "pick AMPMPicker 2");
                 Assert.Contains("NosLabel (Label): 2", absentPm);
                 Assert.Contains("[1] 13 | Vikram Singh | off", absentPm);
-                Assert.Contains("[0] VII - A | 2 | 0 | 2 | Choose", session.Do("tap Save"));
+                Assert.Contains("[0] VII - A | 2 | 0 | 2 | Choose", session.Do("tap Save", $"pick AttDatePicker {Day(-2)}"));
                 var saved = session.Do("tap Choose 0");
                 Assert.Contains("[0] 12 | Asha Rao | on | off", saved);
                 Assert.Contains("[1] 13 | Vikram Singh | on | off", saved);
