@@ -82,7 +82,7 @@ namespace TeachersApp
         public static bool PhotoTypeSaved { get; set; }
         public static List<PhotoGallery> PhotosHWList { get; set; } = new List<PhotoGallery>();
         public static eCommunications_Trans VideoRecord { get; set; }
-        public static string YoutubeServerUrl { get; set; }
+        public static string YoutubeServerUrl { get; set; } = "";
 
         public static bool IsLiveSave { get; set; }
         public static int LiveChannelId { get; set; }

@@ -33,6 +33,8 @@ namespace TeachersApp
 
             ChapterLabel_Pending.Text = HWRecord.title;
             ChapterLabel_Viewed.Text = HWRecord.title;
+            Students_PendingListView.ItemTemplate = CreateViewedListItemTemplate();
+            Students_ViewedListView.ItemTemplate = CreateViewedListItemTemplate();
 
             GetStudentsList();
         }

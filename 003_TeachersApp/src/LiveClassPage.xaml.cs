@@ -283,6 +283,7 @@ namespace TeachersApp
 			if (!FrameContainer.IsVisible)
 			{
 				FrameContainer.IsVisible = true;
+				prev_videoId = "";
 				StartLive();
 			}
 			else

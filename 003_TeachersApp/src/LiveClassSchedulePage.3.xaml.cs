@@ -16,7 +16,8 @@ namespace TeachersApp
             base.OnAppearing();
             if(!loaded)
             {
-                mlist.ItemTemplate = new DataTemplate(() =>
+                PendingListView.GroupHeaderTemplate = CompletedListView.GroupHeaderTemplate = CreateScheduleGroupHeaderTemplate();
+                PendingListView.ItemTemplate = CompletedListView.ItemTemplate = new DataTemplate(() =>
                  {
                      var titleLabel = new Label
                      {

@@ -354,7 +354,7 @@ namespace TeachersApp
                     }
                     if (SectionIdss == 0)
                     {
-                        SectionIdss = ClassListItem.cls_id;
+                        SectionIdss = ClassListItem.LthreeID;
                     }
                 }
 
@@ -405,7 +405,7 @@ namespace TeachersApp
                     }
                     else
                     {
-                        await App.TodoManager.LiveScheduleStudentStartAsync(Constants.UserInfo.SchoolId, Constants.UserInfo.StudentId, Constants.UserInfo.CampusId, Constants.LiveClassScheduleId, Constants.UserInfo.ClassId, Constants.UserInfo.LFourId, "");
+                        await App.TodoManager.LiveScheduleStudentStartAsync(Constants.UserInfo.SchoolId, Constants.UserInfo.StudentId, Constants.UserInfo.CampusId, HWRecord.communication_id, Constants.UserInfo.ClassId, Constants.UserInfo.LFourId, "");
                         Device.OpenUri(new Uri(HWRecord.message_Id));
                     }
                 }

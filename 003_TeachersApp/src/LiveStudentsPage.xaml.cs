@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using Acr.UserDialogs;
+using Plugin.Connectivity;
 using Syncfusion.XForms.BadgeView;
 using Syncfusion.XForms.Border;
 using Syncfusion.XForms.Buttons;
@@ -7,6 +11,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfNavigationDrawer.XForms;
+using TeachersApp.Models;
 
 namespace TeachersApp
 {
@@ -16,6 +21,41 @@ namespace TeachersApp
         public LiveStudentsPage()
         {
             InitializeComponent();
+            InitData();
+        }
+
+        async void InitData()
+        {
+            TitleLabel.Text = "Live Class - Students";
+            if (!CrossConnectivity.Current.IsConnected)
+            {
+                await DisplayAlert("Not Connected", "Please check internet connection", "OK");
+                return;
+            }
+            UserDialogs.Instance.ShowLoading("Loading", MaskType.Black);
+            List<StudentReport> studentReport = await App.TodoManager.GetLiveStudentsAsync(Constants.UserInfo.SchoolId, Constants.UserInfo.CampusId, "Admission No", Constants.LiveClassId, Constants.LiveClassScheduleId);
+            UserDialogs.Instance.HideLoading();
+            if (studentReport == null)
+            {
+                await DisplayAlert("Not Connected", "Please check internet connection", "OK");
+                return;
+            }
+            var items = new ObservableCollection<ChatDetail>();
+            foreach (StudentReport sr in studentReport)
+            {
+                items.Add(new ChatDetail
+                {
+                    StudentId = sr.Student_Id,
+                    SenderName = sr.Student_Name,
+                    Message = sr.Course + " - " + sr.Section,
+                    MessageType = "Text",
+                    Mobile = sr.Perf_Contact,
+                    Time = sr.Mother_Name == "N" ? "Not joined" : sr.tDate.ToString("HH:mm"),
+                    NotificationType = sr.Mother_Name == "N" ? "Sent" : "Viewed"
+                });
+            }
+            StudentsListView.ItemTemplate = LoadDataTemplate();
+            StudentsListView.ItemsSource = items;
         }
 
         DataTemplate CreateSwipeTemplate()

@@ -190,5 +190,7 @@ namespace TeachersApp
         public Task<List<eCommunications>> GetMessageList2Async(int SchoolId, int StudentId, int CategoryId, DateTime CommDate) => restService.GetMessageList2Async(SchoolId, StudentId, CategoryId, CommDate);
 
         public async Task<Response> SaveStudentPhotoAsync(StudentPhoto studentPhoto) => new Response { result = (await restService.SaveStudentPhotoAsync(studentPhoto)).result };
+
+        public Task<List<StudentReport>> GetLiveStudentsAsync(int SchoolId, int CampusId, string OrderBy, string RoomName, int ScheduleId) => restService.GetLiveStudentsAsync(SchoolId, CampusId, OrderBy, RoomName, ScheduleId);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the services the app's Android head registers: SQLite file, display settings, push token, dialogs.
+// Stand-in for the services the app's Android head registers: SQLite file, display settings, push token, saved files, dialogs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -54,6 +54,29 @@ namespace Host
                 File.WriteAllText(file, Guid.NewGuid().ToString("N"));
             }
             return File.ReadAllText(file);
+        }
+    }
+
+    class PictureFiles : IPicture_Details
+    {
+        readonly string folder;
+
+        public PictureFiles(string folder)
+        {
+            this.folder = folder;
+        }
+
+        string PathOf(string fileType, string fileName) => Path.Combine(folder, fileType, fileName);
+
+        public string FileExistsToDisk(string fileType, string fileName) => File.Exists(PathOf(fileType, fileName)) ? PathOf(fileType, fileName) : "";
+
+        public Stream GetFileStream(string fileType, string fileName) => File.OpenRead(PathOf(fileType, fileName));
+
+        public string SaveFileToDisk(byte[] data, string extension, string fileType, string fileName)
+        {
+            Directory.CreateDirectory(Path.Combine(folder, fileType));
+            File.WriteAllBytes(PathOf(fileType, fileName), data);
+            return PathOf(fileType, fileName);
         }
     }
 

@@ -32,15 +32,16 @@ namespace Host
             DependencyService.RegisterSingleton<ISQLite>(new SQLiteFile(dataFolder));
             DependencyService.RegisterSingleton<IDisplaySettings>(new PhoneDisplaySettings());
             DependencyService.RegisterSingleton<INotification>(new PushToken(dataFolder));
+            DependencyService.RegisterSingleton<IPicture_Details>(new PictureFiles(dataFolder));
             UserDialogs.Instance = new ConsoleDialogs(output);
             if (started != null)
             {
                 MessagingCenter.Unsubscribe<Page, AlertArguments>(started, "Xamarin.SendAlert");
-                MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(started, "Xamarin.SendActionSheet");
+                MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(started, "Xamarin.ShowActionSheet");
             }
             started = this;
             MessagingCenter.Subscribe<Page, AlertArguments>(this, "Xamarin.SendAlert", OnAlert);
-            MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, "Xamarin.SendActionSheet", OnActionSheet);
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, "Xamarin.ShowActionSheet", OnActionSheet);
             DevExpress.Mobile.Forms.Init();
             Run(() => new App());
             RichTextEditor.Platform.RichTextEditorPlatform.Init();
@@ -78,7 +79,7 @@ namespace Host
             }
         }
 
-        static void EnablePages(Page page)
+        static void EnablePages(Page page, bool modals = true)
         {
             if (page == null)
             {
@@ -87,11 +88,11 @@ namespace Host
             page.IsPlatformEnabled = true;
             foreach (var child in ((IElementController)page).LogicalChildren.OfType<Page>())
             {
-                EnablePages(child);
+                EnablePages(child, false);
             }
-            foreach (var modal in page.Navigation.ModalStack)
+            foreach (var modal in modals ? page.Navigation.ModalStack : new Page[0])
             {
-                EnablePages(modal);
+                EnablePages(modal, false);
             }
         }
 
