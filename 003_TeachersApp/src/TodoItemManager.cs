@@ -202,5 +202,7 @@ namespace TeachersApp
         public Task<Marks_Data> SaveMarksAsync(Marks_Data order) => restService.SaveMarksAsync(order);
 
         public Task<List<ClassIds>> GetHomeWorkClassSectionApproveAsync(int SchoolId, int EmpId, int CampusId) => restService.GetHomeWorkClassSectionApproveAsync(SchoolId, EmpId, CampusId);
+
+        public Task<List<StudentReport>> GetLiveStudentsAsync(int SchoolId, int CampusId, string OrderBy, string RoomName, int ScheduleId) => restService.GetLiveStudentsAsync(SchoolId, CampusId, OrderBy, RoomName, ScheduleId);
     }
 }

@@ -44,11 +44,11 @@ namespace Host
             if (started != null)
             {
                 MessagingCenter.Unsubscribe<Page, AlertArguments>(started, "Xamarin.SendAlert");
-                MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(started, "Xamarin.SendActionSheet");
+                MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(started, "Xamarin.ShowActionSheet");
             }
             started = this;
             MessagingCenter.Subscribe<Page, AlertArguments>(this, "Xamarin.SendAlert", OnAlert);
-            MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, "Xamarin.SendActionSheet", OnActionSheet);
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, "Xamarin.ShowActionSheet", OnActionSheet);
             DevExpress.Mobile.Forms.Init();
             Run(() => new App());
             RichTextEditor.Platform.RichTextEditorPlatform.Init();
