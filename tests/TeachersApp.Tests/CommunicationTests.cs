@@ -29,9 +29,6 @@ namespace TeachersApp.Tests
 
         public void Dispose()
         {
-            // A category left open makes the next student home page open it again, as after a
-            // notification.
-            Constants.CategoryTitle = "";
             Environment.SetEnvironmentVariable("TEACHERSAPP_PICK_FILE", null);
             if (Directory.Exists(folder))
             {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Host;
@@ -28,6 +29,11 @@ namespace TeachersApp.Tests
             Task.Run(() => server.StartAsync()).Wait();
             Environment.SetEnvironmentVariable("SCHOOL_SERVER_URL", server.Urls.First());
             Console.SetOut(output);
+            foreach (var field in typeof(Constants).GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => !f.IsInitOnly))
+            {
+                field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+            }
+            typeof(Constants).TypeInitializer.Invoke(null, null);
             Phone = new Phone(Path.Combine(folder, "phone"), output);
         }
 
