@@ -92,7 +92,7 @@ namespace Host
                 case CheckBox check:
                     return check.IsChecked ? "checked" : "unchecked";
                 case Picker picker:
-                    return $"{picker.SelectedItem ?? "(none)"} of {picker.Items.Count}";
+                    return $"{(picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : "(none)")} of {picker.Items.Count}";
                 case DatePicker date:
                     return date.Date.ToString("yyyy-MM-dd");
                 case TimePicker time:
