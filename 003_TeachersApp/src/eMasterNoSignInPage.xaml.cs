@@ -57,7 +57,7 @@ namespace TeachersApp
                 {
                     Constants.NoSignInPage = "NewsEvents";
                 }
-                else if (item.Title == "FeedBack")
+                else if (item.Title == "Feed Back")
                 {
                     Constants.NoSignInPage = "FeedBack";
                 }
@@ -72,7 +72,7 @@ namespace TeachersApp
                     Detail.Navigation.PushAsync(page);
                 else if (item.Title == "News & Events")
                     Detail.Navigation.PushAsync(page);
-                else if (item.Title == "FeedBack")
+                else if (item.Title == "Feed Back")
                     Detail.Navigation.PushAsync(page);
                 else if (item.Title == "Website")
                 {

@@ -212,6 +212,10 @@ namespace Host
                 Tap(inItem, name);
                 return;
             }
+            if (command == "tap" && argument != null)
+            {
+                name += " " + argument;
+            }
             var element = Screen.Find(CurrentPage, name);
             var inRow = argument?.Split(' ', 2);
             if (element == null && (command == "toggle" || command == "type") && int.TryParse(inRow[0], out var index))

@@ -55,5 +55,19 @@ namespace TeachersApp.Tests
                 Assert.Contains("Please Sign In", session.Do("back", "tap AttendanceButton"));
             }
         }
+
+        [Fact]
+        public void VisitorFeedBackMenuItemOpensTheFeedBackTilePage()
+        {
+            using (var session = new Session())
+            {
+                session.Do("tap SkipButton");
+                const string address = "PreviewWebView (WebView): https://demo.school-portal.example/feedback";
+                Assert.Contains(address, session.Do("tap FeedBackButton"));
+                var menu = session.Do("back", "menu 6");
+                Assert.Contains("== WebPreviewPage \"Feed Back\"", menu);
+                Assert.Contains(address, menu);
+            }
+        }
     }
 }
