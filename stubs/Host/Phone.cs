@@ -218,7 +218,7 @@ namespace Host
             }
             var element = Screen.Find(CurrentPage, name);
             var inRow = argument?.Split(' ', 2);
-            if (element == null && (command == "toggle" || command == "type") && int.TryParse(inRow[0], out var index))
+            if (element == null && (command == "toggle" || command == "type") && int.TryParse(inRow?[0], out var index))
             {
                 element = Screen.Lists(CurrentPage).Select(l => Screen.FindInRow(l, index, name)).FirstOrDefault(v => v != null);
                 argument = inRow.ElementAtOrDefault(1);

@@ -23,6 +23,7 @@ namespace Host
             var loop = new MainLoop(output);
             Device.PlatformServices = new PlatformServices(loop, output, dataFolder);
             Device.Info = new PhoneDisplay();
+            Xamarin.Essentials.DeviceDisplay.MainDisplayInfo = new Xamarin.Essentials.DisplayInfo(1080, 1920);
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Get<ISystemResourcesProvider>();
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();

@@ -45,8 +45,6 @@ namespace Rg.Plugins.Popup.Contracts
     {
         Task PushAsync(PopupPage page, bool animate = true);
 
-        Task PopAsync(bool animate = true);
-
         Task PopAllAsync(bool animate = true);
     }
 }
@@ -69,14 +67,6 @@ namespace Rg.Plugins.Popup.Services
                 return Navigation.PushModalAsync(page, animate);
             }
 
-            public async Task PopAsync(bool animate = true)
-            {
-                if (PopupOnTop)
-                {
-                    await Navigation.PopModalAsync(animate);
-                }
-            }
-
             public async Task PopAllAsync(bool animate = true)
             {
                 while (PopupOnTop)
@@ -92,8 +82,5 @@ namespace Rg.Plugins.Popup.Extensions
 {
     public static class NavigationExtension
     {
-        public static Task PushPopupAsync(this INavigation navigation, PopupPage page, bool animate = true) => PopupNavigation.Instance.PushAsync(page, animate);
-
-        public static Task PopPopupAsync(this INavigation navigation, bool animate = true) => PopupNavigation.Instance.PopAsync(animate);
     }
 }

@@ -140,7 +140,7 @@ namespace SchoolServer
                     .Where(c => !TwoWay(c) && (N(request, "categoryId") == 0 || Store.Number(c, "category_Id") == N(request, "categoryId")))
                     .OrderByDescending(c => Date(Store.Text(c, "tdate")));
 
-            api.Post(Direct + "eCommunication", (request, body) => api.AsUser(request, user =>
+            IResult Send(HttpRequest request, JsonObject body, JsonObject user, bool twoWay)
             {
                 var id = NextId();
                 var row = new JsonObject
@@ -150,41 +150,31 @@ namespace SchoolServer
                     ["category_Id"] = Store.Number(body, "category_Id"),
                     ["campusId"] = Store.Number(body, "campusId"),
                     ["emp_id"] = Store.Number(user, "StudentId"),
-                    ["tdate"] = Stamp(Date(Store.Text(body, "tdate"))),
+                    ["tdate"] = twoWay ? SchoolRoutes.Now : Stamp(Date(Store.Text(body, "tdate"))),
                     ["title"] = Store.Text(body, "title"),
                     ["students"] = Store.Text(body, "students"),
-                    ["approved"] = "N",
-                    ["Attachments"] = Keep(api, request, id, body)
+                    ["approved"] = twoWay ? "Y" : "N"
                 };
-                store.Table("communications").Add(row);
-                log.WriteLine($"[comm] {id} {Category(row)} - {Store.Text(row, "title")} for {Recipients(row).Length} students, waiting for approval");
-                return Saved(row);
-            }));
-
-            api.Post(Direct + "eCommunicationStudent", (request, body) => api.AsUser(request, user =>
-            {
-                var id = NextId();
-                var row = new JsonObject
+                if (twoWay)
                 {
-                    ["SchoolId"] = Store.Text(user, "SchoolId"),
-                    ["communication_id"] = id,
-                    ["category_Id"] = Store.Number(body, "category_Id"),
-                    ["campusId"] = Store.Number(body, "campusId"),
-                    ["emp_id"] = Store.Number(user, "StudentId"),
-                    ["tdate"] = SchoolRoutes.Now,
-                    ["title"] = Store.Text(body, "title"),
-                    ["students"] = Store.Text(body, "students"),
-                    ["approved"] = "Y",
-                    ["kind"] = "twoway",
-                    ["Attachments"] = Keep(api, request, id, body)
-                };
+                    row["kind"] = "twoway";
+                }
+                row["Attachments"] = Keep(api, request, id, body);
                 store.Table("communications").Add(row);
-                if (!Store.Flag(user, "IsStudent"))
+                if (!twoWay)
+                {
+                    log.WriteLine($"[comm] {id} {Category(row)} - {Store.Text(row, "title")} for {Recipients(row).Length} students, waiting for approval");
+                }
+                else if (!Store.Flag(user, "IsStudent"))
                 {
                     Recipients(row).ToList().ForEach(s => Push(row, s));
                 }
                 return Saved(row);
-            }));
+            }
+
+            api.Post(Direct + "eCommunication", (request, body) => api.AsUser(request, user => Send(request, body, user, false)));
+
+            api.Post(Direct + "eCommunicationStudent", (request, body) => api.AsUser(request, user => Send(request, body, user, true)));
 
             api.Post(Direct + "eCommunicationStatus", (request, body) => api.AsUser(request, user =>
             {
@@ -305,7 +295,7 @@ namespace SchoolServer
             {
                 var c = Comm(request, "communicationId");
                 var id = N(request, "communicationId");
-                return List((c == null ? new string[0] : Recipients(c)).Select(s => Person(s, true)).Where(u => u != null).Select(u =>
+                return List(Recipients(c).Select(s => Person(s, true)).Where(u => u != null).Select(u =>
                 {
                     var status = SchoolRoutes.Status(store, id, Store.Number(u, "StudentId"));
                     return new JsonObject

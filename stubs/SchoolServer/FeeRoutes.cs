@@ -110,7 +110,7 @@ namespace SchoolServer
                     return Results.Unauthorized();
                 }
                 var id = store.NextId("PaymentId", "onlinePayments");
-                var saved = (JsonObject)body.DeepClone();
+                var saved = Store.Copy(body);
                 saved["PaymentId"] = id;
                 saved["Status"] = "Pending";
                 saved["tDate"] = SchoolRoutes.Now;
@@ -228,11 +228,15 @@ namespace SchoolServer
                 foreach (var device in (body["DeviceList"] as JsonArray ?? new JsonArray()).OfType<JsonObject>())
                 {
                     var bus = store.Rows("buses", ("SchoolId", school), ("DeviceId", Store.Text(device, "DeviceId")), ("CampusId", Store.Text(user, "CampusId"))).FirstOrDefault();
-                    if (bus == null || State(bus) != null && Store.Flag(State(bus), "StartStop") == Store.Flag(device, "StartStop"))
+                    if (bus == null)
                     {
                         continue;
                     }
                     var state = State(bus);
+                    if (state != null && Store.Flag(state, "StartStop") == Store.Flag(device, "StartStop"))
+                    {
+                        continue;
+                    }
                     if (state == null)
                     {
                         state = new JsonObject { ["SchoolId"] = Store.Number(bus, "SchoolId"), ["DeviceId"] = Store.Text(bus, "DeviceId") };

@@ -1,6 +1,5 @@
 // Stand-in for the school's backend: the photo, video, bulk SMS and visitor form paths.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;

@@ -1,10 +1,7 @@
 // Stand-in for the school's backend: each path the app calls, answered from the store and the request.
 using System;
-using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;

@@ -16,8 +16,8 @@ namespace SchoolServer
         public static string IsoDate(string text) =>
             DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) : null;
 
-        public static IEnumerable<JsonObject> Sections(Store store, HttpRequest request, string campusField = "campusId") =>
-            store.Rows("sections", ("SchoolId", Q(request, "schoolId"))).Where(s => N(request, campusField) == 0 || Store.Number(s, "CampusId") == N(request, campusField));
+        public static IEnumerable<JsonObject> Sections(Store store, HttpRequest request) =>
+            store.Rows("sections", ("SchoolId", Q(request, "schoolId"))).Where(s => N(request, "campusId") == 0 || Store.Number(s, "CampusId") == N(request, "campusId"));
 
         public static IEnumerable<JsonObject> StaffSections(Store store, JsonObject user, HttpRequest request)
         {

@@ -8,7 +8,6 @@ namespace Syncfusion.SfDataGrid.XForms
 {
     public enum GridTableSummaryRowPosition
     {
-        Top,
         Bottom
     }
 

@@ -18,9 +18,7 @@ namespace Syncfusion.ListView.XForms
 
     public enum TouchGesture
     {
-        Tap,
-        DoubleTap,
-        Hold
+        Tap
     }
 
     public enum AutoFitMode
@@ -89,7 +87,7 @@ namespace Syncfusion.ListView.XForms
         public bool IsStickyHeader { get; set; }
         public bool IsStickyFooter { get; set; }
         public Syncfusion.DataSource.DataSource DataSource { get; } = new Syncfusion.DataSource.DataSource();
-        public IList<object> SelectedItems { get; } = new List<object>();
+        readonly List<object> selectedItems = new List<object>();
 
         public event EventHandler<ItemSelectionChangedEventArgs> SelectionChanged;
         public event EventHandler<ItemTappedEventArgs> ItemTapped;
@@ -97,7 +95,10 @@ namespace Syncfusion.ListView.XForms
 
         public void Dispose()
         {
-            OnItemsSourceChanged(ItemsSource as INotifyCollectionChanged, null);
+            if (ItemsSource is INotifyCollectionChanged items)
+            {
+                items.CollectionChanged -= OnCollectionChanged;
+            }
             Children.Clear();
         }
 
@@ -205,13 +206,13 @@ namespace Syncfusion.ListView.XForms
             var args = new ItemSelectionChangedEventArgs();
             if (SelectionMode == SelectionMode.Multiple)
             {
-                if (SelectedItems.Remove(item))
+                if (selectedItems.Remove(item))
                 {
                     args.RemovedItems.Add(item);
                 }
                 else
                 {
-                    SelectedItems.Add(item);
+                    selectedItems.Add(item);
                     args.AddedItems.Add(item);
                 }
             }
@@ -222,11 +223,11 @@ namespace Syncfusion.ListView.XForms
                     args.RemovedItems.Add(SelectedItem);
                 }
                 args.AddedItems.Add(item);
-                SelectedItems.Clear();
-                SelectedItems.Add(item);
+                selectedItems.Clear();
+                selectedItems.Add(item);
             }
             tapping = true;
-            SelectedItem = SelectedItems.LastOrDefault();
+            SelectedItem = selectedItems.LastOrDefault();
             tapping = false;
             SelectionChanged?.Invoke(this, args);
         }
@@ -240,12 +241,12 @@ namespace Syncfusion.ListView.XForms
             var args = new ItemSelectionChangedEventArgs();
             if (oldItem != null)
             {
-                SelectedItems.Remove(oldItem);
+                selectedItems.Remove(oldItem);
                 args.RemovedItems.Add(oldItem);
             }
             if (newItem != null)
             {
-                SelectedItems.Add(newItem);
+                selectedItems.Add(newItem);
                 args.AddedItems.Add(newItem);
             }
             SelectionChanged?.Invoke(this, args);

@@ -27,17 +27,11 @@ namespace Syncfusion.SfPdfViewer.XForms
         public bool AllowHyperlinkNavigation { get; set; }
         public bool EnableDocumentLinkAnnotation { get; set; }
 
-        byte[] document;
-
         public event EventHandler DocumentLoaded;
 
         public void LoadDocument(Stream stream)
         {
-            using (var memory = new MemoryStream())
-            {
-                stream.CopyTo(memory);
-                document = memory.ToArray();
-            }
+            stream.CopyTo(Stream.Null);
             DocumentLoaded?.Invoke(this, EventArgs.Empty);
         }
     }
