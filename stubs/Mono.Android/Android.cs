@@ -73,6 +73,7 @@ namespace Android.Content {
 		readonly string action;
 		Android.Net.Uri data;
 		string type;
+		ActivityFlags flags;
 		public Intent(string action) {
 			this.action = action;
 		}
@@ -81,9 +82,17 @@ namespace Android.Content {
 			this.type = type;
 			return this;
 		}
-		public override string ToString() {
-			return "Intent { act=" + action + " dat=" + data + " typ=" + type + " }";
+		public Intent AddFlags(ActivityFlags flags) {
+			this.flags |= flags;
+			return this;
 		}
+		public override string ToString() {
+			return "Intent { act=" + action + " dat=" + data + " typ=" + type + " flg=0x" + ((int)flags).ToString("x") + " }";
+		}
+	}
+	[Flags]
+	public enum ActivityFlags {
+		NewTask = 0x10000000
 	}
 	public class ActivityNotFoundException : Exception {
 	}

@@ -13,6 +13,7 @@ namespace DevExpress.Mobile.Core.Internal {
 			var data = Android.Net.Uri.FromFile(file);
 			// Asks Android for an app that views spreadsheet files.
 			intent = intent.SetDataAndType(data, "application/vnd.ms-excel");
+			intent.AddFlags(ActivityFlags.NewTask);
 			try {
 				Android.App.Application.Context.StartActivity(intent);
 				return true;
