@@ -24,6 +24,7 @@ namespace DevExpress.Mobile.DataGrid.Android {
 				var edit = e.OldElement as DevExpress.Mobile.DataGrid.Internal.TextEditor;
 				if(edit != null) edit.OnBackgroundChanged -= ElementBackgroundChanged;
 			}
+			if(TextElement == null) return;
 			Control.SetBackgroundColor(TextElement.BackgroundColor.ToAndroid());
 			Control.SetTextColor(TextElement.FontColor.ToAndroid());
 			// The typeface is built twice, once for the face and once for its style, so both come
