@@ -134,7 +134,10 @@ namespace GridTests {
 			AView nativeCell = Render(cell, nativeGrid);
 			GestureRecorder recorder = new GestureRecorder();
 			((IGestureRecognizerService)gestures).Register(cell, recorder, Gesture.Tap | Gesture.SwipeLeft);
+			GestureRecorder other = new GestureRecorder();
+			((IGestureRecognizerService)gestures).Register(cell, other, Gesture.Tap);
 			visualTree.RegisterNativeContent(grid, nativeGrid);
+			((IGestureRecognizerService)gestures).Unregister(cell, other);
 			nativeCell.DispatchTouchEvent(Touch(MotionEventActions.Down, 40));
 			nativeCell.DispatchTouchEvent(Touch(MotionEventActions.Up, 40));
 			gestures.OnFling(Touch(MotionEventActions.Down, 300), Touch(MotionEventActions.Up, 100), -1000, 0);

@@ -331,9 +331,6 @@ namespace DevExpress.Mobile.DataGrid.Android {
 		}
 		void DetachDroidView(View view, DelegateLink link) {
 			if(view != null) {
-				// Clears the touch listener even when other links remain attached to the same
-				// view, so those links stop getting touches.
-				view.SetOnTouchListener(null);
 				if(link.Equals(DelegateLink.Invalid)) {
 					attaches.RemoveAll((attach) => attach.View == view);
 				}
@@ -341,6 +338,10 @@ namespace DevExpress.Mobile.DataGrid.Android {
 					AttachedLink attach = new AttachedLink(view, link);
 					attaches.Remove(attach);
 				}
+				// Clears the touch listener only when no other links remain attached to the same
+				// view.
+				if(!attaches.Exists((attach) => attach.View == view))
+					view.SetOnTouchListener(null);
 			}
 		}
 		void ViewHierarchyChanged() {
