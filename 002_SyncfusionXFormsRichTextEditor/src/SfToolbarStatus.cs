@@ -119,12 +119,13 @@ namespace Syncfusion.XForms.RichTextEditor
             if (color != null && color.Contains("rgb"))
             {
                 color = color.Replace(" ", string.Empty);
+                color = color.Replace("rgba", string.Empty);
                 color = color.Replace("rgb", string.Empty);
                 color = color.Replace("(", string.Empty);
                 color = color.Replace(")", string.Empty);
-                // Each part must parse as an integer, otherwise int.Parse throws; "rgba" input
+                // Each of the first three parts must parse as an integer, otherwise int.Parse throws; "rgba" input
                 // leaves a fourth part that is not used.
-                int[] values = color.Split(',').Select(item => int.Parse(item)).ToArray();
+                int[] values = color.Split(',').Take(3).Select(item => int.Parse(item)).ToArray();
                 // Color.FromArgb throws if a component is outside 0 to 255.
                 Color backgroundColor = Color.FromArgb(values[0], values[1], values[2]);
                 var hexString = backgroundColor.R.ToString("X2") + backgroundColor.G.ToString("X2") + backgroundColor.B.ToString("X2");
