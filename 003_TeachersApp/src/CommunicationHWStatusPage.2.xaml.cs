@@ -254,7 +254,6 @@ namespace TeachersApp
             PhotosButton = new SfButton();
             PhotosButton.Clicked += PhotosButton_Clicked_1;
             Grid.SetColumn(PhotosButton, 2);
-            PhotosButton.SetBinding(SfButton.CommandProperty, "ShowCamera");
             PhotosButton.Style = (Style)FindStaticResource("NavigationBarButtonStyle");
             PhotosButton.Text = (string)FindStaticResource("Photo");
             PhotosButton.VerticalOptions = LayoutOptions.End;
