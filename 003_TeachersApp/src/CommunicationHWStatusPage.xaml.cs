@@ -332,7 +332,6 @@ namespace TeachersApp
             PhotosButton = new SfButton();
             PhotosButton.Clicked += PhotosButton_Clicked_1;
             Grid.SetColumn(PhotosButton, 2);
-            PhotosButton.SetBinding(SfButton.CommandProperty, "ShowCamera");
             PhotosButton.Style = (Style)FindStaticResource("NavigationBarButtonStyle");
             PhotosButton.Text = (string)FindStaticResource("Photo");
             PhotosButton.VerticalOptions = LayoutOptions.End;
@@ -810,9 +809,11 @@ namespace TeachersApp
                 // The handler is registered before the gallery opens, so the "ImagesSelected"
                 // message sent after the picker closes finds a listener. Sending happens inside
                 // the handler, followed by the unsubscribe.
+                MessagingCenter.Unsubscribe<App, List<PhotoFile>>((App)Xamarin.Forms.Application.Current, "ImagesSelected");
                 MessagingCenter.Subscribe<App, List<PhotoFile>>((App)Xamarin.Forms.Application.Current, "ImagesSelected", (App s, List<PhotoFile> images) =>
                 {
                     AttachmentList = new List<eCommunications_Trans>();
+                    mvlist = new List<MessageViewModel>();
                     int imageCount = 1;
                     foreach (PhotoFile file in images)
                     {
@@ -873,7 +874,7 @@ namespace TeachersApp
                     }
 
                     SaveCommunication(false, "Photo", null);
-                    MessagingCenter.Unsubscribe<App, List<PhotoFile>>(this, "ImagesSelected");
+                    MessagingCenter.Unsubscribe<App, List<PhotoFile>>((App)Xamarin.Forms.Application.Current, "ImagesSelected");
                 });
 
                 await DependencyService.Get<IMediaService>().OpenGallery();

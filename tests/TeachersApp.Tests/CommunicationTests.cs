@@ -78,7 +78,7 @@ namespace TeachersApp.Tests
                 Assert.Contains("[1] Home Work | Daily home work | 3", session.Do("back", "back", "tap MessagesButton"));
 
                 var thread = session.Do("back", "tap CommunicationButton", "tap SUBMIT 0", "type DescriptionEntry All ten are done.", "tap NextButton",
-                    "file " + File("answers.png", Png), "tap PhotosButton");
+                    "tap PhotosButton", "file " + File("answers.png", Png), "tap PhotosButton");
                 Assert.Contains("MessagesListView (SfListView): 2 items", thread);
                 Assert.Contains("All ten are done.", thread);
                 session.Do("toggle SfSwitchCheckBox");
