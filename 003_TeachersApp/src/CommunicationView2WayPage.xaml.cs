@@ -133,10 +133,10 @@ namespace TeachersApp
                     string c_extn = (file.FileName.ToLower());
                     if (c_extn.EndsWith(".doc") | c_extn.EndsWith(".docx") | c_extn.EndsWith(".mp3") | c_extn.EndsWith(".m4a") | c_extn.EndsWith(".wav") | c_extn.EndsWith(".pdf") | c_extn.EndsWith(".ppt") | c_extn.EndsWith(".pptx") | c_extn.EndsWith(".xls") | c_extn.EndsWith(".xlsx"))
                     {
-                        // An empty editor gives a single space, so the description is never empty.
-                        // The hint text, if still showing, counts as non-empty here.
+                        // An empty editor or the hint text gives a single space, so the description
+                        // is never empty.
                         string _description = " ";
-                        if (DescriptionEntry.Text != "")
+                        if (DescriptionEntry.Text != "" && DescriptionEntry.Text != "Type Here")
                         {
                             _description = DescriptionEntry.Text;
                         }
@@ -213,7 +213,7 @@ namespace TeachersApp
                 file.GetStream().CopyTo(ms);
                 byte[] finalData = ms.ToArray();
                 string _description = " ";
-                if (DescriptionEntry.Text != "")
+                if (DescriptionEntry.Text != "" && DescriptionEntry.Text != "Type Here")
                 {
                     _description = DescriptionEntry.Text;
                 }
@@ -350,7 +350,7 @@ namespace TeachersApp
             if (Constants.PhotoTypeSaved)
             {
                 string _description = " ";
-                if (DescriptionEntry.Text != "")
+                if (DescriptionEntry.Text != "" && DescriptionEntry.Text != "Type Here")
                 {
                     _description = DescriptionEntry.Text;
                 }
@@ -507,11 +507,11 @@ namespace TeachersApp
             }
         }
         /// <summary>
-        /// Sends the editor text as a single Text item. Only an empty string is refused.
+        /// Sends the editor text as a single Text item. An empty string or the hint text is refused.
         /// </summary>
         private async void OnNextButtonClicked()
         {
-            if (DescriptionEntry.Text == "")
+            if (DescriptionEntry.Text == "" || DescriptionEntry.Text == "Type Here")
             {
                 await DisplayAlert("", "Message not entered.", "OK");
                 return;
@@ -580,7 +580,7 @@ namespace TeachersApp
                 await DisplayAlert("", "eCommunication information successfully approved.", "OK");
                 if (App.DisplaySettings.GetDevice() == "Android")
                 {
-                    if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                    if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                     {
                         App.GoToRoot();
                     }
@@ -759,7 +759,7 @@ namespace TeachersApp
             // Rows addressed to others are shown when their result contains the current user's id
             // followed by a comma. Example: id 42 matches "17,42,". These rows come after the
             // user's own rows.
-            foreach (eCommunicationsLocal StudentRecord in StudentList.Where(s => (s.students != Constants.UserInfo.StudentId.ToString() && s.result.Contains(Constants.UserInfo.StudentId.ToString() + ","))))
+            foreach (eCommunicationsLocal StudentRecord in StudentList.Where(s => (s.students != Constants.UserInfo.StudentId.ToString() && ("," + s.result).Contains("," + Constants.UserInfo.StudentId.ToString() + ","))))
             {
                 AddRecord(StudentRecord, StudentList, false);
             }

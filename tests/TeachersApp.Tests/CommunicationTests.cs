@@ -127,6 +127,7 @@ namespace TeachersApp.Tests
                 var thread = session.Do("tap MessagesButton", "select CategoryListView 3");
                 Assert.Contains("[0] Messages | The project is due on Monday.", thread);
                 Assert.Contains("[1] Messages | Please bring your diary tomorrow.", thread);
+                Assert.Contains("Message not entered.", session.Do("tap NextButton"));
                 Assert.Contains("[0] Messages | I will bring it.", session.Do("type DescriptionEntry I will bring it.", "tap NextButton"));
             }
         }
