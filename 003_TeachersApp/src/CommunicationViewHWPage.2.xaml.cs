@@ -17,9 +17,9 @@ namespace TeachersApp
         {
             InitializeComponent();
 
-            // On iOS the safe-area row starts at -20 high, pulling the gradient header up; other
+            // On iOS the safe-area row is 20 high, since a grid row cannot be negative; other
             // platforms keep 0, overriding the XAML value.
-            iOSSafeArea.Height = DeviceInfo.Platform == DevicePlatform.iOS ? -20 : 0;
+            iOSSafeArea.Height = DeviceInfo.Platform == DevicePlatform.iOS ? 20 : 0;
         }
     }
 }
