@@ -148,7 +148,7 @@ namespace TeachersApp
             // Rows addressed to another student are claimed for this one when result contains this
             // StudentId followed by a comma. For example, StudentId 12 matches result "5,12,".
             foreach (eCommunicationsLocal StudentRecord in StudentList.Where(s => s.students != Constants.UserInfo.StudentId.ToString() 
-            && s.result.Contains(Constants.UserInfo.StudentId.ToString() + ",")))
+            && ("," + s.result).Contains("," + Constants.UserInfo.StudentId.ToString() + ",")))
             {
                 StudentRecord.students = Constants.UserInfo.StudentId.ToString();
             }
@@ -409,7 +409,7 @@ namespace TeachersApp
                     int lastest = VideoId.LastIndexOf("/");
                     VideoId = VideoId.Substring(lastest + 1);
 
-                    var video = YouTube.GetVideoUriAsync(VideoId, YouTubeQuality.Quality240P, YouTubeQuality.Quality480P).Result;
+                    var video = await YouTube.GetVideoUriAsync(VideoId, YouTubeQuality.Quality240P, YouTubeQuality.Quality480P);
                     if (video != null)
                     {
                         if (video.Uri == null)
@@ -482,6 +482,7 @@ namespace TeachersApp
                                 {
                                     using (var response = await client.GetAsync(FilePath, HttpCompletionOption.ResponseHeadersRead))
                                     {
+                                        response.EnsureSuccessStatusCode();
                                         content = await response.Content.ReadAsByteArrayAsync();
                                     }
                                     var finalPath = DependencyService.Get<IPicture_Details>().SaveFileToDisk(content,
@@ -587,11 +588,13 @@ namespace TeachersApp
                         ChapterRecord.content_url_local = path;
                         ChapterRecord.isDownload = "Y";
 
+                        UserDialogs.Instance.HideLoading();
                         return ChapterRecord.content_url_local;
                     }
 
                     using (var response = await client.GetAsync(FilePath, HttpCompletionOption.ResponseHeadersRead))
                     {
+                        response.EnsureSuccessStatusCode();
                         content = await response.Content.ReadAsByteArrayAsync();
                     }
                     var finalPath = DependencyService.Get<IPicture_Details>().SaveFileToDisk(content,
@@ -618,6 +621,7 @@ namespace TeachersApp
                     }
                     else
                     {
+                        UserDialogs.Instance.HideLoading();
                         return "";
                     }
                 }
