@@ -243,9 +243,9 @@ namespace TeachersApp
             }
             // Second pass: records whose result list contains the student. A match needs the id
             // followed by a comma. For id 12, "4,12," matches and "4,12" does not, so the last id
-            // in a list needs a trailing comma. result must be non-null on every record of this
-            // date, because Contains is called on it.
-            foreach (eCommunicationsLocal scmstd in StudentList.Where(s => s.tdate == StudentRecord.tdate && s.result.Contains(Constants.UserInfo.StudentId.ToString() + ",")))
+            // in a list needs a trailing comma. The id must also start the list or follow a
+            // comma, so "112," does not match id 12.
+            foreach (eCommunicationsLocal scmstd in StudentList.Where(s => s.tdate == StudentRecord.tdate && ("," + s.result).Contains("," + Constants.UserInfo.StudentId.ToString() + ",")))
             {
                 if (!categories.Contains(scmstd.title))
                 {
@@ -264,7 +264,7 @@ namespace TeachersApp
                 List<eCommunicationsLocal> examStudents = StudentList.Where(s => s.tdate == StudentRecord.tdate && s.title == title && s.students == Constants.UserInfo.StudentId.ToString()).ToList();
                 if (examStudents.Count == 0)
                 {
-                    examStudents = StudentList.Where(s => s.tdate == StudentRecord.tdate && s.title == title && s.result.Contains(Constants.UserInfo.StudentId.ToString() + ",")).ToList();
+                    examStudents = StudentList.Where(s => s.tdate == StudentRecord.tdate && s.title == title && ("," + s.result).Contains("," + Constants.UserInfo.StudentId.ToString() + ",")).ToList();
                 }
                 foreach (eCommunicationsLocal scmstd in examStudents)
                 {
@@ -289,85 +289,85 @@ namespace TeachersApp
                         {
                             oMessage.HW_Show_2 = true;
                             oMessage.HW_Text_2 = scmstd.title;
-                            oMessage.HW_Desc_2 = scmstd.description;
+                            oMessage.HW_Desc_2 = oMessage.HW_Desc_2 != null ? oMessage.HW_Desc_2 + Environment.NewLine + scmstd.description : scmstd.description;
                         }
                         if (i == 3)
                         {
                             oMessage.HW_Show_3 = true;
                             oMessage.HW_Text_3 = scmstd.title;
-                            oMessage.HW_Desc_3 = scmstd.description;
+                            oMessage.HW_Desc_3 = oMessage.HW_Desc_3 != null ? oMessage.HW_Desc_3 + Environment.NewLine + scmstd.description : scmstd.description;
                         }
                         if (i == 4)
                         {
                             oMessage.HW_Show_4 = true;
                             oMessage.HW_Text_4 = scmstd.title;
-                            oMessage.HW_Desc_4 = scmstd.description;
+                            oMessage.HW_Desc_4 = oMessage.HW_Desc_4 != null ? oMessage.HW_Desc_4 + Environment.NewLine + scmstd.description : scmstd.description;
                         }
                         if (i == 5)
                         {
                             oMessage.HW_Show_5 = true;
                             oMessage.HW_Text_5 = scmstd.title;
-                            oMessage.HW_Desc_5 = scmstd.description;
+                            oMessage.HW_Desc_5 = oMessage.HW_Desc_5 != null ? oMessage.HW_Desc_5 + Environment.NewLine + scmstd.description : scmstd.description;
                         }
                         if (i == 6)
                         {
                             oMessage.HW_Show_6 = true;
                             oMessage.HW_Text_6 = scmstd.title;
-                            oMessage.HW_Desc_6 = scmstd.description;
+                            oMessage.HW_Desc_6 = oMessage.HW_Desc_6 != null ? oMessage.HW_Desc_6 + Environment.NewLine + scmstd.description : scmstd.description;
                         }
                         if (i == 7)
                         {
                             oMessage.HW_Show_7 = true;
                             oMessage.HW_Text_7 = scmstd.title;
-                            oMessage.HW_Desc_7 = scmstd.description;
+                            oMessage.HW_Desc_7 = oMessage.HW_Desc_7 != null ? oMessage.HW_Desc_7 + Environment.NewLine + scmstd.description : scmstd.description;
                         }
                         if (i == 8)
                         {
                             oMessage.HW_Show_8 = true;
                             oMessage.HW_Text_8 = scmstd.title;
-                            oMessage.HW_Desc_8 = scmstd.description;
+                            oMessage.HW_Desc_8 = oMessage.HW_Desc_8 != null ? oMessage.HW_Desc_8 + Environment.NewLine + scmstd.description : scmstd.description;
                         }
                         if (i == 9)
                         {
                             oMessage.HW_Show_9 = true;
                             oMessage.HW_Text_9 = scmstd.title;
-                            oMessage.HW_Desc_9 = scmstd.description;
+                            oMessage.HW_Desc_9 = oMessage.HW_Desc_9 != null ? oMessage.HW_Desc_9 + Environment.NewLine + scmstd.description : scmstd.description;
                         }
                         if (i == 10)
                         {
                             oMessage.HW_Show_10 = true;
                             oMessage.HW_Text_10 = scmstd.title;
-                            oMessage.HW_Desc_10 = scmstd.description;
+                            oMessage.HW_Desc_10 = oMessage.HW_Desc_10 != null ? oMessage.HW_Desc_10 + Environment.NewLine + scmstd.description : scmstd.description;
                         }
                         if (i == 11)
                         {
                             oMessage.HW_Show_11 = true;
                             oMessage.HW_Text_11 = scmstd.title;
-                            oMessage.HW_Desc_11 = scmstd.description;
+                            oMessage.HW_Desc_11 = oMessage.HW_Desc_11 != null ? oMessage.HW_Desc_11 + Environment.NewLine + scmstd.description : scmstd.description;
                         }
                         if (i == 12)
                         {
                             oMessage.HW_Show_12 = true;
                             oMessage.HW_Text_12 = scmstd.title;
-                            oMessage.HW_Desc_12 = scmstd.description;
+                            oMessage.HW_Desc_12 = oMessage.HW_Desc_12 != null ? oMessage.HW_Desc_12 + Environment.NewLine + scmstd.description : scmstd.description;
                         }
                         if (i == 13)
                         {
                             oMessage.HW_Show_13 = true;
                             oMessage.HW_Text_13 = scmstd.title;
-                            oMessage.HW_Desc_13 = scmstd.description;
+                            oMessage.HW_Desc_13 = oMessage.HW_Desc_13 != null ? oMessage.HW_Desc_13 + Environment.NewLine + scmstd.description : scmstd.description;
                         }
                         if (i == 14)
                         {
                             oMessage.HW_Show_14 = true;
                             oMessage.HW_Text_14 = scmstd.title;
-                            oMessage.HW_Desc_14 = scmstd.description;
+                            oMessage.HW_Desc_14 = oMessage.HW_Desc_14 != null ? oMessage.HW_Desc_14 + Environment.NewLine + scmstd.description : scmstd.description;
                         }
                         if (i == 15)
                         {
                             oMessage.HW_Show_15 = true;
                             oMessage.HW_Text_15 = scmstd.title;
-                            oMessage.HW_Desc_15 = scmstd.description;
+                            oMessage.HW_Desc_15 = oMessage.HW_Desc_15 != null ? oMessage.HW_Desc_15 + Environment.NewLine + scmstd.description : scmstd.description;
                         }
                     }
                     else if (scmstd.content_type == "Document")
