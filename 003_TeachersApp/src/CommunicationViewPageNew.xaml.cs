@@ -282,7 +282,6 @@ using System.Collections.Generic;
            PhotosButton = new SfButton();
            PhotosButton.Clicked += PhotosButton_Clicked_1;
            Grid.SetColumn(PhotosButton, 2);
-           PhotosButton.SetBinding(SfButton.CommandProperty, "ShowCamera");
            PhotosButton.Style = (Style)StaticResource("NavigationBarButtonStyle");
            PhotosButton.Text = (string)StaticResource("Photo");
            PhotosButton.VerticalOptions = LayoutOptions.End;
@@ -524,10 +523,10 @@ using System.Collections.Generic;
                }
            }
 
-           // result is searched as plain text for the student id followed by a comma; for id 42
-           // the search is for "42,". An id not followed by a comma is not found. Every entry with
-           // this date must have a non-null result, or Contains throws before the loop starts.
-           foreach (eCommunicationsLocal itemb in StudentList.Where(s => s.tdate == StudentRecord.tdate && s.result.Contains(Convert.ToString(Constants.UserInfo.StudentId) + ",")))
+           // result, with a comma put in front, is searched for the student id between commas;
+           // for id 42 the search is for ",42,". An id not followed by a comma is not found. An
+           // entry with a null result is not matched.
+           foreach (eCommunicationsLocal itemb in StudentList.Where(s => s.tdate == StudentRecord.tdate && ("," + s.result).Contains("," + Convert.ToString(Constants.UserInfo.StudentId) + ",")))
            {
                if (!SubjectList.Contains(itemb.title))
                {
@@ -546,9 +545,9 @@ using System.Collections.Generic;
                // direct entries. So a slot never mixes the two kinds.
                if (HW_Subject_Detail.Count == 0)
                {
-                   // Same non-null requirement on result as the subject search above, here only
-                   // for entries with this date and title.
-                   HW_Subject_Detail = StudentList.Where(s => s.tdate == StudentRecord.tdate && s.title == title && s.result.Contains(Convert.ToString(Constants.UserInfo.StudentId) + ",")).ToList();
+                   // Same search on result as the subject search above, here only for entries
+                   // with this date and title.
+                   HW_Subject_Detail = StudentList.Where(s => s.tdate == StudentRecord.tdate && s.title == title && ("," + s.result).Contains("," + Convert.ToString(Constants.UserInfo.StudentId) + ",")).ToList();
                }
 
                
@@ -562,8 +561,7 @@ using System.Collections.Generic;
                    // row.
                    if (itemSubjectDetail.content_type == "Text")
                    {
-                       // Slot 1 keeps every Text description for its subject, while slots 2 to 15
-                       // keep only the last one.
+                       // Every slot keeps each Text description for its subject.
                        if (iSubject == 1)
                        {
                            HW_View.HW_Show_1 = true;
@@ -585,90 +583,89 @@ using System.Collections.Generic;
                        }
                        else if (iSubject == 2)
                        {
-                           // Each Text entry in this slot overwrites title and description, so the
-                           // last entry in list order is the one shown. Slots 3 to 15 behave the
-                           // same way.
+                           // Each Text entry in this slot appends its description after a newline,
+                           // as in slot 1. Slots 3 to 15 behave the same way.
                            HW_View.HW_Show_2 = true;
                            HW_View.HW_Text_2 = itemSubjectDetail.title;
-                           HW_View.HW_Desc_2 = itemSubjectDetail.description;
+                           HW_View.HW_Desc_2 = HW_View.HW_Desc_2 != null ? HW_View.HW_Desc_2 + System.Environment.NewLine + itemSubjectDetail.description : itemSubjectDetail.description;
                        }
                        else if (iSubject == 3)
                        {
                            HW_View.HW_Show_3 = true;
                            HW_View.HW_Text_3 = itemSubjectDetail.title;
-                           HW_View.HW_Desc_3 = itemSubjectDetail.description;
+                           HW_View.HW_Desc_3 = HW_View.HW_Desc_3 != null ? HW_View.HW_Desc_3 + System.Environment.NewLine + itemSubjectDetail.description : itemSubjectDetail.description;
                        }
                        else if (iSubject == 4)
                        {
                            HW_View.HW_Show_4 = true;
                            HW_View.HW_Text_4 = itemSubjectDetail.title;
-                           HW_View.HW_Desc_4 = itemSubjectDetail.description;
+                           HW_View.HW_Desc_4 = HW_View.HW_Desc_4 != null ? HW_View.HW_Desc_4 + System.Environment.NewLine + itemSubjectDetail.description : itemSubjectDetail.description;
                        }
                        else if (iSubject == 5)
                        {
                            HW_View.HW_Show_5 = true;
                            HW_View.HW_Text_5 = itemSubjectDetail.title;
-                           HW_View.HW_Desc_5 = itemSubjectDetail.description;
+                           HW_View.HW_Desc_5 = HW_View.HW_Desc_5 != null ? HW_View.HW_Desc_5 + System.Environment.NewLine + itemSubjectDetail.description : itemSubjectDetail.description;
                        }
                        else if (iSubject == 6)
                        {
                            HW_View.HW_Show_6 = true;
                            HW_View.HW_Text_6 = itemSubjectDetail.title;
-                           HW_View.HW_Desc_6 = itemSubjectDetail.description;
+                           HW_View.HW_Desc_6 = HW_View.HW_Desc_6 != null ? HW_View.HW_Desc_6 + System.Environment.NewLine + itemSubjectDetail.description : itemSubjectDetail.description;
                        }
                        else if (iSubject == 7)
                        {
                            HW_View.HW_Show_7 = true;
                            HW_View.HW_Text_7 = itemSubjectDetail.title;
-                           HW_View.HW_Desc_7 = itemSubjectDetail.description;
+                           HW_View.HW_Desc_7 = HW_View.HW_Desc_7 != null ? HW_View.HW_Desc_7 + System.Environment.NewLine + itemSubjectDetail.description : itemSubjectDetail.description;
                        }
                        else if (iSubject == 8)
                        {
                            HW_View.HW_Show_8 = true;
                            HW_View.HW_Text_8 = itemSubjectDetail.title;
-                           HW_View.HW_Desc_8 = itemSubjectDetail.description;
+                           HW_View.HW_Desc_8 = HW_View.HW_Desc_8 != null ? HW_View.HW_Desc_8 + System.Environment.NewLine + itemSubjectDetail.description : itemSubjectDetail.description;
                        }
                        else if (iSubject == 9)
                        {
                            HW_View.HW_Show_9 = true;
                            HW_View.HW_Text_9 = itemSubjectDetail.title;
-                           HW_View.HW_Desc_9 = itemSubjectDetail.description;
+                           HW_View.HW_Desc_9 = HW_View.HW_Desc_9 != null ? HW_View.HW_Desc_9 + System.Environment.NewLine + itemSubjectDetail.description : itemSubjectDetail.description;
                        }
                        else if (iSubject == 10)
                        {
                            HW_View.HW_Show_10 = true;
                            HW_View.HW_Text_10 = itemSubjectDetail.title;
-                           HW_View.HW_Desc_10 = itemSubjectDetail.description;
+                           HW_View.HW_Desc_10 = HW_View.HW_Desc_10 != null ? HW_View.HW_Desc_10 + System.Environment.NewLine + itemSubjectDetail.description : itemSubjectDetail.description;
                        }
                        else if (iSubject == 11)
                        {
                            HW_View.HW_Show_11 = true;
                            HW_View.HW_Text_11 = itemSubjectDetail.title;
-                           HW_View.HW_Desc_11 = itemSubjectDetail.description;
+                           HW_View.HW_Desc_11 = HW_View.HW_Desc_11 != null ? HW_View.HW_Desc_11 + System.Environment.NewLine + itemSubjectDetail.description : itemSubjectDetail.description;
                        }
                        else if (iSubject == 12)
                        {
                            HW_View.HW_Show_12 = true;
                            HW_View.HW_Text_12 = itemSubjectDetail.title;
-                           HW_View.HW_Desc_12 = itemSubjectDetail.description;
+                           HW_View.HW_Desc_12 = HW_View.HW_Desc_12 != null ? HW_View.HW_Desc_12 + System.Environment.NewLine + itemSubjectDetail.description : itemSubjectDetail.description;
                        }
                        else if (iSubject == 13)
                        {
                            HW_View.HW_Show_13 = true;
                            HW_View.HW_Text_13 = itemSubjectDetail.title;
-                           HW_View.HW_Desc_13 = itemSubjectDetail.description;
+                           HW_View.HW_Desc_13 = HW_View.HW_Desc_13 != null ? HW_View.HW_Desc_13 + System.Environment.NewLine + itemSubjectDetail.description : itemSubjectDetail.description;
                        }
                        else if (iSubject == 14)
                        {
                            HW_View.HW_Show_14 = true;
                            HW_View.HW_Text_14 = itemSubjectDetail.title;
-                           HW_View.HW_Desc_14 = itemSubjectDetail.description;
+                           HW_View.HW_Desc_14 = HW_View.HW_Desc_14 != null ? HW_View.HW_Desc_14 + System.Environment.NewLine + itemSubjectDetail.description : itemSubjectDetail.description;
                        }
                        else if (iSubject == 15)
                        {
                            HW_View.HW_Show_15 = true;
                            HW_View.HW_Text_15 = itemSubjectDetail.title;
-                           HW_View.HW_Desc_15 = itemSubjectDetail.description;
+                           HW_View.HW_Desc_15 = HW_View.HW_Desc_15 != null ? HW_View.HW_Desc_15 + System.Environment.NewLine + itemSubjectDetail.description : itemSubjectDetail.description;
                        }
                    }
                    else if (itemSubjectDetail.content_type == "Document")
