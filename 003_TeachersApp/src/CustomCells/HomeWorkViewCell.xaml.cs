@@ -339,6 +339,7 @@ namespace TeachersApp.CustomCells
                                     // line still reads the whole body into memory.
                                     using (var response = await client.GetAsync(contentUrl, System.Net.Http.HttpCompletionOption.ResponseHeadersRead))
                                     {
+                                        response.EnsureSuccessStatusCode();
                                         var fileContent = await response.Content.ReadAsByteArrayAsync();
 
                                         var sFilePath = DependencyService.Get<IPicture_Details>().SaveFileToDisk(fileContent, AttRecs.Extension, AttRecs.FileType, sFileName);
@@ -388,6 +389,8 @@ namespace TeachersApp.CustomCells
                             {
                                 // Any failure skips only this attachment; the loop moves on to the
                                 // next one.
+                                UserDialogs.Instance.HideLoading();
+                                UserDialogs.Instance.Alert("Unable to load the attachment.");
                                 continue;
                             }
                         }
@@ -417,12 +420,12 @@ namespace TeachersApp.CustomCells
                             }
                             else
 							{
-                                // The major version is read from the first character of the
-                                // version string. Version 5 or above navigates through the master
+                                // The major version is read from the version string up to its
+                                // first dot. Version 5 or above navigates through the master
                                 // page. Older versions push onto the page holding the list, which
                                 // requires this cell's Parent to be a ListView inside a
                                 // ContentPage, or the casts throw.
-                                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                                     ((eMasterPage)Application.Current.MainPage).NavigateTo(new PhotosPage());
                                 else
                                     ((ContentPage)((ListView)Parent).Parent).Navigation.PushAsync(new PhotosPage());
