@@ -119,6 +119,11 @@ namespace TeachersApp.CustomCells
                             // The whole body is read into memory before being written to disk.
                             using (HttpResponseMessage response = await client.GetAsync(uriFinalString, HttpCompletionOption.ResponseHeadersRead))
                             {
+                                if (!response.IsSuccessStatusCode)
+                                {
+                                    UserDialogs.Instance.HideLoading();
+                                    return;
+                                }
                                 byte[] mybyte = await response.Content.ReadAsByteArrayAsync();
                                 string Imagepath = DependencyService.Get<IPicture_Details>().SaveFileToDisk(mybyte, _data.Extension, _data.FileType, fileName);
 
@@ -233,7 +238,7 @@ namespace TeachersApp.CustomCells
                     }
                     else
                     {
-                        int version = Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1));
+                        int version = Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]);
 
                         if (version >= 5)//For  Android Native Class and Activity
                         {
