@@ -106,6 +106,7 @@ namespace TeachersApp.CustomCells
                                 byte[] imageAsBytes;
                                 using (var httpResponse = await httpClient.GetAsync(url, HttpCompletionOption.ResponseHeadersRead))
                                 {
+                                    httpResponse.EnsureSuccessStatusCode();
                                     imageAsBytes = await httpResponse.Content.ReadAsByteArrayAsync();
                                 }
 
@@ -217,9 +218,9 @@ namespace TeachersApp.CustomCells
             }
             else
             {
-                // The single-image path previews the message's own AttachementUrl, not an entry
-                // from the attachment list.
-                Constants.PreviewImage = obj.AttachementUrl;
+                // The single-image path previews the one attachment's AttachementUrl, or the
+                // message's own when the attachment list is empty.
+                Constants.PreviewImage = photos.Count == 1 ? photos[0] : obj.AttachementUrl;
                 if (App.DisplaySettings.GetDevice() == "Android")
                     Xamarin.Forms.DependencyService.Get<INativePages>().StartPhotoViewerAndroid(Constants.PreviewImage);
                 else
