@@ -109,6 +109,7 @@ namespace TeachersApp.CustomCells
 
                             using (var response = await client.GetAsync(path, HttpCompletionOption.ResponseHeadersRead))
                             {
+                                response.EnsureSuccessStatusCode();
                                 byteData = await response.Content.ReadAsByteArrayAsync();
                             }
 
@@ -293,6 +294,7 @@ namespace TeachersApp.CustomCells
 
                     using (var response = await client.GetAsync(path, HttpCompletionOption.ResponseHeadersRead))
                     {
+                        response.EnsureSuccessStatusCode();
                         byteData = await response.Content.ReadAsByteArrayAsync();
                     }
 
