@@ -16,10 +16,10 @@ namespace TeachersApp.CustomCells
         {
             // The button inherits the cell's bound message.
             var Message = (sender as Syncfusion.XForms.Buttons.SfButton).BindingContext as MessageViewModel;
-            if (Message != null)
+            if (Message != null && Uri.TryCreate(Message.Subject, UriKind.Absolute, out var link))
             {
-                // Subject must be an absolute URI, or the Uri constructor throws.
-                Device.OpenUri(new Uri(Message.Subject));
+                // Subject must be an absolute URI to be opened.
+                Device.OpenUri(link);
             }
         }
     }
