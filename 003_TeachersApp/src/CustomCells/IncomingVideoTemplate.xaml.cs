@@ -53,7 +53,15 @@ namespace TeachersApp.CustomCells
                 string url = message.Subject;
                 int lastSlashPosition = url.LastIndexOf("/");
                 string videoID = url.Substring(lastSlashPosition + 1);
-                YouTubeUri VideoMedia = YouTube.GetVideoUriAsync(videoID, YouTubeQuality.Quality360P, YouTubeQuality.Quality1080P).Result;
+                YouTubeUri VideoMedia;
+                try
+                {
+                    VideoMedia = await YouTube.GetVideoUriAsync(videoID, YouTubeQuality.Quality360P, YouTubeQuality.Quality1080P);
+                }
+                catch (Exception)
+                {
+                    return;
+                }
 
                 if (VideoMedia != null)
                 {
@@ -89,7 +97,7 @@ namespace TeachersApp.CustomCells
                     }
                     else
                     {
-                        if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                        if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                             ((eMasterPage)(Application.Current.MainPage)).NavigateTo(new PhotosPage());
                         else
                             ((Parent as ListView).Parent as ContentPage).Navigation.PushAsync(new PhotosPage());
