@@ -157,7 +157,10 @@ namespace TeachersApp.CustomCells
                                     var bytesDownload = default(byte[]);
                                     // The whole response body is buffered in memory before saving.
                                     using (var response = await client.GetAsync(trimmedString, HttpCompletionOption.ResponseHeadersRead))
+                                    {
+                                        response.EnsureSuccessStatusCode();
                                         bytesDownload = await response.Content.ReadAsByteArrayAsync();
+                                    }
 
                                     var fileLocation = DependencyService.Get<IPicture_Details>().SaveFileToDisk(bytesDownload, viewModel.Extension, viewModel.FileType, fileName);
 
@@ -234,7 +237,7 @@ namespace TeachersApp.CustomCells
                                 }
                                 else
                                 {
-                                    if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                                    if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                                     {
                                         ((eMasterPage)Application.Current.MainPage).NavigateTo(new PhotosPage());
                                     }
