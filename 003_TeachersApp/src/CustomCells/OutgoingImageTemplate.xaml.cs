@@ -87,6 +87,7 @@ namespace TeachersApp.CustomCells
                                 byte[] file;
                                 using (var response = await client.GetAsync(url, HttpCompletionOption.ResponseHeadersRead))
                                 {
+                                    response.EnsureSuccessStatusCode();
                                     file = await response.Content.ReadAsByteArrayAsync();
                                 }
                                 var path = DependencyService.Get<IPicture_Details>().SaveFileToDisk(file, obj.Extension, obj.FileType, filename);
@@ -166,7 +167,7 @@ namespace TeachersApp.CustomCells
                         DependencyService.Get<INativePages>().StartPhotoViewerAndroid(Constants.PhotosHWList[0].Path_Small);
 
                     }
-                    else if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                    else if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                     {
                         ((eMasterPage)Application.Current.MainPage).NavigateTo(new PhotosPage());
                     }
