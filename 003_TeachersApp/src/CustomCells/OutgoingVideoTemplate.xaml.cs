@@ -46,7 +46,14 @@ namespace TeachersApp.CustomCells
 				int index = url.LastIndexOf("/");
 
 				YouTubeUri media = null;
-				media = YouTube.GetVideoUriAsync(url.Substring(index + 1), YouTubeQuality.Quality480P, YouTubeQuality.Quality720P).Result;
+				try
+				{
+					media = await YouTube.GetVideoUriAsync(url.Substring(index + 1), YouTubeQuality.Quality480P, YouTubeQuality.Quality720P);
+				}
+				catch (Exception)
+				{
+					media = null;
+				}
 
 				if (media != null)
 				{
@@ -83,7 +90,7 @@ namespace TeachersApp.CustomCells
 					}
 					else
 					{
-						if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+						if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
 						{
 							(Application.Current.MainPage as eMasterPage).NavigateTo(new PhotosPage());
 						}
