@@ -111,6 +111,7 @@ namespace TeachersApp.CustomCells
                                     byte[] urlContents;
                                     using (var response = await client.GetAsync(url, HttpCompletionOption.ResponseHeadersRead))
                                     {
+                                        response.EnsureSuccessStatusCode();
                                         // The whole body is read into memory before it is written
                                         // to disk.
                                         urlContents = await response.Content.ReadAsByteArrayAsync();
@@ -192,7 +193,7 @@ namespace TeachersApp.CustomCells
                                 }
                                 else
                                 {
-                                    if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                                    if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                                     {
                                         ((eMasterPage)Application.Current.MainPage).NavigateTo(new PhotosPage());
                                     }
