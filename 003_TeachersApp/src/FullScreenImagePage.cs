@@ -58,7 +58,8 @@ namespace TeachersApp
                 showEverything = value;
                 if(!showEverything)
                 {
-                    imageContainer.GestureRecognizers.Add(panGesture);
+                    if (!imageContainer.GestureRecognizers.Contains(panGesture))
+                        imageContainer.GestureRecognizers.Add(panGesture);
                 }
                 else
                 {
