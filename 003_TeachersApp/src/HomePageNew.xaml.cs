@@ -620,10 +620,9 @@ namespace TeachersApp
             // The field is replaced with a new list before the collectors run, so earlier rows are
             // not carried over. The ListView is then given this same instance.
             HomeWorkList = new ObservableCollection<eCommunications>();
-            // Start and end are the same day, so each collection covers a single date four days
-            // before now.
-            GetTodayCollection(DateTime.Now.AddDays(-4), DateTime.Now.AddDays(-4));
-            GetTodayStoreCollection(DateTime.Now.AddDays(-4), DateTime.Now.AddDays(-4));
+            // Start and end are the same day, so each collection covers a single date, today.
+            GetTodayCollection(DateTime.Now, DateTime.Now);
+            GetTodayStoreCollection(DateTime.Now, DateTime.Now);
             GetDueCollection();
             DashBoardListView.ItemsSource = HomeWorkList;
         }
@@ -695,8 +694,8 @@ namespace TeachersApp
             }
             Acr.UserDialogs.UserDialogs.Instance.ShowLoading("Loading", Acr.UserDialogs.MaskType.Black);
             var feecollectedbo = await App.TodoManager.GetManagementFeeDueListAsync(
-                DateTime.Now.AddDays(-4).ToString("yyyy/MM/dd"),
-                DateTime.Now.AddDays(-4).ToString("yyyy/MM/dd"),
+                DateTime.Now.ToString("yyyy/MM/dd"),
+                DateTime.Now.ToString("yyyy/MM/dd"),
                 Constants.UserInfo.StudentId,
                 Constants.UserInfo.SchoolId);
 

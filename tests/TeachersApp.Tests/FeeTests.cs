@@ -87,7 +87,7 @@ namespace TeachersApp.Tests
         {
             using (var session = new Session())
             {
-                Assert.Contains("As on Date Dues - 1", session.Login("admin1", "admin123", 1));
+                Assert.Contains("As on Date Dues - 2", session.Login("admin1", "admin123", 1));
                 var fees = session.Do("tap FeePaidButton");
                 Assert.Contains("[1] Total Paid | 1200", fees);
                 fees = session.Do($"pick FromDatePicker {DaysAgo(4)}", "tap SaveButton");

@@ -11,9 +11,9 @@ namespace TeachersApp.Tests
             {
                 var home = session.Login("admin1", "admin123", 1);
                 Assert.Contains("PayButton (Grid): TODAY STORE", home);
-                Assert.Contains("Today Fee Collection - 3,3", home);
+                Assert.Contains("Today Fee Collection - 2,2", home);
                 Assert.Contains("Today Store Collection - 2", home);
-                Assert.Contains("As on Date Dues - 1", home);
+                Assert.Contains("As on Date Dues - 2", home);
             }
         }
 
