@@ -43,10 +43,9 @@ namespace TeachersApp
             // branch.
             if (App.DisplaySettings.GetDevice() == "Android")
             {
-                // Only the first character of the version string is parsed, so "5.1" gives 5. An
-                // empty string makes Substring throw, and a non-digit first character makes
-                // Convert.ToInt32 throw.
-                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                // Only the major part before the first dot is parsed, so "5.1" gives 5. An
+                // empty string or a non-numeric major part makes Convert.ToInt32 throw.
+                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                     ((eMasterNoSignInPage)Application.Current.MainPage).NavigateTo(new WebPreviewPage());
                 else
                     Navigation.PushAsync(new WebPreviewPage());
@@ -61,7 +60,7 @@ namespace TeachersApp
             Constants.NoSignInPage = "Syllabus";
             if (App.DisplaySettings.GetDevice() == "Android")
             {
-                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                     ((eMasterNoSignInPage)Application.Current.MainPage).NavigateTo(new WebPreviewPage());
                 else
                     Navigation.PushAsync(new WebPreviewPage());
@@ -75,7 +74,7 @@ namespace TeachersApp
             Constants.NoSignInPage = "NewsEvents";
             if (App.DisplaySettings.GetDevice() == "Android")
             {
-                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                     ((eMasterNoSignInPage)Application.Current.MainPage).NavigateTo(new WebPreviewPage());
                 else
                     Navigation.PushAsync(new WebPreviewPage());
@@ -89,7 +88,7 @@ namespace TeachersApp
             Constants.NoSignInPage = "FeedBack";
             if (App.DisplaySettings.GetDevice() == "Android")
             {
-                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                     ((eMasterNoSignInPage)Application.Current.MainPage).NavigateTo(new WebPreviewPage());
                 else
                     Navigation.PushAsync(new WebPreviewPage());
@@ -135,7 +134,7 @@ namespace TeachersApp
             Constants.NoSignInPage = "Gallery";
             if (App.DisplaySettings.GetDevice() == "Android")
             {
-                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                     ((eMasterNoSignInPage)Application.Current.MainPage).NavigateTo(new WebPreviewPage());
                 else
                     Navigation.PushAsync(new WebPreviewPage());
@@ -149,7 +148,7 @@ namespace TeachersApp
             Constants.NoSignInPage = "Blog";
             if (App.DisplaySettings.GetDevice() == "Android")
             {
-                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                     ((eMasterNoSignInPage)Application.Current.MainPage).NavigateTo(new WebPreviewPage());
                 else
                     Navigation.PushAsync(new WebPreviewPage());
@@ -163,7 +162,7 @@ namespace TeachersApp
             Constants.NoSignInPage = "DailyNews";
             if (App.DisplaySettings.GetDevice() == "Android")
             {
-                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                     ((eMasterNoSignInPage)Application.Current.MainPage).NavigateTo(new WebPreviewPage());
                 else
                     Navigation.PushAsync(new WebPreviewPage());
