@@ -189,9 +189,9 @@ namespace TeachersApp
 
             if (App.DisplaySettings.GetDevice() == "Android")
             {
-                // Only the first character of the version string is parsed. The string must be
-                // non-empty and start with a digit, or Substring or Convert throws.
-                int api = Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1));
+                // Only the major part of the version string, before the first dot, is parsed. The
+                // string must be non-empty and start with digits, or Convert throws.
+                int api = Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]);
 
                 if (api < 5)
                 {
