@@ -143,7 +143,7 @@ namespace TeachersApp
                         // A single space stands in when the editor is empty, so description is
                         // never an empty string here.
                         string DescVal = " ";
-                        if (DescriptionEntry.Text != "")
+                        if (DescriptionEntry.Text != "" & DescriptionEntry.Text != "Type Here")
                         {
                             DescVal = DescriptionEntry.Text;
                         }
@@ -165,6 +165,7 @@ namespace TeachersApp
             }
             catch (Exception ex)
             {
+                UserDialogs.Instance.HideLoading();
                 await DisplayAlert("Error", ex.Message, "OK");
             }
         }
@@ -199,7 +200,7 @@ namespace TeachersApp
                 file.GetStream().CopyTo(ms);
                 byte[] FileBytes = ms.ToArray();
                 string DescVal = " ";
-                if (DescriptionEntry.Text != "")
+                if (DescriptionEntry.Text != "" & DescriptionEntry.Text != "Type Here")
                 {
                     DescVal = DescriptionEntry.Text;
                 }
@@ -239,6 +240,7 @@ namespace TeachersApp
         {
             try
             {
+                MessagingCenter.Unsubscribe<App, List<PhotoFile>>((App)Application.Current, "ImagesSelected");
                 MessagingCenter.Subscribe<App, List<PhotoFile>>((App)Application.Current, "ImagesSelected", (s, images) =>
                 {
                     bool isupdated = false;
@@ -275,7 +277,7 @@ namespace TeachersApp
                     {
                         Fill_Preview();
                     }
-                    MessagingCenter.Unsubscribe<App, List<PhotoFile>>(this, "ImagesSelected");
+                    MessagingCenter.Unsubscribe<App, List<PhotoFile>>((App)Application.Current, "ImagesSelected");
                 });
                 await DependencyService.Get<IMediaService>().OpenGallery();
             }
@@ -693,6 +695,7 @@ namespace TeachersApp
             if (!(CrossConnectivity.Current.IsConnected))
             {
                 await DisplayAlert("Not Connected", "Please check internet connection", "OK");
+                Fill_Preview();
                 NextButton.IsEnabled = true;
                 return;
             }
@@ -726,6 +729,7 @@ namespace TeachersApp
             else
             {
                 await DisplayAlert("", CommunicationRecord.result, "OK");
+                Fill_Preview();
                 NextButton.IsEnabled = true;
             }
         }
@@ -741,7 +745,7 @@ namespace TeachersApp
         /// </summary>
         private void AddButton_Clicked()
         {
-            if (DescriptionEntry.Text == "")
+            if (DescriptionEntry.Text == "" | DescriptionEntry.Text == "Type Here")
             {
                 DisplayAlert("", "Description not entered.", "OK");
             }
@@ -780,7 +784,7 @@ namespace TeachersApp
             if (Constants.PhotoTypeSaved)
             {
                 string DescVal = " ";
-                if (DescriptionEntry.Text != "")
+                if (DescriptionEntry.Text != "" & DescriptionEntry.Text != "Type Here")
                 {
                     DescVal = DescriptionEntry.Text;
                 }
