@@ -223,8 +223,8 @@ namespace TeachersApp
             ChatDetail cd = (sender as Syncfusion.XForms.Buttons.SfButton).BindingContext as ChatDetail;
             if (cd != null)
             {
-                // Skips an empty string only; a null Mobile still reaches the dialer.
-                if (cd.Mobile != "")
+                // Skips a null, empty or blank Mobile, so only a real value reaches the dialer.
+                if (!string.IsNullOrWhiteSpace(cd.Mobile))
                 {
                     Xamarin.Essentials.PhoneDialer.Open(cd.Mobile);
                 }
