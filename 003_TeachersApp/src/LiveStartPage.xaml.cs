@@ -113,6 +113,7 @@ namespace TeachersApp
                 if (SelectedItem == null)
                 {
                     UserDialogs.Instance.HideLoading();
+                    return;
                 }
                 // SelectedValuePath is cls_id, so the selected value is the channel id.
                 ChannelId = Convert.ToInt32(StatePicker.SelectedValue);
