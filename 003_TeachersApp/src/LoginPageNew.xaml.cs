@@ -281,6 +281,12 @@ namespace TeachersApp
                 var notifystr = "";
                 if(notify == null)
                 {
+                    if (Constants.UserInfo == null)
+                    {
+                        Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                        return;
+                    }
+
                     notifystr = await App.TodoManager.GetNotificationInfoAsync(Constants.UserInfo.SchoolId, Constants.NotificationMsgId);
                 }
                 else
@@ -297,7 +303,7 @@ namespace TeachersApp
                 {
                     var notifyarr = notifystr.Split(',');
 
-                    if (notifyarr.Length > 1)
+                    if (notifyarr.Length > 2)
                     {
                         notifyarr[0] = notifyarr[0].Replace('"', '~');
                         notifyarr[0] = notifyarr[0].Replace("~", "");
@@ -389,7 +395,7 @@ namespace TeachersApp
 
                                     if (App.DisplaySettings.GetDevice() == "Android")
                                     {
-                                        if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                                        if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                                         {
                                             App.GoToRoot();
                                         }
@@ -710,7 +716,7 @@ namespace TeachersApp
                     {
                         if (App.DisplaySettings.GetDevice() == "Android")
                         {
-                            if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                            if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                             {
                                 App.GoToRoot();
                             }
@@ -729,7 +735,7 @@ namespace TeachersApp
                 {
                     if (App.DisplaySettings.GetDevice() == "Android")
                     {
-                        if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                        if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                         {
                             if (!Constants.IsMainLoad)
                             {
@@ -804,7 +810,7 @@ namespace TeachersApp
                 {
                     if (App.DisplaySettings.GetDevice() == "Android")
                     {
-                        if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                        if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                         {
                             App.GoToRoot();
                         }
@@ -824,7 +830,7 @@ namespace TeachersApp
             {
                 if (App.DisplaySettings.GetDevice() == "Android")
                 {
-                    if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                    if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                     {
                         if (!Constants.IsMainLoad)
                         {
@@ -874,7 +880,7 @@ namespace TeachersApp
         {
             if (App.DisplaySettings.GetDevice() == "Android")
             {
-                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) >= 5)
+                if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) >= 5)
                 {
                     App.GoToRootNoSignIn();
                 }
