@@ -10,6 +10,7 @@ namespace TeachersApp
     public partial class PhotoBrowsePage : ContentPage
     {
         private List<byte[]> _images;
+        private Action<App, List<byte[]>> _onImagesSelected;
 
         public PhotoBrowsePage()
         {
@@ -19,7 +20,7 @@ namespace TeachersApp
             var imagesDS = new List<ImageSource>();
             // Only "ImagesSelected" messages sent by App with a List<byte[]> payload reach here;
             // each batch is appended to earlier ones.
-            MessagingCenter.Subscribe<App, List<byte[]>>(Application.Current, "ImagesSelected", (s, images) =>
+            _onImagesSelected = (s, images) =>
             {
                 foreach (var image in images)
                 {
@@ -30,7 +31,13 @@ namespace TeachersApp
                     imagesDS.Add(imageTemp.Source);
                     _images.Add(image);
                 }
-            });
+            };
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            MessagingCenter.Subscribe<App, List<byte[]>>(this, "ImagesSelected", _onImagesSelected);
         }
 
         protected override void OnDisappearing()
