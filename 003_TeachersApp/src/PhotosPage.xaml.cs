@@ -135,13 +135,14 @@ namespace TeachersApp
                 TapGestureRecognizer tapGesture5 = new TapGestureRecognizer();
                 tapGesture5.Tapped += (sender, e) =>
                 {
-                    string FileName = ((((sender as FFImageLoading.Forms.CachedImage).Source) as FileImageSource).File);
+                    ImageSource tappedSource = (sender as FFImageLoading.Forms.CachedImage).Source;
+                    string FileName = tappedSource is UriImageSource ? ((UriImageSource)tappedSource).Uri.OriginalString : ((FileImageSource)tappedSource).File;
                     Constants.PreviewImage = FileName;
                     if (App.DisplaySettings.GetDevice() == (string)"Android")
                     {
-                        // The first character of the version string is taken as the major version,
+                        // The part of the version string before the first dot is taken as the major version,
                         // e.g. "4.4.2" gives 4.
-                        if (Convert.ToInt32(App.DisplaySettings.GetVersion().Substring(0, 1)) < 5) 
+                        if (Convert.ToInt32(App.DisplaySettings.GetVersion().Split('.')[0]) < 5) 
                         {
                             ((this.Parent as ListView).Parent as ContentPage).Navigation.PushAsync(new PhotoViewPage());
                         }
