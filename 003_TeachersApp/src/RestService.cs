@@ -1603,7 +1603,7 @@ namespace TeachersApp
         public async Task<int> LiveScheduleSaveAsync(int SchoolId, int EmpId, int CampusId, int ClassId, DateTime ScheduleFrom, DateTime ScheduleTo, string Subject, string LiveType, string Remarks)
         {
             Middle_Internet_Connect();
-            Uri uri1 = new Uri(string.Format(url + "LiveClass/GetLiveScheduleSave?schoolId=" + SchoolId + "&empId=" + EmpId + "&campusId=" + CampusId + "&classId=" + ClassId + "&schedule_from=" + ScheduleFrom.ToString("yyyy/MM/dd HH:mm:ss") + "&schedule_to=" + ScheduleTo.ToString("yyyy/MM/dd HH:mm:ss") + "&subject=" + Subject + "&chat_type=" + LiveType + "&remarks=" + Remarks, string.Empty));
+            Uri uri1 = new Uri(string.Format(url + "LiveClass/GetLiveScheduleSave?schoolId=" + SchoolId + "&empId=" + EmpId + "&campusId=" + CampusId + "&classId=" + ClassId + "&schedule_from=" + ScheduleFrom.ToString("yyyy/MM/dd HH:mm:ss") + "&schedule_to=" + ScheduleTo.ToString("yyyy/MM/dd HH:mm:ss") + "&subject=" + WebUtility.UrlEncode(Subject) + "&chat_type=" + LiveType + "&remarks=" + WebUtility.UrlEncode(Remarks), string.Empty));
             try
             {
                 HttpResponseMessage response = await client.GetAsync(uri1);
@@ -1621,7 +1621,7 @@ namespace TeachersApp
         public async Task<int> LiveScheduleEditAsync(int SchoolId, int EmpId, int CampusId, int ClassId, DateTime ScheduleFrom, DateTime ScheduleTo, string Subject, string LiveType, string Remarks, int ScheduleId)
         {
             Middle_Internet_Connect();
-            Uri uri1 = new Uri(string.Format(url + "LiveClass/GetLiveScheduleEdit?schoolId=" + SchoolId + "&empId=" + EmpId + "&campusId=" + CampusId + "&classId=" + ClassId + "&schedule_from=" + ScheduleFrom.ToString("yyyy/MM/dd HH:mm:ss") + "&schedule_to=" + ScheduleTo.ToString("yyyy/MM/dd HH:mm:ss") + "&subject=" + Subject + "&chat_type=" + LiveType + "&remarks=" + Remarks + "&schedule_id=" + ScheduleId, string.Empty));
+            Uri uri1 = new Uri(string.Format(url + "LiveClass/GetLiveScheduleEdit?schoolId=" + SchoolId + "&empId=" + EmpId + "&campusId=" + CampusId + "&classId=" + ClassId + "&schedule_from=" + ScheduleFrom.ToString("yyyy/MM/dd HH:mm:ss") + "&schedule_to=" + ScheduleTo.ToString("yyyy/MM/dd HH:mm:ss") + "&subject=" + WebUtility.UrlEncode(Subject) + "&chat_type=" + LiveType + "&remarks=" + WebUtility.UrlEncode(Remarks) + "&schedule_id=" + ScheduleId, string.Empty));
             try
             {
                 HttpResponseMessage response = await client.GetAsync(uri1);
@@ -2698,7 +2698,7 @@ namespace TeachersApp
         public async Task<string> GetUnicodeSMSAsync(string language, string message)
         {
             Middle_Internet_Connect();
-            Uri uri1 = new Uri(string.Format(url_sms + "SendSMS/GetUnicodeMessage?language=" + language + "&message=" + message, message));
+            Uri uri1 = new Uri(string.Format(url_sms + "SendSMS/GetUnicodeMessage?language=" + language + "&message=" + WebUtility.UrlEncode(message), message));
             try
             {
                 HttpResponseMessage response = await client.GetAsync(uri1);
@@ -2794,7 +2794,7 @@ namespace TeachersApp
         public async Task<string> SendSMSAsync(string type, string message,string senderID, DateTime scdt, DateTime sctime,string file, int Emp_ID, string mobilecol,string lang)
         {
             Middle_Internet_Connect();
-            Uri uri1 = new Uri(string.Format(url_sms + "SendSMS/GetSMSDetailsNew?type=" + type + "&message=" + message + "&senderID=" + senderID + "&scdt=" + scdt + "&sctime=" + sctime + "&file=" + file + "&Emp_ID=" + Emp_ID + "&mobilecol=&lang=" + lang, Emp_ID));
+            Uri uri1 = new Uri(string.Format(url_sms + "SendSMS/GetSMSDetailsNew?type=" + type + "&message=" + WebUtility.UrlEncode(message) + "&senderID=" + senderID + "&scdt=" + scdt + "&sctime=" + sctime + "&file=" + file + "&Emp_ID=" + Emp_ID + "&mobilecol=&lang=" + lang, Emp_ID));
             try
             {
                 HttpResponseMessage response = await client.GetAsync(uri1);

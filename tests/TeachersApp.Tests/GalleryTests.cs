@@ -70,10 +70,10 @@ namespace TeachersApp.Tests
                 Assert.Contains("Text SMS messages send successfully", session.Do("pick SenderIdPicker 0", "tap NextButton"));
                 Assert.Contains("[sms] from DEMOSC to 9800001001,9800001002,9800001003: Sports meet on Friday.", session.ServerLog.ToString());
 
-                session.Do("back", "back", "menu 4", "tap Select 0", "tap NextButton", "type MessageEntry Parents meeting.", "tap NextButton");
+                session.Do("back", "back", "menu 4", "tap Select 0", "tap NextButton", "type MessageEntry Parents meeting at 10 & 11.", "tap NextButton");
                 Assert.Contains("TextSMSAvailLabel (Label): 497", session.Do("toggle ScheduleSwitch", "pick ScheduleDatePicker 2030-06-14", "pick ScheduleTimePicker 09:30"));
                 session.Do("pick SenderIdPicker 1", "tap NextButton");
-                Assert.Contains("[sms] scheduled for 2030/06/14 09:30 from DSCHOL to 9800001001,9800001002,9800001003: Parents meeting.", session.ServerLog.ToString());
+                Assert.Contains("[sms] scheduled for 2030/06/14 09:30 from DSCHOL to 9800001001,9800001002,9800001003: Parents meeting at 10 & 11.", session.ServerLog.ToString());
             }
         }
 
