@@ -1,6 +1,7 @@
 using Syncfusion.SfNavigationDrawer.XForms;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
@@ -137,16 +138,16 @@ namespace TeachersApp
         {
             GPSLog = await App.TodoManager.GetStaffGPSDeviceLogAsync(Constants.UserInfo.SchoolId, Constants.UserInfo.StudentId, Constants.UserInfo.CampusId, gpsId);
             GPSLog = GPSLog.Replace('\"', ' ').Trim();
-            // Pins are cleared on each load, but RouteCoordinates is never cleared, so positions
-            // build up across loads.
+            // Pins and route positions are cleared on each load.
             customMap.Pins.Clear();
+            customMap.RouteCoordinates.Clear();
             String[] Log = GPSLog.Split('~');
             foreach (String lat_long in Log)
             {
                 String[] lat_lng = lat_long.Split(',');
                 if (lat_lng.Length >= 2)
                 {
-                    customMap.RouteCoordinates.Add(new Position(Convert.ToDouble(lat_lng[0]), Convert.ToDouble(lat_lng[1])));
+                    customMap.RouteCoordinates.Add(new Position(Convert.ToDouble(lat_lng[0], CultureInfo.InvariantCulture), Convert.ToDouble(lat_lng[1], CultureInfo.InvariantCulture)));
                     string busname = "";
                     if (lat_lng.Length >= 3)
                     {
@@ -171,11 +172,11 @@ namespace TeachersApp
 
                     // The map is recentred for every entry, so the last entry sets the view, with
                     // a 1-mile radius.
-                    customMap.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(Convert.ToDouble(lat_lng[0]), Convert.ToDouble(lat_lng[1])), Distance.FromMiles(1.0)));
+                    customMap.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(Convert.ToDouble(lat_lng[0], CultureInfo.InvariantCulture), Convert.ToDouble(lat_lng[1], CultureInfo.InvariantCulture)), Distance.FromMiles(1.0)));
                     var pin = new Pin
                     {
                         Type = PinType.Place,
-                        Position = new Position(Convert.ToDouble(lat_lng[0]), Convert.ToDouble(lat_lng[1])),
+                        Position = new Position(Convert.ToDouble(lat_lng[0], CultureInfo.InvariantCulture), Convert.ToDouble(lat_lng[1], CultureInfo.InvariantCulture)),
                         Label = busname + Environment.NewLine + drivername,
                         Address = (LogDate.ToUpper() + Environment.NewLine + Logspeed)
                     };
@@ -187,7 +188,7 @@ namespace TeachersApp
 
         }
 
-        async void getGPS_Device_Log_Timer()
+        async Task getGPS_Device_Log_Timer()
         {
             GPSLog = await App.TodoManager.GetStaffGPSDeviceLogAsync(Constants.UserInfo.SchoolId, Constants.UserInfo.StudentId, Constants.UserInfo.CampusId, gpsId);
             GPSLog = GPSLog.Replace('\"', ' ').Trim();
@@ -215,23 +216,23 @@ namespace TeachersApp
                             CancellationToken.Token.ThrowIfCancellationRequested();
                             // Map and pin changes must run on the main thread, because this loop
                             // runs on a thread-pool thread started by Task.Run.
-                            Device.BeginInvokeOnMainThread(() =>
+                            Device.BeginInvokeOnMainThread(async () =>
                             {
-                                // This call is not awaited. The code below reads GPSLog as it
-                                // stands at this moment.
-                                getGPS_Device_Log_Timer();
+                                // The latest log is fetched before the pins are redrawn.
+                                await getGPS_Device_Log_Timer();
                                 // An empty log leaves the pins from the previous refresh on the
                                 // map.
                                 if (GPSLog != "")
                                 {
                                     customMap.Pins.Clear();
+                                    customMap.RouteCoordinates.Clear();
                                     String[] Log = GPSLog.Split('~');
                                     foreach (String lat_long in Log)
                                     {
                                         String[] lat_lng = lat_long.Split(',');
                                         if (lat_lng.Length >= 2)
                                         {
-                                            customMap.RouteCoordinates.Add(new Position(Convert.ToDouble(lat_lng[0]), Convert.ToDouble(lat_lng[1])));
+                                            customMap.RouteCoordinates.Add(new Position(Convert.ToDouble(lat_lng[0], CultureInfo.InvariantCulture), Convert.ToDouble(lat_lng[1], CultureInfo.InvariantCulture)));
                                             string busname = "";
                                             if (lat_lng.Length >= 3)
                                             {
@@ -253,11 +254,11 @@ namespace TeachersApp
                                                  Logspeed = lat_lng[5];
                                             }
                                            
-                                            customMap.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(Convert.ToDouble(lat_lng[0]), Convert.ToDouble(lat_lng[1])), Distance.FromMiles(1.0)));
+                                            customMap.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(Convert.ToDouble(lat_lng[0], CultureInfo.InvariantCulture), Convert.ToDouble(lat_lng[1], CultureInfo.InvariantCulture)), Distance.FromMiles(1.0)));
                                             var pin = new Pin
                                             {
                                                 Type = PinType.Place,
-                                                Position = new Position(Convert.ToDouble(lat_lng[0]), Convert.ToDouble(lat_lng[1])),
+                                                Position = new Position(Convert.ToDouble(lat_lng[0], CultureInfo.InvariantCulture), Convert.ToDouble(lat_lng[1], CultureInfo.InvariantCulture)),
                                                 Label = busname + Environment.NewLine + drivername,
                                                 Address = (LogDate.ToUpper() + Environment.NewLine + Logspeed)
                                             };
@@ -282,6 +283,7 @@ namespace TeachersApp
         void BackButtonPressed(object sender, EventArgs e)
         {
             //this is the event called when the back button in the form is tapped
+            getToken().Cancel();
             Navigation.PopAsync(true);
         }
 
