@@ -33,6 +33,8 @@ namespace TeachersApp
             else
             {
                 UserDialogs.Instance.ShowLoading("Loading", MaskType.None);
+                try
+                {
                 List<AttendanceBO> LoginList_ = await App.TodoManager.GetAttendanceListAsync(Constants.UserInfo.StudentId, Constants.UserInfo.SchoolId, Constants.UserInfo.SessionId, Constants.UserInfo.CampusId, Constants.UserInfo.ClassId, Constants.UserInfo.LFourId);
 
                 ReturnList = new List<Attendance>();
@@ -135,6 +137,12 @@ namespace TeachersApp
                 BindableLayout.SetItemTemplate(absentList, LoadDataTemplate());
                 BindableLayout.SetItemsSource(absentList, st.AbsentsList);
                 UserDialogs.Instance.HideLoading();
+                }
+                catch (Exception)
+                {
+                    UserDialogs.Instance.HideLoading();
+                    await DisplayAlert("Error", "Unable to load attendance", "OK");
+                }
             }
         }
         private void DetailsButton_Clicked(object sender, EventArgs e)
