@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
 using Syncfusion.SfNavigationDrawer.XForms;
@@ -120,7 +121,7 @@ namespace TeachersApp
                     // updated, so the same line is parsed again next time.
                     if (words.Length >= 2)
                     {
-                        customMap.RouteCoordinates.Add(new Position(Convert.ToDouble(words[0]), Convert.ToDouble(words[1])));
+                        customMap.RouteCoordinates.Add(new Position(Convert.ToDouble(words[0], CultureInfo.InvariantCulture), Convert.ToDouble(words[1], CultureInfo.InvariantCulture)));
 
                         string ChildName = "";
                         if (words.Length >= 3)
@@ -146,10 +147,10 @@ namespace TeachersApp
                         }
 
 
-                        customMap.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(Convert.ToDouble(words[0]), Convert.ToDouble(words[1])), Distance.FromMiles(1.0)));
+                        customMap.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(Convert.ToDouble(words[0], CultureInfo.InvariantCulture), Convert.ToDouble(words[1], CultureInfo.InvariantCulture)), Distance.FromMiles(1.0)));
 
                         //refresh location
-                        Position position = new Position(Convert.ToDouble(words[0]), Convert.ToDouble(words[1]));
+                        Position position = new Position(Convert.ToDouble(words[0], CultureInfo.InvariantCulture), Convert.ToDouble(words[1], CultureInfo.InvariantCulture));
                         Pin pin = new Pin
                         {
                             Type = PinType.Place,
@@ -193,7 +194,7 @@ namespace TeachersApp
         #endregion Constructor
 
         #region Timer
-        private async void getGPS_Device_Log_Timer()
+        private async Task getGPS_Device_Log_Timer()
         {
             GPSLog = await App.TodoManager.GetGPSDeviceLogAsync(Constants.UserInfo.SchoolId, Constants.UserInfo.StudentId, Constants.UserInfo.CampusId, Constants.GPS_Device_Id);
             GPSLog = GPSLog.Replace('"', ' ').Trim();
@@ -220,9 +221,9 @@ namespace TeachersApp
                         {
                             CancellationToken.Token.ThrowIfCancellationRequested();
 
-                            Device.BeginInvokeOnMainThread(() =>
+                            Device.BeginInvokeOnMainThread(async () =>
                             {
-                                getGPS_Device_Log_Timer();
+                                await getGPS_Device_Log_Timer();
                                 if (GPSLog != "" && Previous_GPSLog != GPSLog)
                                 {
                                     string[] words = GPSLog.Split(',');
@@ -231,7 +232,7 @@ namespace TeachersApp
                                         // Pins are cleared first so only the latest position is
                                         // pinned, while RouteCoordinates keeps every position.
                                         customMap.Pins.Clear();
-                                        customMap.RouteCoordinates.Add(new Position(Convert.ToDouble(words[0]), Convert.ToDouble(words[1])));
+                                        customMap.RouteCoordinates.Add(new Position(Convert.ToDouble(words[0], CultureInfo.InvariantCulture), Convert.ToDouble(words[1], CultureInfo.InvariantCulture)));
 
                                         string ChildName = "";
                                         if (words.Length >= 3)
@@ -254,10 +255,10 @@ namespace TeachersApp
                                             phoneNo = words[5];
                                         }
 
-                                        customMap.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(Convert.ToDouble(words[0]), Convert.ToDouble(words[1])), Distance.FromMiles(1.0)));
+                                        customMap.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(Convert.ToDouble(words[0], CultureInfo.InvariantCulture), Convert.ToDouble(words[1], CultureInfo.InvariantCulture)), Distance.FromMiles(1.0)));
 
                                         //refresh location
-                                        Position position = new Position(Convert.ToDouble(words[0]), Convert.ToDouble(words[1])); // Latitude, Longitude
+                                        Position position = new Position(Convert.ToDouble(words[0], CultureInfo.InvariantCulture), Convert.ToDouble(words[1], CultureInfo.InvariantCulture)); // Latitude, Longitude
                                         // This pin label also puts the student's name above the
                                         // name that comes from the reading.
                                         Pin pin = new Pin
@@ -309,6 +310,7 @@ namespace TeachersApp
         #endregion Timer
         void BackButtonPressed(object sender, EventArgs e)
         {
+            getToken()?.Cancel();
             Navigation.PopAsync(true);
         }
 
