@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net.Http;
 using Newtonsoft.Json;
 using Rg.Plugins.Popup.Extensions;
@@ -104,7 +105,7 @@ namespace TeachersApp
 		void CommonTemplate_Tapped(object sender, System.EventArgs e)
 		{
 			Grid values = (Grid)sender;
-			SfRadioButton checkbox = (SfRadioButton)((Grid)sender).FindByName("inputType");
+			SfRadioButton checkbox = (SfRadioButton)((Grid)sender).FindByName("inputType") ?? values.Children.OfType<SfRadioButton>().FirstOrDefault();
 			checkbox.IsChecked = true;
 		}
 
