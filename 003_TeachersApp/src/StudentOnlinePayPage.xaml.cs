@@ -277,6 +277,7 @@ namespace TeachersApp
 
             // The handler is registered before the server save and unsubscribes itself after its
             // first message. Each subscription therefore handles one payment result.
+            MessagingCenter.Unsubscribe<App, Payment>(Application.Current, "PaymentCompleted");
             MessagingCenter.Subscribe<App, Payment>(Application.Current, "PaymentCompleted", async (s, payment) =>
             {
                 UserDialogs.Instance.ShowLoading("Loading", MaskType.Black);
@@ -500,7 +501,8 @@ namespace TeachersApp
         private void SfCheckBox_StateChanged(object sender, StateChangedEventArgs e)
         {
             // The first checkbox change after any amount edit is skipped and clears the flag.
-            // Writing AmountEntry.Text below raises TextChanged, which sets the flag again.
+            // Writing AmountEntry.Text below raises TextChanged, which sets the flag again, so it
+            // is cleared after that write.
             if (IsAmountChanged)
             {
                 IsAmountChanged = false;
@@ -583,6 +585,7 @@ namespace TeachersApp
                 }
 
                 AmountEntry.Text = TotalAmt.ToString();
+                IsAmountChanged = false;
 
             }
             catch (Exception)
