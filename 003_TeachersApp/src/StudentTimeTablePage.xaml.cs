@@ -80,8 +80,8 @@ namespace TeachersApp
                 _timetable1.content_url_local = item.Subject;
                 _timetable1.description = item.Faculty;
                 _timetable1.message_Id = item.Link;
-                // The live-class button shows only when the link is not an empty string.
-                if (item.Link == "")
+                // The live-class button shows only when the link is not null or an empty string.
+                if (string.IsNullOrEmpty(item.Link))
                 {
                     _timetable1.IsVisible = false;
                 }
@@ -656,9 +656,12 @@ namespace TeachersApp
 
             if (item != null)
             {
-                // message_Id holds the lesson link, and a string that is not an absolute URI makes
-                // this constructor throw.
-                Device.OpenUri(new Uri(item.message_Id));
+                // message_Id holds the lesson link, and a string that is not an absolute URI is
+                // not opened.
+                if (Uri.TryCreate(item.message_Id, UriKind.Absolute, out Uri link))
+                {
+                    Device.OpenUri(link);
+                }
             }
 
         }
