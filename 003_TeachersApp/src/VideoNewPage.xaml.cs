@@ -42,7 +42,7 @@ namespace TeachersApp
 
         async void OnNextButtonClicked()
         {
-            if (IdEntry.Text == "")
+            if (string.IsNullOrEmpty(IdEntry.Text))
             {
                 await DisplayAlert("", "Video Id not entered.", "OK");
                 return;
