@@ -56,6 +56,7 @@ namespace TeachersApp.Views.Admission
         /// </summary>
         void DefaultStyle(double height)
         {
+            MainFrame.WidthRequest = -1;
             if (Device.Idiom == TargetIdiom.Tablet)
             {
                 // On a tablet in portrait, the form fills the lower half of the page below the
