@@ -176,7 +176,7 @@ namespace TeachersApp
     }
     void OnBackButtonClicked(object sender, System.EventArgs e)
     {
-      Navigation.PushAsync(new belvoMextionMsgPage());
+      Navigation.PopAsync(true);
     }
     [Obsolete]
     async void OnNextButtonClicked(object sender, System.EventArgs e)
