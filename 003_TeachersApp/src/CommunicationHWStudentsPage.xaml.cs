@@ -285,7 +285,7 @@ namespace TeachersApp
             var chatItem = button.BindingContext as ChatDetail;
             if(chatItem!=null)
             {
-                if (chatItem.Mobile!="")
+                if (!string.IsNullOrWhiteSpace(chatItem.Mobile))
                 {
                     PhoneDialer.Open(chatItem.Mobile);
                 }
