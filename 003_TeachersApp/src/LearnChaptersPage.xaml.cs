@@ -80,7 +80,7 @@ namespace TeachersApp
             Acr.UserDialogs.UserDialogs.Instance.HideLoading();
         }
 
-        void ChapterButton_OnClicked(object sender, EventArgs e)
+        async void ChapterButton_OnClicked(object sender, EventArgs e)
         {
             var attachment = (sender as Syncfusion.XForms.Buttons.SfButton).BindingContext as eCommunications_Trans;
             if (attachment != null)
@@ -120,7 +120,7 @@ namespace TeachersApp
                     int index = videoId.LastIndexOf("/");
                     // The video id is the last path segment, e.g. "a/b/xyz" gives "xyz".
                     videoId = videoId.Substring(index + 1);
-                    var video = TeachersApp.Models.YouTube.GetVideoUriAsync(videoId, TeachersApp.Models.YouTubeQuality.Quality144P, TeachersApp.Models.YouTubeQuality.QualityHigh).Result;
+                    var video = await TeachersApp.Models.YouTube.GetVideoUriAsync(videoId, TeachersApp.Models.YouTubeQuality.Quality144P, TeachersApp.Models.YouTubeQuality.QualityHigh);
                     if (video != null)
                     {
                         if (video.Uri != null)
