@@ -96,8 +96,7 @@ namespace TeachersApp
 							videoId = YouTube.GetChannelUriAsync(hwRecord.message_Id);
 							liveClassId = videoId;
 
-							var uri2 = YouTube.GetVideoUriAsync(videoId, YouTubeQuality.Minimum240, YouTubeQuality.Maximum)
-								.Result;
+							var uri2 = await YouTube.GetVideoUriAsync(videoId, YouTubeQuality.Minimum240, YouTubeQuality.Maximum);
 							videoId = uri2.Uri.AbsoluteUri;
 						}
 						else
@@ -106,8 +105,7 @@ namespace TeachersApp
 							videoId = hwRecord.message_Id.Replace("https://youtu.be/", "");
 							liveClassId = videoId;
 
-							var uri3 = YouTube.GetVideoUriAsync(videoId, YouTubeQuality.Minimum240, YouTubeQuality.Maximum)
-								.Result;
+							var uri3 = await YouTube.GetVideoUriAsync(videoId, YouTubeQuality.Minimum240, YouTubeQuality.Maximum);
 							videoId = uri3.Uri.AbsoluteUri;
 						}
 
