@@ -138,7 +138,7 @@ namespace TeachersApp
                     ImageSource tappedSource = (sender as FFImageLoading.Forms.CachedImage).Source;
                     string FileName = tappedSource is UriImageSource ? ((UriImageSource)tappedSource).Uri.OriginalString : ((FileImageSource)tappedSource).File;
                     Constants.PreviewImage = FileName;
-                    if (App.DisplaySettings.GetDevice() == (string)"Android")
+                    if (App.DisplaySettings.GetDevice() == "Android")
                     {
                         // The part of the version string before the first dot is taken as the major version,
                         // e.g. "4.4.2" gives 4.
