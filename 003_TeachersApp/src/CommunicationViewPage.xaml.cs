@@ -1914,7 +1914,6 @@ namespace TeachersApp
                 ? App.Database.Get_eCommunicationsForSingle(Constants.NotificationCommunicationId)
                 : App.Database.Get_eCommunications()).ToList();
             Constants.IsNotificationClicked = false;
-            StudentList.ForEach(s => s.result = s.result ?? "");
             mpvm.Messages = new ObservableCollection<MessageViewModel>();
             foreach (eCommunicationsLocal StudentRecord in StudentList.Where(s => s.students == Constants.UserInfo.StudentId.ToString()))
             {

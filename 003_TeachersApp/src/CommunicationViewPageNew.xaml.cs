@@ -59,7 +59,6 @@ using System.Collections.Generic;
            Acr.UserDialogs.UserDialogs.Instance.ShowLoading("Loading", Acr.UserDialogs.MaskType.Black);
            await App.GeteCommunicationsWeb();
            List<eCommunicationsLocal> StudentList = App.Database.Get_eCommunications().ToList();
-           StudentList.ForEach(s => s.result = s.result ?? "");
            mpvm.Messages = new System.Collections.ObjectModel.ObservableCollection<MessageViewModel>();
            foreach (eCommunicationsLocal StudentRecord in StudentList.Where(s => s.students == Constants.UserInfo.StudentId.ToString()))
            {
