@@ -188,7 +188,8 @@ namespace Syncfusion.XForms.RichTextEditor
             this.ToolbarHelper = new ToolbarHelper(this.Toolbar, this, this.toolbarContainer);
 
             // On UWP the editor spans both rows and the toolbar takes row 0. Elsewhere the editor
-            // is in row 0 and the toolbar in row 1. ChangeToolbarPosition later swaps these rows.
+            // is in the Star row 0 and the toolbar in the Auto row 1, the bottom position.
+            // ChangeToolbarPosition later swaps these rows.
             if (Device.RuntimePlatform == "UWP")
             {
                 this.RteContainerGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
@@ -198,8 +199,8 @@ namespace Syncfusion.XForms.RichTextEditor
             }
             else
             {
-                this.RteContainerGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
                 this.RteContainerGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
+                this.RteContainerGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
                 Grid.SetRow(this.SFRTEView, 0);
             }
 

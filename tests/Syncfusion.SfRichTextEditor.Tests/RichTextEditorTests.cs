@@ -94,6 +94,7 @@ namespace Syncfusion.SfRichTextEditor.Tests
         public void ToolbarHoldsTheItemsOfToolbarOptions()
         {
             var editor = NewEditor();
+            Assert.True(editor.RteContainerGrid.RowDefinitions[Grid.GetRow(editor.SFRTEView)].Height.IsStar);
             Assert.Equal(18, editor.Toolbar.ToolbarItems.Count);
             editor.ToolbarOptions = ToolbarOptions.Bold | ToolbarOptions.Italic;
             Assert.Equal(new[] { "bold", "italic" }, editor.Toolbar.ToolbarItems.Select(i => i.Name));
