@@ -547,7 +547,8 @@ namespace TeachersApp
                 else
                 {
                     isValid = false;
-                    errorMessage = await App.TodoManager.GetLoginFailStatusAsync(Convert.ToInt32(orgcodeEntry.Text), usernameEntry.Text, passwordEntry.Text, BranchId);
+                    int.TryParse(orgcodeEntry.Text, out int schoolId);
+                    errorMessage = await App.TodoManager.GetLoginFailStatusAsync(schoolId, usernameEntry.Text, passwordEntry.Text, BranchId);
                 }
             }
             if (isValid)
@@ -698,6 +699,9 @@ namespace TeachersApp
                         }
                         else if (Constants.UserInfo.Categories.StartsWith("AlreadyRegistered"))
                         {
+                            Application.Current.Properties["IsLoggedIn"] = false;
+                            App.IsUserLoggedIn = false;
+                            (sender as Syncfusion.XForms.Buttons.SfButton).IsEnabled = true;
                             await DisplayAlert("Error", Constants.UserInfo.Categories.Replace("AlreadyRegistered|", ""), "OK");
                             return;
                         }

@@ -28,6 +28,7 @@ namespace TeachersApp.Tests
                 Assert.Contains("messageLabel (Label): User not in this branch", session.Login("student1", "stud123", 1));
                 Assert.Contains("Password not entered.", session.Do("type usernameEntry student1", "type passwordEntry", "tap LoginButton"));
                 Assert.Contains("Orgnization Code not entered.", session.Do("type orgcodeEntry", "tap LoginButton"));
+                Assert.Contains("messageLabel (Label): User name not found", session.Do("type orgcodeEntry 5.", "type passwordEntry stud123", "tap LoginButton"));
             }
         }
 
