@@ -187,6 +187,7 @@ namespace Syncfusion.ListView.XForms
                 if (content is ViewCell itemCell)
                 {
                     itemCell.BindingContext = item;
+                    Xamarin.Forms.Internals.NameScope.SetNameScope(view, Xamarin.Forms.Internals.NameScope.GetNameScope(itemCell));
                 }
             }
             return view;

@@ -135,10 +135,15 @@ namespace TeachersApp.Tests
         [Fact]
         public void StudentReadsEventsAndMessagesAndANotificationTapOpensItsMessage()
         {
-            using (var session = new Session())
+            using (var session = new Session(seed => ((JsonArray)seed["communications"][2]["Attachments"]).Add(JsonNode.Parse(@"{ ""comm_trans_id"": 300303,
+                ""communication_id"": 3003, ""slno"": 3, ""content_type"": ""Image"", ""content_url"": ""/photos/event-3003-3.png"", ""content_thumb_url"": ""/photos/event-3003-3.png"",
+                ""fileName"": ""event-3003-3.png"", ""content_ext"": "".png"", ""Data"": """ + Convert.ToBase64String(Png) + @""" }"))))
             {
                 session.Login("student1", "stud123");
                 Assert.Contains("| Annual sports day | Sports day is next Friday.", session.Do("tap EventsButton"));
+                var photos = session.Do("tap Photos1Button 0");
+                Assert.Contains("event-3003-2.png", photos);
+                Assert.Contains("event-3003-3.png", photos);
                 var messages = session.Do("back", "tap MessagesButton", "select CategoryListView 0");
                 Assert.Contains("[0] Parent teacher meeting | ", messages);
                 var opened = session.Do("back", "back", "notify m3003-1001");

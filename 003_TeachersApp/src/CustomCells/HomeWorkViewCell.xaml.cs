@@ -412,11 +412,11 @@ namespace TeachersApp.CustomCells
                     {
                         if (App.DisplaySettings.GetDevice() == "Android")
                         {
-                            // On Android with at least one photo, the native viewer receives only
-                            // the first photo's path; the rest of the list is not passed.
+                            // On Android with at least one photo, the native viewer receives
+                            // every photo's path.
                             if (Constants.PhotosHWList.Count > 0)
                             {
-                                DependencyService.Get<INativePages>().StartPhotoViewerAndroid(Constants.PhotosHWList[0].Path_Small);
+                                DependencyService.Get<INativePages>().StartPhotoViewerAndroid(Constants.PhotosHWList.Select(p => p.Path_Small).ToArray());
                             }
                             else
 							{
