@@ -70,8 +70,8 @@ namespace TeachersApp.Models
 
                 // No name is passed here, so listeners get a null property name, which bindings
                 // treat as every property having changed.
-                OnPropertyChanged();
                 isSelect = value;
+                OnPropertyChanged();
             }
             get
             {
@@ -87,8 +87,8 @@ namespace TeachersApp.Models
             set
             {
 
-                OnPropertyChanged();
                 _paid = value;
+                OnPropertyChanged();
             }
             get
             {
@@ -129,8 +129,8 @@ namespace TeachersApp.Models
             set
             {
 
-                OnPropertyChanged();
                 isSelect = value;
+                OnPropertyChanged();
             }
             get
             {
@@ -143,8 +143,8 @@ namespace TeachersApp.Models
             set
             {
 
-                OnPropertyChanged();
                 _paid = value;
+                OnPropertyChanged();
             }
             get
             {
