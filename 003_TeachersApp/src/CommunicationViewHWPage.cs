@@ -152,7 +152,7 @@ namespace TeachersApp {
 				// which message was tapped from the sender.
 				statusButton.Clicked += root.StatusButton_Clicked;
 				statusButton.Style = (Style)FindResource("SfGradientButtonStyleHW");
-				statusButton.SetValue(SfBorder.CornerRadiusProperty, new Thickness(1));
+				statusButton.SetValue(SfButton.CornerRadiusProperty, new Thickness(1));
 				statusButton.SetBinding(SfButton.TextProperty, "remarks1");
 				statusButton.HorizontalTextAlignment = TextAlignment.Center;
 				statusButton.VerticalTextAlignment = TextAlignment.Center;
@@ -207,7 +207,7 @@ namespace TeachersApp {
 				attachmentButton.SetValue(SfButton.PaddingProperty, new Thickness(0));
 				attachmentButton.IsEnabled = false;
 				attachmentButton.SetDynamicResource(SfButton.BackgroundColorProperty, "Gray-White");
-				attachmentButton.SetValue(SfBorder.CornerRadiusProperty, new Thickness(4));
+				attachmentButton.SetValue(SfButton.CornerRadiusProperty, new Thickness(4));
 				attachmentButton.Margin = new Thickness(0, 0, 2, 0);
 				attachmentButton.SetValue(SfButton.FontSizeProperty, 25d);
 				attachmentButton.WidthRequest = 45;

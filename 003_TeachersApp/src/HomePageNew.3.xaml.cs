@@ -171,7 +171,7 @@ namespace TeachersApp
                 if (!Resources.TryGetValue("SfGradientButtonStyleDashBoard", out buttonStyle))
                     Application.Current.Resources.TryGetValue("SfGradientButtonStyleDashBoard", out buttonStyle);
                 statusButton.Style = buttonStyle as Style;
-                statusButton.SetValue(SfBorder.CornerRadiusProperty, new Thickness(1));
+                statusButton.SetValue(SfButton.CornerRadiusProperty, new Thickness(1));
                 statusButton.HorizontalTextAlignment = TextAlignment.Center;
                 statusButton.VerticalTextAlignment = TextAlignment.Center;
                 statusButton.SetBinding(SfButton.TextProperty, "fileName");

@@ -55,7 +55,7 @@ namespace TeachersApp.Styles
             AddSetter(navigationBarButtonStyle, SfButton.FontSizeProperty, 18d);
             AddSetter(navigationBarButtonStyle, VisualElement.WidthRequestProperty, 38d);
             AddSetter(navigationBarButtonStyle, VisualElement.HeightRequestProperty, 38d);
-            AddSetter(navigationBarButtonStyle, SfBorder.CornerRadiusProperty, new Thickness(4d));
+            AddSetter(navigationBarButtonStyle, SfButton.CornerRadiusProperty, new Thickness(4d));
             AddSetter(navigationBarButtonStyle, SfButton.PaddingProperty, new Thickness(0d));
             AddSetter(navigationBarButtonStyle, View.VerticalOptionsProperty, LayoutOptions.Center);
             AddSetter(navigationBarButtonStyle, View.HorizontalOptionsProperty, LayoutOptions.Fill);

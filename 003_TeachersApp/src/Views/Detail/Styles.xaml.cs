@@ -102,7 +102,7 @@ namespace TeachersApp.Views.Detail
             var roundButtonStyle = new Style(typeof(SfButton)) { BasedOn = sfButtonStyle };
             roundButtonStyle.Setters.Add(new Setter { Property = SfButton.BorderColorProperty, Value = new DynamicResource("Gray-300") });
             roundButtonStyle.Setters.Add(new Setter { Property = SfButton.BorderWidthProperty, Value = 1d });
-            roundButtonStyle.Setters.Add(new Setter { Property = SfBorder.CornerRadiusProperty, Value = new Thickness(22d) });
+            roundButtonStyle.Setters.Add(new Setter { Property = SfButton.CornerRadiusProperty, Value = new Thickness(22d) });
             roundButtonStyle.Setters.Add(new Setter { Property = VisualElement.WidthRequestProperty, Value = 44d });
             roundButtonStyle.Setters.Add(new Setter { Property = VisualElement.HeightRequestProperty, Value = 44d });
             roundButtonStyle.Setters.Add(new Setter { Property = View.HorizontalOptionsProperty, Value = LayoutOptions.Center });
